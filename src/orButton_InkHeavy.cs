@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Origin
+{
+    /// <summary>
+    /// Marker component with no members.
+    /// </summary>
+    public class orButton_InkHeavy : MonoBehaviour
+    {
+    }
+}
