@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public static class Host
+    public static partial class Host
     {
         static readonly List<GameObject> sScene = new List<GameObject>();
         static readonly List<KeyValuePair<Object, float>> sDestroys = new List<KeyValuePair<Object, float>>();

@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public class Object
+    public partial class Object
     {
         static int sNextID = 1;
         readonly int mID = sNextID++;
@@ -71,7 +71,7 @@ namespace UnityEngine
 
     // Copies a hierarchy as Instantiate does: serialized fields are copied, references inside the copy
     // point at the copies, and serializable classes and containers are copied deep.
-    static class Cloner
+    static partial class Cloner
     {
         internal static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
         {
@@ -141,7 +141,7 @@ namespace UnityEngine
         }
     }
 
-    public class GameObject : Object
+    public partial class GameObject : Object
     {
         internal readonly List<Component> mComponents = new List<Component>();
         internal bool mActiveSelf = true;
@@ -256,7 +256,7 @@ namespace UnityEngine
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
-    public class Component : Object
+    public partial class Component : Object
     {
         internal GameObject mGameObject;
         internal bool mAwoken;
@@ -276,7 +276,7 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { mGameObject.SendMessage(methodName, value, options); }
     }
 
-    public class Behaviour : Component
+    public partial class Behaviour : Component
     {
         internal bool mEnabled = true;
         internal bool mOnEnabled;
@@ -288,7 +288,7 @@ namespace UnityEngine
         public bool isActiveAndEnabled { get { return mEnabled && mGameObject.activeInHierarchy; } }
     }
 
-    public class MonoBehaviour : Behaviour
+    public partial class MonoBehaviour : Behaviour
     {
         internal bool mStarted;
     }

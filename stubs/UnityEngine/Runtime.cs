@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public static class Time
+    public static partial class Time
     {
         public static float deltaTime, unscaledDeltaTime, time;
         public static int frameCount;
@@ -16,7 +16,7 @@ namespace UnityEngine
     public enum LogType { Error, Assert, Warning, Log, Exception }
 
     /// <summary>Keeps what is logged, so that the host's part can read it.</summary>
-    public static class Debug
+    public static partial class Debug
     {
         public static readonly List<KeyValuePair<LogType, string>> Messages = new List<KeyValuePair<LogType, string>>();
         public static void Log(object message) { Add(LogType.Log, message); }
@@ -28,9 +28,9 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Class)]
-    public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
+    public partial class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
     [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute { }
+    public partial class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)]
-    public class HideInInspector : Attribute { }
+    public partial class HideInInspector : Attribute { }
 }
