@@ -23,7 +23,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in sScene) { go.mInScene = false; go.mDestroyed = true; }
             sScene.Clear(); sDestroys.Clear();
-            Time.Reset(); Debug.Clear();
+            Time.Reset(); Debug.Clear(); Input.Reset(); Resources.Reset();
             sFixedTime = 0f;
         }
 
@@ -50,6 +50,7 @@ namespace UnityEngine
                 Broadcast("LateUpdate");
                 for (int d = 0; d < sDestroys.Count; d++)
                     if (sDestroys[d].Value <= Time.time) { Object o = sDestroys[d].Key; sDestroys.RemoveAt(d--); DestroyNow(o); }
+                Input.EndFrame();
             }
         }
 
@@ -113,6 +114,13 @@ namespace UnityEngine
             go.Subtree(l);
             foreach (GameObject g in l) if (!g.mInScene) { g.mInScene = true; sScene.Add(g); }
             Refresh(go);
+        }
+
+        internal static void RemoveFromScene(GameObject go)
+        {
+            List<GameObject> l = new List<GameObject>();
+            go.Subtree(l);
+            foreach (GameObject g in l) { g.mInScene = false; sScene.Remove(g); }
         }
 
         internal static IEnumerable<GameObject> SceneObjects() { return sScene.ToArray(); }
