@@ -14,10 +14,13 @@ namespace Origin.Tests
         protected SceneTest() { Host.Reset(); }
         public void Dispose() { Host.Reset(); }
 
-        protected static GameObject Node(string name, GameObject parent = null)
+        GameObject mLevel;
+        /// <summary>A node under the given parent, or under the level's root node: in a level, every node has a parent.</summary>
+        protected GameObject Node(string name, GameObject parent = null)
         {
+            if (parent == null) parent = mLevel ?? (mLevel = new GameObject("Level"));
             GameObject go = new GameObject(name);
-            go.transform.SetParent(parent != null ? parent.transform : null, false);
+            go.transform.SetParent(parent.transform, false);
             return go;
         }
 
@@ -26,7 +29,7 @@ namespace Origin.Tests
             return Host.Add(go, setup);
         }
 
-        protected static orVar Var(string name, orVar.Type type, string value, GameObject parent = null)
+        protected orVar Var(string name, orVar.Type type, string value, GameObject parent = null)
         {
             return Add<orVar>(Node(name, parent), v => { v.m_VarType = type; v.m_VarValue = value; v.m_VarName = name; });
         }

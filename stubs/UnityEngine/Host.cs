@@ -86,6 +86,7 @@ namespace UnityEngine
             c.mGameObject = go;
             go.mComponents.Add(c);
             setup?.Invoke(c);
+            Cloner.Defaults(c);
             if (go.mInScene) Refresh(go, false);
             return c;
         }

@@ -100,6 +100,19 @@ namespace UnityEngine
                 if (kv.Key is Component && !(kv.Key is Transform)) CopyFields(kv.Key, kv.Value, map);
         }
 
+        // The engine's serializer leaves no serialized array, list or string null.
+        internal static void Defaults(object c)
+        {
+            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!IsSerialized(f) || f.GetValue(c) != null) continue;
+                    if (f.FieldType == typeof(string)) f.SetValue(c, string.Empty);
+                    else if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                    else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(f.FieldType));
+                }
+        }
+
         static bool IsSerialized(FieldInfo f)
         {
             if (f.IsStatic || f.IsInitOnly || f.IsNotSerialized) return false;
@@ -181,6 +194,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             Component c = (Component)Activator.CreateInstance(type, true);
+            Cloner.Defaults(c);
             c.mGameObject = this;
             mComponents.Add(c);
             if (mInScene) Host.Refresh(this, false);
