@@ -7,7 +7,7 @@ namespace Origin.Tests
     {
         static void Near(Vector3 want, Vector3 got) { Assert.True((want - got).magnitude < 1e-3f, "want " + want + ", got " + got); }
 
-        static GameObject At(string name, Vector3 pos, GameObject parent = null)
+        GameObject At(string name, Vector3 pos, GameObject parent = null)
         {
             GameObject go = Node(name, parent);
             go.transform.localPosition = pos;
@@ -15,7 +15,7 @@ namespace Origin.Tests
         }
 
         // Executers sit under an event node, as a level holds them.
-        static T Eex<T>(System.Action<T> setup) where T : Component { return Add(Node(typeof(T).Name, Node("event")), setup); }
+        T Eex<T>(System.Action<T> setup) where T : Component { return Add(Node(typeof(T).Name, Node("event")), setup); }
 
         // Job 15
         [Theory]

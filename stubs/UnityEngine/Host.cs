@@ -122,6 +122,7 @@ namespace UnityEngine
             List<GameObject> l = new List<GameObject>();
             go.Subtree(l);
             foreach (GameObject g in l) { g.mInScene = false; sScene.Remove(g); }
+            if (go.transform.parent != null) go.transform.SetParentRaw(null, true);
         }
 
         internal static IEnumerable<GameObject> SceneObjects() { return sScene.ToArray(); }
