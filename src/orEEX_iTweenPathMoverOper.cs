@@ -167,7 +167,7 @@ namespace Origin
                         oriTween_PathMover.State mState = mCurMover.GetState();
                         // Play is ignored while the mover is moving or paused, so it cannot
                         // restart a run in progress.
-                        if (mState == oriTween_PathMover.State.Idle || mState == oriTween_PathMover.State.Finished)
+                        if (mState == oriTween_PathMover.State.NoStart || mState == oriTween_PathMover.State.Finished)
                         {
                             //idle or finished
                             mCurMover.StartMove(m_IsForward, m_Percentage);
