@@ -11,14 +11,14 @@ namespace Origin.Tests
     /// <summary>Each test starts on an empty scene and builds what it needs in code.</summary>
     public abstract class SceneTest : IDisposable
     {
-        protected SceneTest() { Host.Reset(); }
+        protected SceneTest() { Host.Reset(); sLevel = null; }
         public void Dispose() { Host.Reset(); }
 
-        GameObject mLevel;
+        static GameObject sLevel;
         /// <summary>A node under the given parent, or under the level's root node: in a level, every node has a parent.</summary>
-        protected GameObject Node(string name, GameObject parent = null)
+        protected static GameObject Node(string name, GameObject parent = null)
         {
-            if (parent == null) parent = mLevel ?? (mLevel = new GameObject("Level"));
+            if (parent == null) parent = sLevel ?? (sLevel = new GameObject("Level"));
             GameObject go = new GameObject(name);
             go.transform.SetParent(parent.transform, false);
             return go;
@@ -29,7 +29,7 @@ namespace Origin.Tests
             return Host.Add(go, setup);
         }
 
-        protected orVar Var(string name, orVar.Type type, string value, GameObject parent = null)
+        protected static orVar Var(string name, orVar.Type type, string value, GameObject parent = null)
         {
             return Add<orVar>(Node(name, parent), v => { v.m_VarType = type; v.m_VarValue = value; v.m_VarName = name; });
         }
