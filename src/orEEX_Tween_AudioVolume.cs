@@ -109,7 +109,7 @@ namespace Origin
             if (mVolume_Tween.Update())
             {
                 float vol = 1f;
-                if (this.m_Type == orEventExecuter_Audio.AudioType.Sound)
+                if (this.m_Type == orEventExecuter_Audio.AudioType.SFX)
                 {
                     vol = orGlobalData.GetSoundVolume();
                 }
@@ -169,7 +169,7 @@ namespace Origin
             // A begin value of exactly -1 means the fade starts from the source's current volume.
             // Example: begin -1, volume 0.5, sound volume 0.8 gives a start of 0.4.
             float beginV = (m_BeginV == -1f) ? m_Obj.volume : m_BeginV;
-            beginV *= (this.m_Type == orEventExecuter_Audio.AudioType.Sound ) ? orGlobalData.GetSoundVolume() :orGlobalData.GetMusicVolume();
+            beginV *= (this.m_Type == orEventExecuter_Audio.AudioType.SFX ) ? orGlobalData.GetSoundVolume() :orGlobalData.GetMusicVolume();
 
             mVolume_Tween.Init(this.gameObject, beginV, this.m_EndV, this.m_Duration);
 

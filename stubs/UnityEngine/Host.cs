@@ -23,7 +23,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in sScene) { go.mInScene = false; go.mDestroyed = true; }
             sScene.Clear(); sDestroys.Clear();
-            Time.Reset(); Debug.Clear(); Input.Reset(); Resources.Reset();
+            Time.Reset(); Debug.Clear(); Input.Reset(); Resources.Reset(); AudioListener.Reset();
             sFixedTime = 0f;
         }
 
@@ -47,6 +47,7 @@ namespace UnityEngine
                     Time.deltaTime = dt;
                 }
                 Broadcast("Update");
+                StepCoroutines();
                 Broadcast("LateUpdate");
                 for (int d = 0; d < sDestroys.Count; d++)
                     if (sDestroys[d].Value <= Time.time) { Object o = sDestroys[d].Key; sDestroys.RemoveAt(d--); DestroyNow(o); }
