@@ -66,7 +66,8 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : class { foreach (Object o in Host.FindAll(typeof(T))) return o as T; return null; }
         public static Object FindObjectOfType(Type type) { foreach (Object o in Host.FindAll(type)) return o; return null; }
         public static T[] FindObjectsOfType<T>() where T : class { List<T> l = new List<T>(); foreach (Object o in Host.FindAll(typeof(T))) l.Add(o as T); return l.ToArray(); }
-        public static Object[] FindObjectsOfType(Type type) { return new List<Object>(Host.FindAll(type)).ToArray(); }
+        // The array's element type is the type asked for, so that it can be cast to that type's array.
+        public static Object[] FindObjectsOfType(Type type) { List<Object> l = new List<Object>(Host.FindAll(type)); Object[] a = (Object[])Array.CreateInstance(type, l.Count); l.CopyTo(a); return a; }
     }
 
     // Copies a hierarchy as Instantiate does: serialized fields are copied, references inside the copy
