@@ -78,6 +78,7 @@ namespace UnityEngine
 
     public partial class Renderer : Component
     {
+        public bool enabled = true;
         Material mMaterial;
         /// <summary>This renderer's own material, made on first use.</summary>
         public Material material { get { if (mMaterial == null) mMaterial = new Material(); return mMaterial; } set { mMaterial = value; } }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine members the objects part calls: turning a transform (Rotate,
-// LookAt), Quaternion.LookRotation, Vector3.Cross, and a Renderer that can be switched off. Not the engine.
+// LookAt), Quaternion.LookRotation, Vector3.Cross. Not the engine.
 using System;
 
 namespace UnityEngine
@@ -56,5 +56,4 @@ namespace UnityEngine
     }
 
     /// <summary>Draws nothing here: only whether it is on.</summary>
-    public partial class Renderer : Behaviour { }
 }
