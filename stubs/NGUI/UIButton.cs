@@ -19,8 +19,6 @@ public class UIButtonColor : MonoBehaviour
     UIWidget mWidget;
     bool mInited;
 
-    public State state { get { return mState; } }
-
     /// <summary>The normal colour: the widget's own colour at first.</summary>
     public Color defaultColor
     {
