@@ -110,5 +110,159 @@ namespace Origin.Tests
             Assert.True(def.IsPlayerNoActionAreaCategory(Category.Cat3) && !def.IsPlayerNoActionAreaCategory(Category.Cat1));
             Assert.Equal(Category.Cat1, def.GetInkCategory());
         }
+            // ---- job 34: body actions ----
+
+        [Theory]
+        [InlineData(orEEX_ApplyBodyForce.ValueConfigType.Use_Impulse, 10f, 0f)]
+        [InlineData(orEEX_ApplyBodyForce.ValueConfigType.Use_ImpulseVolume_With_ObjRight, 0f, 5f)]
+        public void ApplyBodyForceGivesTheImpulseAsItsValueTypeSays(orEEX_ApplyBodyForce.ValueConfigType type, float vx, float vy)
+        {
+            NoGravity();
+            FSBodyComponent ball = Box("ball", 0f, 0f, BodyType.Dynamic);
+            ball.transform.localRotation = Quaternion.Euler(0f, 0f, 90f);
+            orEEX_ApplyBodyForce push = Comp<orEEX_ApplyBodyForce>(Node("push", mLevel), e =>
+            {
+                e.m_Body = ball; e.m_IsApplyLinearImpulse = true; e.m_ImpulseValueType = type;
+                e.m_Impulse = new UnityEngine.Vector2(2f, 0f); e.m_ImpulseVolume = 5f;
+            });
+            Host.Frame();
+            push.Execute();
+            Assert.Equal(vx, ball.PhysicsBody.LinearVelocity.X, 3);
+            Assert.Equal(vy, ball.PhysicsBody.LinearVelocity.Y, 3);
+        }
+
+        [Fact]
+        public void ASleepingBodyIgnoresNewGravityUntilAllBodiesAreWoken()
+        {
+            FSBodyComponent ball = Box("ball", 0f, 0.5f, BodyType.Dynamic);
+            Ground();
+            orEEX_Set_Gravity gravity = Comp<orEEX_Set_Gravity>(Node("gravity", mLevel), g => g.m_Gravity = new UnityEngine.Vector2(0f, 9.8f));
+            orEEX_AwakeAllBodies wake = Comp<orEEX_AwakeAllBodies>(Node("wake", mLevel));
+
+            Host.Frame(60);
+            Assert.False(ball.PhysicsBody.Awake);
+            gravity.Execute();
+            Host.Frame(30);
+            Assert.Equal(0.5f, ball.transform.position.y, 2);
+            wake.Execute();
+            Host.Frame(30);
+            Assert.True(ball.transform.position.y > 1f);
+        }
+
+        [Fact]
+        public void BodyActiveExecutersSwitchTheObjectAndTheBodyOff()
+        {
+            FSBodyComponent a = Box("a", 0f, 5f, BodyType.Dynamic), b = Box("b", 3f, 5f, BodyType.Dynamic);
+            orEEX_PhysicsBody_Active offA = Comp<orEEX_PhysicsBody_Active>(Node("offA", mLevel), e => { e.m_Bodies = new[] { a }; e.m_IsGameObjActive = false; e.m_Enable = false; });
+            orEventExecuter_Activate_PhysicsBody offB = Comp<orEventExecuter_Activate_PhysicsBody>(Node("offB", mLevel), e => { e.m_Bodys = new[] { b }; e.m_IsGameObjActive = false; e.m_SetIsActive = false; });
+            Host.Frame();
+            offA.Execute(); offB.Execute();
+            FVector2 at = a.PhysicsBody.Position;
+            Host.Frame(30);
+            foreach (FSBodyComponent body in new[] { a, b })
+                Assert.False(body.gameObject.activeSelf || body.PhysicsBody.Enabled);
+            Assert.Equal(at.Y, a.PhysicsBody.Position.Y);
+            Assert.Empty(Errors());
+        }
+
+        [Fact]
+        public void SetBodyTypeMakesAStaticBodyFallFromRest()
+        {
+            FSBodyComponent box = Box("box", 0f, 3f, BodyType.Static);
+            orEventExecuter_PhysicsBody_Set_BodyType set = Comp<orEventExecuter_PhysicsBody_Set_BodyType>(Node("type", mLevel), e => e.m_Body = box);
+            Host.Frame(10);
+            Assert.Equal(3f, box.transform.position.y);
+            set.Execute();
+            Host.Frame(10);
+            Assert.Equal(BodyType.Dynamic, box.Type);
+            Assert.True(box.transform.position.y < 3f);
+        }
+
+        [Theory]
+        [InlineData(-1f, 1f)]
+        [InlineData(3f, 3f)]
+        public void SetMassWritesTheChosenMassOrTheMassAtStart(float dest, float expected)
+        {
+            FSBodyComponent box = Box("box", 0f, 3f, BodyType.Dynamic);
+            orEventExecuter_Set_PhysicsBody_Mass set = Comp<orEventExecuter_Set_PhysicsBody_Mass>(Node("mass", mLevel), e => { e.m_Body = box; e.m_MassDest = dest; });
+            Host.Frame();
+            box.PhysicsBody.Mass = 7f;
+            set.Execute();
+            Assert.Equal(expected, box.PhysicsBody.Mass);
+        }
+
+        [Fact]
+        public void SetPositionTakesConstantsOrVarsAxisByAxis()
+        {
+            NoGravity();
+            FSBodyComponent box = Box("box", 1f, 1f, BodyType.Dynamic);
+            orVar x = Var("x", orVar.Type.String, "2", mLevel), y = Var("y", orVar.Type.String, "abc", mLevel);
+            orEventExecuter_Set_PhysicsBody_Position byConst = Comp<orEventExecuter_Set_PhysicsBody_Position>(Node("const", mLevel), e => { e.m_Body = box; e.m_Position = new Vector3(4f, 5f, 0f); e.m_IsPos_Y = false; });
+            orEventExecuter_Set_PhysicsBody_Position byVar = Comp<orEventExecuter_Set_PhysicsBody_Position>(Node("var", mLevel), e => { e.m_Body = box; e.m_Mode = orEventExecuter_Set_PhysicsBody_Position.Mode.Var; e.m_PosVar = new[] { x, y }; });
+            Host.Frame();
+            byConst.Execute();
+            Assert.Equal((4f, 1f), (box.PhysicsBody.Position.X, box.PhysicsBody.Position.Y));
+            byVar.Execute();
+            Assert.Equal((2f, 0f), (box.PhysicsBody.Position.X, box.PhysicsBody.Position.Y));
+            Assert.Contains(Errors(), e => e.Contains("m_PosVar[1].value is not num: abc"));
+        }
+
+        [Fact]
+        public void SetTransformAndVelocityMoveAndTurnTheBody()
+        {
+            NoGravity();
+            FSBodyComponent box = Box("box", 0f, 0f, BodyType.Dynamic);
+            GameObject dest = Node("dest", mLevel);
+            dest.transform.localPosition = new Vector3(3f, 4f, 0f);
+            orEventExecuter_Set_PhysicsBody_Transform toDest = Comp<orEventExecuter_Set_PhysicsBody_Transform>(Node("toDest", mLevel), e => { e.m_Body = box; e.m_DestTransform = dest.transform; });
+            orEventExecuter_Set_PhysicsBody_Transform turn = Comp<orEventExecuter_Set_PhysicsBody_Transform>(Node("turn", mLevel), e => { e.m_Body = box; e.m_Mode = orEventExecuter_Set_PhysicsBody_Transform.Mode.ConstNum; e.m_Position_ = false; e.m_Rotation_ = true; e.m_Rotation = 1f; });
+            orEventExecuter_Set_PhysicsBody_Velocity speed = Comp<orEventExecuter_Set_PhysicsBody_Velocity>(Node("speed", mLevel), e => { e.m_Body = box; e.m_IsSetLinearVelocity = true; e.m_LinearVelocity = new UnityEngine.Vector2(1f, 0f); });
+            Host.Frame();
+            toDest.Execute(); turn.Execute(); speed.Execute();
+            Host.Frame(6);    // 5 steps of 0.02 s at 1 a second
+            Assert.Equal(3.1f, box.transform.position.x, 3);
+            Assert.Equal(4f, box.transform.position.y, 3);
+            Assert.Equal(1f, box.PhysicsBody.Rotation);
+        }
+
+        [Fact]
+        public void BodyAttributesTurnOffGravityOrMakeTheBodyASensor()
+        {
+            FSBodyComponent floats = Box("floats", -3f, 3f, BodyType.Dynamic), sinks = Box("sinks", 3f, 0.5f, BodyType.Dynamic);
+            Ground();
+            orEEX_Set_PhysicsBody_Attributes noGravity = Comp<orEEX_Set_PhysicsBody_Attributes>(Node("noGravity", mLevel), e => { e.m_Bodies = new[] { floats }; e.m_GravityScale_ = true; e.m_GravityScale = 0f; });
+            orEEX_Set_PhysicsBody_Attributes ghost = Comp<orEEX_Set_PhysicsBody_Attributes>(Node("ghost", mLevel), e => { e.m_Bodies = new[] { sinks }; e.m_V1 = true; e.m_V1_IsSensor = true; });
+            Host.Frame();
+            noGravity.Execute(); ghost.Execute();
+            Host.Frame(40);
+            Assert.Equal(3f, floats.transform.position.y, 2);
+            Assert.True(sinks.transform.position.y < -0.5f);
+        }
+
+        [Fact]
+        public void ResetInitPosPutsAFallenBodyBackWhereItStarted()
+        {
+            FSBodyComponent ball = Box("ball", 1f, 2f, BodyType.Dynamic);
+            Ground();
+            orEEX_Set_PhysicsBody_ResetInitPos reset = Comp<orEEX_Set_PhysicsBody_ResetInitPos>(Node("reset", mLevel), e => e.m_Bodies = new[] { ball });
+            Host.Frame(60);
+            Assert.Equal(0.5f, ball.transform.position.y, 2);
+            reset.Execute();
+            Assert.Equal(new Vector3(1f, 2f, 0f), ball.transform.position);
+            Assert.Equal(2f, ball.PhysicsBody.Position.Y);
+        }
+
+        [Fact]
+        public void SetAwakeFalseStopsAFallingBody()
+        {
+            FSBodyComponent ball = Box("ball", 0f, 5f, BodyType.Dynamic);
+            orEEX_Set_PhysicsBody_SetAwake sleep = Comp<orEEX_Set_PhysicsBody_SetAwake>(Node("sleep", mLevel), e => { e.m_Bodies = new[] { ball }; e.m_IsAwake = false; });
+            Host.Frame(10);
+            sleep.Execute();
+            float y = ball.PhysicsBody.Position.Y;
+            Host.Frame(30);
+            Assert.True(y < 5f);
+            Assert.Equal(y, ball.PhysicsBody.Position.Y);
+        }
     }
 }
