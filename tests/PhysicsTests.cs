@@ -264,5 +264,114 @@ namespace Origin.Tests
             Assert.True(y < 5f);
             Assert.Equal(y, ball.PhysicsBody.Position.Y);
         }
+            // ---- job 35: joints ----
+
+        static float Apart(FSBodyComponent a, FSBodyComponent b) { return FVector2.Distance(a.PhysicsBody.Position, b.PhysicsBody.Position); }
+
+        [Fact]
+        public void CreateDistanceJointHoldsASwingingBodyAtItsDistance()
+        {
+            FSBodyComponent pin = Box("pin", 0f, 0f, BodyType.Static), bob = Box("bob", 2f, 0f, BodyType.Dynamic);
+            orEEX_Create_DistanceJoint join = Comp<orEEX_Create_DistanceJoint>(Node("join", mLevel), e => { e.m_BodyA = pin; e.m_BodyB = bob; });
+            Host.Frame();
+            join.Execute();
+            Host.Frame(30);
+            Assert.True(bob.transform.position.y < -0.5f);
+            Assert.Equal(2f, Apart(pin, bob), 3);
+        }
+
+        [Fact]
+        public void DistanceJointEnableExecutersLetTheBodyGo()
+        {
+            FSBodyComponent pinA = Box("pinA", 0f, 0f, BodyType.Static), bobA = Box("bobA", 2f, 0f, BodyType.Dynamic);
+            FSBodyComponent pinB = Box("pinB", 10f, 0f, BodyType.Static), bobB = Box("bobB", 12f, 0f, BodyType.Dynamic);
+            FSDistanceJointComponent jointA = Comp<FSDistanceJointComponent>(Node("jointA", mLevel), j => { j.BodyA = pinA; j.BodyB = bobA; });
+            FSDistanceJointComponent jointB = Comp<FSDistanceJointComponent>(Node("jointB", mLevel), j => { j.BodyA = pinB; j.BodyB = bobB; });
+            orEEX_Joint_Distance_Enable offA = Comp<orEEX_Joint_Distance_Enable>(Node("offA", mLevel), e => { e.m_Joint = jointA; e.m_BodyA = pinA; e.m_BodyB = bobA; e.m_IsEnable = false; });
+            orEEX_Set_DistanceJoint_Enable offB = Comp<orEEX_Set_DistanceJoint_Enable>(Node("offB", mLevel), e => { e.m_Joints = new[] { jointB }; e.m_IsEnable = false; });
+            Host.Frame(10);
+            Assert.Equal(2f, Apart(pinA, bobA), 3);
+            offA.Execute(); offB.Execute();
+            Host.Frame(30);
+            Assert.True(Apart(pinA, bobA) > 2.5f && Apart(pinB, bobB) > 2.5f);
+            Assert.False(jointA.enabled || jointA.GetJoint().Enabled || jointB.GetJoint().Enabled);
+            Assert.True(jointB.enabled);
+            Assert.Empty(Errors());
+        }
+
+        [Fact]
+        public void RevoluteSettingDrivesTheMotorAndLimitsTheTurn()
+        {
+            FSBodyComponent axle = Box("axle", 0f, 0f, BodyType.Static, w: 0.2f, h: 0.2f), wheel = Box("wheel", 0f, 0f, BodyType.Dynamic);
+            FSRevoluteJointComponent hinge = Comp<FSRevoluteJointComponent>(Node("hinge", mLevel), j => { j.BodyA = axle; j.BodyB = wheel; });
+            orEEX_Joint_Revolute_Setting motor = Comp<orEEX_Joint_Revolute_Setting>(Node("motor", mLevel), e =>
+            {
+                e.m_Joint = hinge; e.m_BodyA = axle; e.m_BodyB = wheel;
+                e.m_MotorEnable_Set = e.m_MotorEnable = e.m_MaxMortorTorque_Set = e.m_MotorSpeed_Set = true; e.m_MaxMotorTorque = 100f; e.m_MotorSpeed = 2f;
+            });
+            orEEX_Joint_Revolute_Setting limit = Comp<orEEX_Joint_Revolute_Setting>(Node("limit", mLevel), e =>
+            {
+                e.m_Joint = hinge; e.m_BodyA = axle; e.m_BodyB = wheel;
+                e.m_LimitedEnable_Set = e.m_LimitedEnable = e.m_UpperLimit_Set = true; e.m_UpperLimit = 0.5f;
+            });
+            orEEX_Joint_Revolute_Setting wrong = Comp<orEEX_Joint_Revolute_Setting>(Node("wrong", mLevel), e => { e.m_Joint = hinge; e.m_BodyA = wheel; e.m_BodyB = axle; });
+            Host.Frame();
+            motor.Execute();
+            Host.Frame(6);
+            Assert.Equal(2f, wheel.PhysicsBody.AngularVelocity, 3);
+            Assert.Equal(0f, wheel.PhysicsBody.Position.Y, 3);
+            limit.Execute();
+            Host.Frame(60);
+            Assert.Equal(0.5f, wheel.PhysicsBody.Rotation, 3);
+            wrong.Execute();
+            Assert.Contains(Errors(), e => e.Contains("orEEX_Joint_Revolute_Setting.mJoint == null"));
+        }
+
+        // ---- job 36: ground check, velocity from motion, world clean-up ----
+
+        [Theory]
+        [InlineData(false, false, true)]
+        [InlineData(true, false, false)]
+        [InlineData(false, true, false)]
+        public void GroundCheckIsGroundedOnASolidFixtureOutsideTheNoJumpGroups(bool groundIsNoJump, bool groundIsSensor, bool grounded)
+        {
+            FSCollisionGroup noJump = Group(Category.Cat2);
+            FSBodyComponent ball = Box("ball", 0f, 2f, BodyType.Dynamic);
+            orGroundCheckSphere check = Comp<orGroundCheckSphere>(ball.gameObject, g => g.m_NoJumpCG = new[] { noJump });
+            Ground(groundIsNoJump ? noJump : null, groundIsSensor);
+            Host.Frame(60);
+            Assert.Equal(grounded, check.IsGrounded());
+            ball.PhysicsBody.ApplyLinearImpulse(new FVector2(0f, 10f));
+            Host.Frame(10);
+            Assert.False(check.IsGrounded());
+        }
+
+        [Fact]
+        public void TransformVelocityWorksOutTheVelocityFromTheMotion()
+        {
+            NoGravity();
+            FSBodyComponent ball = Box("ball", 0f, 0f, BodyType.Dynamic);
+            orTransform_Velocity velocity = Comp<orTransform_Velocity>(ball.gameObject);
+            ball.PhysicsBody.LinearVelocity = new FVector2(3f, -1f);
+            Host.Frame(10);
+            Assert.Equal(3f, velocity.GetVelocity().X, 3);
+            Assert.Equal(-1f, velocity.GetVelocity().Y, 3);
+        }
+
+        [Fact]
+        public void WorldDestroyerClearsTheWorldWhenItGoes()
+        {
+            GameObject destroyer = Node("destroyer", mLevel);
+            Comp<orPhysicsWorldDestoryer>(destroyer);
+            FSBodyComponent ball = Box("ball", 0f, 2f, BodyType.Dynamic);
+            Host.Frame();
+            Assert.Single(FSWorldComponent.PhysicsWorld.BodyList);
+            UnityEngine.Object.Destroy(destroyer);
+            Host.Frame();
+            float y = ball.PhysicsBody.Position.Y;
+            Host.Frame(10);
+            Assert.Empty(FSWorldComponent.PhysicsWorld.BodyList);
+            Assert.Equal(y, ball.PhysicsBody.Position.Y);
+        }
     }
 }
