@@ -70,11 +70,15 @@ namespace Origin.Tests
             FSBodyComponent wall = Box("wall", 10f, 0f, BodyType.Static, sensor: true, w: 3f, h: 3f);
             FSBodyComponent b = Box("b", 10f, 0f, BodyType.Dynamic);
             Comp<orContactSensor_ApplyForceToBody>(wall.gameObject, f => { f.m_Bodies = new[] { b }; f.m_Force = new UnityEngine.Vector2(100f, 0f); });
+            FSBodyComponent fan = Box("fan", 20f, 0f, BodyType.Static, sensor: true, w: 3f, h: 3f);
+            FSBodyComponent c = Box("c", 20f, 0f, BodyType.Dynamic, pushed);
+            Comp<orContactSensor_ApplyForce>(fan.gameObject, f => { f.m_BodyCGS = new[] { pushed }; f.m_Force = new UnityEngine.Vector2(-100f, 0f); });
 
             Host.Frame(12);   // 10 fixed steps: each pushes 100 x 0.02 for 0.02 s on a mass of 1
             Assert.Equal(0.4f - 0.04f, a.PhysicsBody.LinearVelocity.Y, 3);
             Assert.Equal(0.4f - 0.04f, b.PhysicsBody.LinearVelocity.X, 3);
             Assert.Equal(0f, a.PhysicsBody.LinearVelocity.X, 3);
+            Assert.True(c.PhysicsBody.LinearVelocity.X < -0.2f);   // pushed each frame, by the frame's time
         }
 
         [Fact]
