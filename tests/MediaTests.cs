@@ -333,6 +333,9 @@ namespace Origin.Tests
             mf.mesh.vertices = new Vector3[6];
             mf.mesh.triangles = new[] { 3, 4, 5 };                 // a bigger mesh before: Clear comes first, so no error
             Add<orTest_ModifyMesh>(quad);
+            GameObject aabb = Node("aabb");
+            Node("a", aabb).transform.position = new Vector3(-3f, 1f, 0f);
+            Add<TestAABB>(aabb);
             Host.Frame();
             Assert.StartsWith("eulerAngle: (10.0, 20.0, 30.0)   rot: (", Debug.Messages.Last().Value);
             Mesh m = mf.mesh;
