@@ -24,6 +24,7 @@ namespace UnityEngine
             foreach (GameObject go in sScene) { go.mInScene = false; go.mDestroyed = true; }
             sScene.Clear(); sDestroys.Clear();
             Time.Reset(); Debug.Clear(); Input.Reset(); Resources.Reset(); AudioListener.Reset();
+            ResetSave();
             sFixedTime = 0f;
         }
 

@@ -23,7 +23,7 @@ namespace UnityEngine
         public static void LogWarning(object message) { Add(LogType.Warning, message); }
         public static void LogError(object message) { Add(LogType.Error, message); }
         public static void LogException(Exception e) { Add(LogType.Exception, e); }
-        static void Add(LogType t, object m) { Messages.Add(new KeyValuePair<LogType, string>(t, m == null ? "Null" : m.ToString())); }
+        static void Add(LogType t, object m) { if (logger.logEnabled) Messages.Add(new KeyValuePair<LogType, string>(t, m == null ? "Null" : m.ToString())); }
         internal static void Clear() { Messages.Clear(); }
     }
 
