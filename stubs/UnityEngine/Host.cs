@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -52,6 +53,7 @@ namespace UnityEngine
                 Broadcast("LateUpdate");
                 for (int d = 0; d < sDestroys.Count; d++)
                     if (sDestroys[d].Value <= Time.time) { Object o = sDestroys[d].Key; sDestroys.RemoveAt(d--); DestroyNow(o); }
+                SceneManager.EndFrame();
                 Input.EndFrame();
             }
         }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's application, scene manager, screen, cursor and logger settings
 // (not the engine): the paths are settings pointing at folders of this machine, Quit and OpenURL
-// are recorded (nothing is quit or opened), and a loaded scene holds what the host's part builds.
+// are recorded (nothing is quit or opened), and a scene loaded at the end of the frame holds what
+// the host's part builds.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -74,8 +75,9 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() { return new Scene { name = sActive }; }
 
         /// <summary>
-        /// Makes the named scene the active one: the objects of the scene before it go at the end of
-        /// the frame (but those kept with DontDestroyOnLoad), and the host's builder for it runs.
+        /// Loads the named scene at the end of the frame, as the engine does: the objects of the
+        /// scene before it go (but those kept with DontDestroyOnLoad), it becomes the active scene,
+        /// and the host's builder for it runs.
         /// </summary>
         public static void LoadScene(string sceneName)
         {
@@ -84,13 +86,22 @@ namespace UnityEngine.SceneManagement
                 Debug.LogError("Cannot load scene: Invalid scene name (empty string)");
                 return;
             }
+            sPending = sceneName;
+        }
+
+        static string sPending;
+        internal static void EndFrame()
+        {
+            if (sPending == null) return;
+            string sceneName = sPending;
+            sPending = null;
             foreach (GameObject go in Host.Roots())
-                if (!go.mKeepOnLoad) Object.Destroy(go);
+                if (!go.mKeepOnLoad) Object.DestroyImmediate(go);
             sActive = sceneName;
             Action build;
             if (Builders.TryGetValue(sceneName, out build)) build();
         }
 
-        internal static void Reset() { sActive = string.Empty; Builders.Clear(); }
+        internal static void Reset() { sActive = string.Empty; sPending = null; Builders.Clear(); }
     }
 }
