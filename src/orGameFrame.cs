@@ -122,15 +122,17 @@ namespace Origin
         {
             #region critical:  auto create!
             // .....auto create file, avoid the file is empty~!
-            if (!base._CheckFileExists(orSaveLoad_GameData.FileType.Scene))
+            for (orSaveLoad_GameData.FileType type = orSaveLoad_GameData.FileType.UserConfig; type < orSaveLoad_GameData.FileType.Num; type++)
+            if (!base._CheckFileExists(type))
             {
-                // With no scene file yet, one is written first so that the load below has
-                // something to read. This reads mShareData_CurLevelName, which _Start assigns; if
-                // _Start failed early, it is still null here.
-                Debug.Log("Log: orGameFrame._LoadData(Scene) failed..... Create new Level_Name:"  + mShareData_CurLevelName.m_VarValue +", name:" + transform.name);
-                if (!Save(orSaveLoad_GameData.FileType.Scene))
+                // Each of the user's files not written yet (the scene's file on a new level, all of
+                // them for a new user) is written first so that the load below has something to
+                // read. This reads mShareData_CurLevelName, which _Start assigns; if _Start failed
+                // early, it is still null here.
+                Debug.Log("Log: orGameFrame._LoadData(" + type + ") failed..... Create new Level_Name:"  + mShareData_CurLevelName.m_VarValue +", name:" + transform.name);
+                if (!Save(type))
                 {
-                    Debug.LogError("Error: orGameFrame._LoadData().Save(scene) failed..... LevelName: " + mShareData_CurLevelName.m_VarValue + ", name:" + transform.name);
+                    Debug.LogError("Error: orGameFrame._LoadData().Save(" + type + ") failed..... LevelName: " + mShareData_CurLevelName.m_VarValue + ", name:" + transform.name);
                     return false;
                 }
             }
