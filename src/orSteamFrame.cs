@@ -70,6 +70,8 @@ namespace Origin
                     return;
                 }
 
+                // The save folder may not be there yet on the first run.
+                Directory.CreateDirectory(Path.GetDirectoryName(fullPathName));
                 xmlDoc.Save(fullPathName);
             }
 

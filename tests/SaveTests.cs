@@ -225,4 +225,80 @@ namespace Origin.Tests
             Assert.Empty(Debug.Messages);
         }
     }
+
+    public class SteamTests : FileSceneTest
+    {
+        const string Page = "Sys/(SysCall)BaseModule/(SysCall)MainUI(2D)/UIItems/SysMenu_Pos/SysMenu/Exit/Page/UISlicedSprite_MainPage(Hide)/(SysCall)Page_Achievement";
+        SteamStatsAndAchievements mSteam;
+        orSteamFrame mFrame;
+        orSerializeVar mLastID;
+        orVar mGot;
+        orEEX_Steam_UnlockArch mUnlock;
+        GameObject mPage, mPopup;
+
+        // The main menu: its frame, Steam, the steam frame with the achievement page (an icon per
+        // achievement, named after it) and an executer that unlocks ACH_03 and shows its sprite.
+        void MainMenu()
+        {
+            GameObject root = new GameObject("MainMenu");
+            Add<orMainMenuFrame>(Node("Frame", root));
+            mSteam = Add<SteamStatsAndAchievements>(Node("Steam", root));
+            GameObject vars = Node("Vars", root);
+            mLastID = SVar("LastUnlockedAchID", orSerializeVar.Tag.SteamData, orVar.Type.Int, "-1", vars);
+            mGot = Var("got_ach", orVar.Type.String, "false", vars);
+            mPage = root;
+            foreach (string n in Page.Split('/')) mPage = Node(n, mPage);
+            mPopup = Node("AchSprites", root);
+            for (int i = 0; i < (int)SteamStatsAndAchievements.Achievement.ACH_NUM; i++)
+            {
+                string name = ((SteamStatsAndAchievements.Achievement)i).ToString();
+                GameObject icon = Node(name, mPage);
+                Add<UISprite>(icon); Add<BoxCollider>(icon); Add<orButtonTrigger_OnHover>(icon); Add<UIPlayAnimation>(icon);
+                Add<UISprite>(Node(name, mPopup));
+            }
+            mFrame = Add<orSteamFrame>(Node("SteamFrame", root), f => { f.m_InputVar_LastUnlockedAchID = mLastID; f.m_OutVar_IsGotACH = mGot; });
+            GameObject popup = mPopup;
+            mUnlock = Add<orEEX_Steam_UnlockArch>(Node("unlock", root), e => { e.m_UnlockAchID = SteamStatsAndAchievements.Achievement.ACH_03; e.m_AchSpriteRoot = popup.transform; });
+        }
+
+        int[] Lit() { return Enumerable.Range(0, 25).Where(i => mPage.transform.GetChild(i).GetComponent<UISprite>().color.r == 1f).ToArray(); }
+
+        // Job 14
+        [Fact]
+        public void UnlockingAnAchievementUnlocksThoseBelowKeepsTheIdSyncsWithSteamAndLightsTheIcons()
+        {
+            SceneManager.Builders["MainMenu"] = MainMenu;
+            SceneManager.LoadScene("MainMenu");
+            Host.Frame(2);
+            Assert.Contains("<SteamData version=\"1.1\">", Saved("SteamData.xml"));
+            Assert.Empty(Lit());
+            Assert.False(mPage.transform.GetChild(0).GetComponent<orButtonTrigger_OnHover>().enabled);
+
+            mUnlock.Execute();
+            Assert.Equal(3, mSteam.GetLastUnlockedArchID());
+            Assert.True(mSteam.IsUnlocked(SteamStatsAndAchievements.Achievement.ACH_00));
+            Assert.Equal(new[] { 0, 1, 2, 3 }, Lit());
+            Assert.True(mPage.transform.GetChild(3).GetComponent<UIPlayAnimation>().enabled);
+            Assert.Equal("true", mGot.m_VarValue);
+            Assert.Contains("value=\"3\"", Saved("SteamData.xml"));
+            Assert.Equal(new[] { "ACH_03" }, Enumerable.Range(0, 25).Select(i => mPopup.transform.GetChild(i)).Where(t => t.gameObject.activeSelf).Select(t => t.name));
+
+            // Steam answers further (unlocked elsewhere): the local ID follows.
+            mSteam.Event_UnlockAchievement(SteamStatsAndAchievements.Achievement.ACH_06);
+            mFrame.Event_RefreshLastUnlockedAchIDFromSSAA();
+            Assert.Equal(7, Lit().Length);
+            Assert.Contains("value=\"6\"", Saved("SteamData.xml"));
+
+            // A new session: Steam knows nothing yet, the saved ID is read back and sent to it.
+            SceneManager.LoadScene("MainMenu");
+            Host.Frame(2);
+            Assert.Equal(-1, mSteam.GetLastUnlockedArchID());
+            Assert.Equal("6", mLastID.m_VarValue);
+            Assert.Equal(7, Lit().Length);
+            mFrame.Event_RefreshLastUnlockedAchIDFromSSAA();
+            Assert.Equal(6, mSteam.GetLastUnlockedArchID());
+            Assert.True(mSteam.IsUnlocked(SteamStatsAndAchievements.Achievement.ACH_04));
+            Assert.Empty(Errors());
+        }
+    }
 }
