@@ -47,7 +47,7 @@ namespace Origin.Tests
         // a player var, the sys menu with a node per level, and the menu's puzzle.
         orGameFrame mFrame;
         orSerializeVar mCurLevel, mLastLevel, mDoor, mCoins;
-        orVar mRestored, mPuzzleShown, mLastLevelID;
+        orVar mRestored, mPuzzleShown, mLastLevelID, mPlatform, mPurchased;
         orSysMenu mMenu;
         GameObject mRoot;
 
@@ -56,8 +56,9 @@ namespace Origin.Tests
             GameObject module = new GameObject("(SysCall)BaseModule");
             Var("var_InputDevice", orVar.Type.String, "", Node("Config", module));
             mRoot = new GameObject("Level");
-            mFrame = Add<orGameFrame>(Node("Frame", mRoot));
             GameObject vars = Node("Vars", mRoot);
+            orVar platform = mPlatform = Var("platform", orVar.Type.String, "", vars), purchased = mPurchased = Var("purchased", orVar.Type.String, "", vars);
+            mFrame = Add<orGameFrame>(Node("Frame", mRoot), f => { f.m_OutVar_PlatformType = platform; f.m_OutVar_IsPurchasedGame = purchased; });
             mCurLevel = SVar("svar_ShareData_CurLevelName", orSerializeVar.Tag.SceneShare, orVar.Type.String, "", vars);
             mLastLevel = SVar("svar_ShareData_LastReachedLevelName", orSerializeVar.Tag.SceneShare, orVar.Type.String, "", vars);
             orVar restored = mRestored = Var("restored", orVar.Type.Int, "0", vars);
@@ -102,6 +103,8 @@ namespace Origin.Tests
             Assert.Equal("Forest_2_Slope", orGlobalData.GetCurUserLastReachedLevelName());
             Assert.Equal("mouse", GameObject.Find("(SysCall)BaseModule/Config/var_InputDevice").GetComponent<orVar>().m_VarValue);
             Assert.False(Cursor.visible);
+            Assert.Equal("pc", mPlatform.m_VarValue);
+            Assert.Equal("false", mPurchased.m_VarValue);
 
             // A set marks the frame dirty: the next frame's Update saves.
             var open = Add<orEEX_SetSerializeVar>(Node("open", mRoot), e => { e.m_Var = mDoor; e.m_Value = "open"; });
