@@ -11,7 +11,11 @@ namespace Origin
 		
 		public override Transform PickupSceneObj(LayerMask mask)
 		{
-			// Always returns null, so touch input never picks anything.
+			// Returns a hit only on the frame the first touch begins, otherwise null.
+			if(Input.touchCount > 0 && Input.touches[0].phase == TouchPhase.Began)
+			{
+				return _PickupObj(Input.touches[0].position, mask);
+			}
 			return null;
 		}
 	}
