@@ -37,10 +37,6 @@ namespace Origin
 
         private void Start()
         {
-            if (m_PickupMasks.Length != (int)PickupMaskID.NUM)
-            {
-                Debug.LogError("Error: orSceneObjPicker.m_PickupMasks.Length != PickupMaskID.NUM, name: " + transform.parent.name + "/" + name);
-            }
             string device = orGlobalData.GetCurInputDevice();
             if (device == orGlobalData.mKeyWord_InputDevice_Mouse)
             {

@@ -17,8 +17,6 @@ namespace UnityEngine
     public partial struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
         public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
@@ -49,7 +47,7 @@ namespace UnityEngine
                 float t;
                 if (!Enter(c, ray, out t) || t > best) continue;
                 best = t;
-                hitInfo = new RaycastHit { collider = c, point = ray.GetPoint(t), distance = t };
+                hitInfo = new RaycastHit { collider = c };
             }
             return hitInfo.collider != null;
         }
@@ -102,7 +100,6 @@ namespace UnityEngine
         public float speed = 3.5f;
         public float stoppingDistance;
         public float baseOffset;
-        public bool isStopped;
         Vector3 mDestination;
         bool mHasPath;
 
@@ -114,14 +111,13 @@ namespace UnityEngine
         public Vector3 velocity { get; private set; }
         /// <summary>With no navigation mesh the path has no corners: the next one is the destination.</summary>
         public Vector3 steeringTarget { get { return destination; } }
-        public float remainingDistance { get { return mHasPath ? Vector3.Distance(Ground, mDestination) : 0f; } }
 
         Vector3 Ground { get { return transform.position - Vector3.up * baseOffset; } }
 
         void Update()
         {
             velocity = Vector3.zero;
-            if (!mHasPath || isStopped || Time.deltaTime <= 0f) return;
+            if (!mHasPath || Time.deltaTime <= 0f) return;
             Vector3 to = mDestination - Ground;
             float left = to.magnitude - stoppingDistance;
             if (left <= 1e-5f) return;
@@ -142,8 +138,6 @@ namespace UnityEngine
         public Vector3 center, size;
         public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
         public Vector3 extents { get { return size * 0.5f; } }
-        public Vector3 min { get { return center - extents; } }
-        public Vector3 max { get { return center + extents; } }
     }
 
     public partial class Mesh
