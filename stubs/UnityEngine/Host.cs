@@ -25,7 +25,7 @@ namespace UnityEngine
             foreach (GameObject go in sScene) { go.mInScene = false; go.mDestroyed = true; }
             sScene.Clear(); sDestroys.Clear();
             Time.Reset(); Debug.Clear(); Input.Reset(); Resources.Reset(); AudioListener.Reset();
-            FSWorldComponent.PhysicsWorld = null;
+            FSWorldComponent.PhysicsWorld = null; UICamera.hoveredObject = null;
             ResetSave();
             sFixedTime = 0f;
         }
