@@ -49,15 +49,9 @@ namespace Origin.Tests
         }
 
         /// <summary>A prefab kept under Resources: built inactive, registered, then switched on for its copies.</summary>
-        static GameObject Prefab(string name, Action<GameObject> build)
-        {
-            GameObject go = new GameObject(name);
-            go.SetActive(false);
-            build(go);
-            Resources.Register("Prefabs/UI_DragDropItems/" + name, go);
-            go.SetActive(true);
-            return go;
-        }
+        static GameObject Inactive(string name) { GameObject go = new GameObject(name); go.SetActive(false); return go; }
+        static GameObject Keep(GameObject go) { Resources.Register("Prefabs/UI_DragDropItems/" + go.name, go); go.SetActive(true); return go; }
+        static GameObject Prefab(string name, Action<GameObject> build) { GameObject go = Inactive(name); build(go); return Keep(go); }
 
         /// <summary>What NGUI's event system does for a drag of the item released over the object.</summary>
         static void Drag(Component item, GameObject over)
@@ -169,6 +163,183 @@ namespace Origin.Tests
             Drag(hook, box);
             Assert.Equal(box.transform, hook.transform.parent);
             Assert.Equal(new[] { "Error: orDragDropTrigger_hook.don't use me !, name: Level/trigger", "Error: orDragDropItem_hook.do not use me,shelf/hook" }, Errors());
+        }
+
+        /// <summary>The prefab of a lamp assembled from three parts (each also a prefab); got[i] runs when part i goes in.</summary>
+        static GameObject Lamp(out GameObject[] parts, Count[] got = null, orVar assembled = null)
+        {
+            GameObject lamp = Inactive("Lamp");
+            parts = new[] { "PartA", "PartB", "PartC" }.Select(n => Inactive(n)).ToArray();
+            foreach (GameObject p in parts)
+            {
+                Add<BoxCollider>(p);
+                var fx = Add<orEEX_SetVar>(Node("fx", p), e => { e.m_Var = assembled; e.m_Value = p.name; });
+                Add<orDragDropAssembleItem>(p, i => { i.m_AssembledPropRef = lamp; i.m_AssembledEEX = E(fx); });
+            }
+            orDragDropItem_2[] items = parts.Select(p => p.GetComponent<orDragDropItem_2>()).ToArray();
+            orVar init = Var("init", orVar.Type.String, "", lamp), state = Var("state", orVar.Type.String, "", lamp), result = Var("result", orVar.Type.String, "", lamp);
+            Add<BoxCollider>(lamp);
+            Add<orDragDropAssembleItem>(lamp);
+            Add<orDragDropAssembleContainer>(lamp, c => { c.m_PartsPrefab = items; c.m_Var_InitDataFromSerilizer = init; c.m_Var_RunTimeState = state; c.m_DropItemResult = result; c.m_PartAcceptedEEXs = got; });
+            foreach (GameObject p in parts) Keep(p);
+            return Keep(lamp);
+        }
+
+        /// <summary>A copy of the prefab in the slot, as a pickup leaves it.</summary>
+        static orDragDropItem_2 Spawn(GameObject prefab, orDragDropContainer_2 slot)
+        {
+            var item = UnityEngine.Object.Instantiate(prefab).GetComponent<orDragDropItem_2>();
+            item.M_PrefabObjName = prefab.name;
+            item.transform.parent = slot.reparentTarget;
+            item.transform.localPosition = Vector3.zero;
+            return item;
+        }
+
+        // Job 24
+        [Fact]
+        public void PartsDroppedOnEachOtherBuildThePropWhichIsCompleteOnceAllPartsAreInAndIsSaved()
+        {
+            Count[] got = { Counter(), Counter(), Counter() };
+            orVar assembled = Var("assembled", orVar.Type.String, "");
+            Lamp(out GameObject[] parts, got, assembled);
+            orDragDropContainer_2[] slots = { Slot("s0"), Slot("s1"), Slot("s2") };
+            orDragDropItem_2[] items = { Spawn(parts[0], slots[0]), Spawn(parts[1], slots[1]), Spawn(parts[2], slots[2]) };
+            Host.Frame();
+
+            Drag(items[1], slots[0].gameObject);
+            Host.Frame();
+            Assert.Equal(1, slots[0].reparentTarget.childCount);
+            var lamp = slots[0].reparentTarget.GetChild(0).GetComponent<orDragDropAssembleContainer>();
+            Assert.True(items[0] == null && items[1] == null);
+            Assert.Equal(new[] { "Lamp", ",PartB,PartA", "" }, new[] { State(slots[0]), Parts(slots[0]), State(slots[1]) });
+            Assert.Equal("PartA", lamp.m_DropItemResult.m_VarValue);
+            Assert.Equal("PartB", assembled.m_VarValue); // the dragged part's own executers
+            Assert.False(lamp.IsAssembleCompleted());
+
+            // The prop dropped on a part takes the part in, moves there and can be dragged again.
+            Drag(lamp, slots[2].gameObject);
+            Assert.Equal(slots[2].reparentTarget, lamp.transform.parent);
+            Assert.True(lamp.GetComponent<Collider>().enabled);
+            Assert.True(lamp.IsAssembleCompleted());
+            Assert.Equal(new[] { 1, 1, 1 }, got.Select(c => c.n));
+            Assert.Equal(new[] { "", "", ",PartB,PartA,PartC" }, slots.Select(Parts));
+            Host.Frame();
+            Assert.Equal(new[] { "", "", "Lamp" }, slots.Select(State));
+            Assert.Equal(1, slots[2].reparentTarget.childCount);
+            Assert.Empty(Errors());
+        }
+
+        // Jobs 15 and 24: a saved slot is filled again from its saved name, and the prop takes its saved parts
+        [Fact]
+        public void InstantiatePrefabRefillsASavedSlotByNameAndThePropRestoresItsParts()
+        {
+            Lamp(out _);
+            orDragDropContainer_2 slot = Slot("slot", null, c => c.GetComponent<orSerializeVar>().m_VarValue = "Lamp", ",PartA,PartC,PartB");
+            orVar x = Var("x", orVar.Type.Float, "2.5");
+            var refill = Add<orEEX_InstantiatePrefab>(Node("refill", Node("event")), e =>
+                { e.m_Mode = orEEX_InstantiatePrefab.Mode.Var; e.m_PrefabName = slot.GetComponent<orSerializeVar>(); e.m_ParentObj = slot.reparentTarget.gameObject; e.m_LocalPosVar_X = x; });
+            Host.Frame();
+
+            refill.Execute();
+            Transform lamp = slot.reparentTarget.GetChild(0);
+            Assert.Equal("Lamp", lamp.GetComponent<orDragDropItem_2>().M_PrefabObjName);
+            Near(new Vector3(2.5f, 0f, 0f), lamp.localPosition);
+            Host.Frame();
+            var c = lamp.GetComponent<orDragDropAssembleContainer>();
+            Assert.Equal(",PartA,PartC,PartB", c.m_Var_RunTimeState.m_VarValue);
+            Assert.Equal(",PartA,PartC,PartB", c.m_Var_InitDataFromSerilizer.m_VarValue);
+            Assert.True(c.IsAssembleCompleted());
+            Assert.Empty(Errors());
+        }
+
+        // Job 25
+        [Fact]
+        public void PickupFillsTheMainBagsFreeSlotsInTurn_AndInstantiateDragDropItemPutsOneInASlot()
+        {
+            GameObject bag = Node("PropSlot", Node("PropSlot_Pos", Node("UIItems", new GameObject("(SysCall)MainUI(2D)"))));
+            orDragDropContainer_2[] slots = { Slot("s0", bag), Slot("s1", bag) };
+            Add<orPropSlot>(bag, p => p.m_PropSlots = slots);
+            GameObject key = Prefab("Key", go => { Add<BoxCollider>(go); Add<orDragDropItem_2>(go); });
+            var pickup = Add<orEEX_PickupProp>(Node("pickup", Node("event")), e => e.m_PropPrefab = key);
+            orDragDropContainer_2 other = Slot("other");
+            var put = Add<orEEX_InstantiateDragDropItem>(Node("put", Node("event")), e => { e.m_Object = key; e.m_Parent = other.reparentTarget; });
+            Host.Frame();
+
+            pickup.Execute();
+            Assert.Equal(new[] { "Key", "" }, slots.Select(State));
+            pickup.Execute();
+            Assert.Equal(new[] { "Key", "Key" }, slots.Select(State));
+            Assert.Equal("Key", slots[1].reparentTarget.GetChild(0).GetComponent<orDragDropItem_2>().M_PrefabObjName);
+            pickup.Execute();
+            Assert.Single(Errors(), e => e.StartsWith("Error: orEEX_PickupProp.Execute(). No free prop slot"));
+
+            put.Execute();
+            Assert.Equal("Key(Clone)", other.reparentTarget.GetChild(0).name);
+            Near(Vector3.zero, other.reparentTarget.GetChild(0).localPosition);
+        }
+
+        // Job 25: the pickup effect
+        [Fact]
+        public void PickupEffectFliesAlongItsPathToTheFreeSlotThenShowsTheItem()
+        {
+            Transform[] slots = { Node("t0").transform, Node("t1").transform };
+            Node("taken", slots[0].gameObject);
+            Transform[] marks = { Node("m0").transform, Node("m1").transform };
+            marks[1].position = new Vector3(10f, 5f, 0f);
+            iTweenPath path = Add<iTweenPath>(Node("path"), p => p.nodes = new List<Vector3> { Vector3.zero, new Vector3(4f, 8f, 0f), Vector3.zero });
+            var data = Add<orPickupPropEffectData>(Node("data"), d => { d.m_2DUI_DragDropPropsSlot = slots; d.m_3DUI_PropSlotPosition = marks; d.m_MoveToSlotPath = path; });
+            GameObject key = Prefab("Key", go => Add<orDragDropItem_2>(go));
+            var effect = Add<orPickupPropEffectObj>(Node("effect"), e => { e.m_PickupPropEffectData = data; e.m_DragDropItemPrefab = key; e.m_ScaleTo = new Vector3(0.5f, 0.5f, 0.5f); });
+            Host.Frame();
+
+            Assert.True(effect.PlayEffect(new Vector3(-2f, 0f, 0f)));
+            GameObject item = slots[1].GetChild(0).gameObject;
+            Assert.False(item.activeSelf);
+            Host.Frame(30);
+            Near(new Vector3(4f, 8f, 0f), effect.transform.position);
+            Near(new Vector3(0.75f, 0.75f, 0.75f), effect.transform.localScale);
+            Host.Frame(31);
+            Assert.True(item.activeSelf);
+            Assert.True(effect == null);
+        }
+
+        // Job 26
+        [Fact]
+        public void Bag2DFollowsThePlayerOffersToOpenOnlyWhileHeIsStillAndOpensAndCloses()
+        {
+            Add<FSWorldComponent>(Node("world"));
+            GameObject player = Node("player");
+            player.transform.localPosition = new Vector3(3f, 4f, 0f);
+            Add<FSShapeComponent>(player);
+            FSBodyComponent body = Add<FSBodyComponent>(player);
+            GameObject expand = Node("expand"), close = Node("close");
+            Add<BoxCollider>(expand);
+            close.SetActive(false);
+            orBag2D bag = Add<orBag2D>(Node("bag"), b => { b.m_PlayerBody = body; b.m_ButtonExpand = expand.transform; });
+            Add<orBag2DEvent_Expand>(expand, e => { e.m_Bag = bag; e.m_ButtonClose = close; });
+            Add<orBag2DEvent_Close>(close, e => { e.m_Bag = bag; e.m_ButtonExpand = expand; });
+
+            Host.Frame(10);
+            Assert.True(player.transform.position.y < 4f);
+            Near(player.transform.position, bag.transform.position);
+            Assert.False(expand.GetComponent<BoxCollider>().enabled);
+            body.PhysicsBody.GravityScale = 0f;
+            body.PhysicsBody.LinearVelocity = FVector2.Zero;
+            Host.Frame();
+            Assert.True(expand.GetComponent<BoxCollider>().enabled);
+
+            // The button's click, then the end of its animation.
+            expand.SendMessage("OnClick");
+            Assert.Equal(orBag2D.State.EXPANDING, bag.GetState());
+            expand.GetComponent<orBag2DEvent_Expand>().AnimFinished();
+            Assert.Equal(orBag2D.State.EXPANED, bag.GetState());
+            Assert.True(close.activeSelf && !expand.activeSelf);
+            close.SendMessage("OnClick");
+            Assert.Equal(orBag2D.State.CLOSING, bag.GetState());
+            close.GetComponent<orBag2DEvent_Close>().AnimFinished();
+            Assert.Equal(orBag2D.State.CLOSED, bag.GetState());
+            Assert.True(expand.activeSelf && !close.activeSelf);
+            Assert.Empty(Errors());
         }
     }
 }
