@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -25,6 +26,7 @@ namespace UnityEngine
             sScene.Clear(); sDestroys.Clear();
             Time.Reset(); Debug.Clear(); Input.Reset(); Resources.Reset(); AudioListener.Reset();
             FSWorldComponent.PhysicsWorld = null;
+            ResetSave();
             sFixedTime = 0f;
         }
 
@@ -52,6 +54,7 @@ namespace UnityEngine
                 Broadcast("LateUpdate");
                 for (int d = 0; d < sDestroys.Count; d++)
                     if (sDestroys[d].Value <= Time.time) { Object o = sDestroys[d].Key; sDestroys.RemoveAt(d--); DestroyNow(o); }
+                SceneManager.EndFrame();
                 Input.EndFrame();
             }
         }
