@@ -22,6 +22,7 @@ namespace UnityEngine
         /// <summary>Empties the scene and sets time and the log back to their start.</summary>
         public static void Reset()
         {
+            foreach (GameObject go in sScene) foreach (Component c in go.mComponents) c.mDestroyed = true;
             foreach (GameObject go in sScene) { go.mInScene = false; go.mDestroyed = true; }
             sScene.Clear(); sDestroys.Clear();
             Time.Reset(); Debug.Clear(); Input.Reset(); Resources.Reset(); AudioListener.Reset();
