@@ -15,7 +15,12 @@ namespace Origin.Tests
         {
             InkSystem();
             Host.Frame(2);
-            Stroke(-3f, 2f, 3f, 2f);
+            Body ball = mInkSys.m_InkBall.GetComponent<FSBodyComponent>().PhysicsBody;
+            Vector2 tip = Vector2.zero;
+            Stroke(-3f, 2f, 3f, 2f, midway: () => tip = ball.Enabled ? new Vector2(ball.Position.X, ball.Position.Y) : tip);
+            Assert.InRange(tip.x, -2.9f, 0f);   // the tip followed the pointer, and is put away after
+            Assert.Equal(2f, tip.y, 3);
+            Assert.False(ball.Enabled);
 
             Ink ink = Assert.Single(LiveInks());
             Body body = ink.GetComponent<FSBodyComponent>().PhysicsBody;
