@@ -22,7 +22,11 @@ namespace UnityEngine
         /// <summary>Empties the scene and sets time and the log back to their start.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in sScene) { go.mInScene = false; go.mDestroyed = true; }
+            foreach (GameObject go in sScene)
+            {
+                go.mInScene = false; go.mDestroyed = true;
+                foreach (Component c in go.mComponents) c.mDestroyed = true;
+            }
             sScene.Clear(); sDestroys.Clear();
             Time.Reset(); Debug.Clear(); Input.Reset(); Resources.Reset(); AudioListener.Reset();
             FSWorldComponent.PhysicsWorld = null; UICamera.hoveredObject = null;
