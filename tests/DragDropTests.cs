@@ -11,13 +11,6 @@ namespace Origin.Tests
     /// <summary>The dragdrop part: drags are started and released as NGUI's event system would.</summary>
     public class DragDropTests : SceneTest
     {
-        /// <summary>Counts its runs (a level's executer stands here).</summary>
-        public class Count : orConditionEventExecuter
-        {
-            public int n;
-            protected override void _Awake() { }
-            public override void Execute() { n++; }
-        }
 
         // The saved vars need the game's frame in the scene.
         public DragDropTests() { Add<orBaseFrame>(Node("Frame")); }

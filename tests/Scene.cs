@@ -11,6 +11,14 @@ namespace Origin.Tests
     /// <summary>Each test starts on an empty scene and builds what it needs in code.</summary>
     public abstract class SceneTest : IDisposable
     {
+        /// <summary>Counts its runs (a level's executer stands here).</summary>
+        public class Count : orConditionEventExecuter
+        {
+            public int n;
+            protected override void _Awake() { }
+            public override void Execute() { n++; }
+        }
+
         protected SceneTest() { Host.Reset(); sLevel = null; }
         public void Dispose() { Host.Reset(); }
 

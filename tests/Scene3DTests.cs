@@ -10,13 +10,6 @@ namespace Origin.Tests
     {
         const int RoadLayer = 8, TriggerLayer = 9;
 
-        /// <summary>Counts its runs (a level's executer stands here).</summary>
-        public class Count : orConditionEventExecuter
-        {
-            public int n;
-            protected override void _Awake() { }
-            public override void Execute() { n++; }
-        }
 
         /// <summary>One road area as a level holds it: a touch box, its target point (with the player's facing), a trigger, a reached var and executer.</summary>
         class Area

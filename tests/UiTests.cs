@@ -8,13 +8,6 @@ namespace Origin.Tests
     /// <summary>The ui part: NGUI buttons, toggles, pointer triggers and NGUI tweens.</summary>
     public class UiTests : SceneTest
     {
-        /// <summary>Counts its runs (a level's executer stands here).</summary>
-        public class Count : orConditionEventExecuter
-        {
-            public int n;
-            protected override void _Awake() { }
-            public override void Execute() { n++; }
-        }
         public class PressTrigger : orButtonTrigger_OnPress { }
 
         static orConditionEventExecuter[] E(params orConditionEventExecuter[] e) { return e; }
