@@ -11,7 +11,6 @@ namespace Origin.Tests
     /// <summary>The dragdrop part: drags are started and released as NGUI's event system would.</summary>
     public class DragDropTests : SceneTest
     {
-
         // The saved vars need the game's frame in the scene.
         public DragDropTests() { Add<orBaseFrame>(Node("Frame")); }
 
