@@ -198,11 +198,6 @@ namespace Origin
             }
         }
 
-        public bool IsFreezing()
-        {
-            return mIsFreezing;
-        }
-
         public bool IsGrounded()
         {
             return m_GroundCheck == null || m_GroundCheck.IsGrounded();

@@ -54,7 +54,7 @@ namespace Origin.Tests
             mPlayer.SetAICmd("FreezeJump");
             Host.Frame(60);
             float top = PlayerPos.y;
-            Assert.True(top > ground + 3f && mPlayer.IsFreezing());
+            Assert.True(top > ground + 3f);
             Host.Frame(60);
             Assert.Equal(top, PlayerPos.y, 3);
             mPlayer.SetAICmd("CancelFreezeJump");
