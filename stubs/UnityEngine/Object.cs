@@ -15,7 +15,6 @@ namespace UnityEngine
         internal string mName = string.Empty;
 
         public virtual string name { get { return mName; } set { mName = value; } }
-        public int GetInstanceID() { return mID; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.mDestroyed; }
