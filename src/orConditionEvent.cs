@@ -42,13 +42,8 @@ namespace Origin
             // Snapshots the starting m_On values so that ResetToInit can restore them.
             for (int a = 0; a < mConditions.Length; a++) mConditionsDefaultValue[a] = mConditions[a].m_On;
 
-            // GetComponentsInChildren already includes this object, so executers on it land in
-            // both arrays and run twice per trigger.
-            orConditionEventExecuter[] executers1 = GetComponentsInChildren<orConditionEventExecuter>();
-            orConditionEventExecuter[] executers2 = GetComponents<orConditionEventExecuter>();
-            mExecuters = new orConditionEventExecuter[executers1.Length + executers2.Length];
-            executers1.CopyTo(mExecuters, 0);
-            executers2.CopyTo(mExecuters, executers1.Length);
+            // GetComponentsInChildren already includes this object's executers.
+            mExecuters = GetComponentsInChildren<orConditionEventExecuter>();
         }
         #endregion // init
 

@@ -103,8 +103,8 @@ namespace Origin
 			
 			if (m_IsCallVarEEX)
 			{
-				// With follow-up actions, only String and Int targets are written; any other type
-				// is silently skipped.
+				// With follow-up actions, only String, Int and Float targets are written; any other
+				// type is silently skipped.
 				if (var2.m_VarType == orVar.Type.String)
 				{
 					var2.SetValueWithEEX(m_Value);			
@@ -123,6 +123,14 @@ namespace Origin
 						Debug.LogError("Error: orEEX_SetVar.Execute(). can't  parse:" + m_Value + " to int , name: " + transform.parent.name + "/" + name);
 					}				
 				}				
+				else if (var2.m_VarType == orVar.Type.Float)
+				{
+					float fValue;
+					if (float.TryParse(m_Value, out fValue))
+						var2.SetValueWithEEX(fValue);
+					else
+						Debug.LogError("Error: orEEX_SetRefVar.Execute(). can't  parse:" + m_Value + " to float , name: " + transform.parent.name + "/" + name);
+				}
 			}
 			else
 			{

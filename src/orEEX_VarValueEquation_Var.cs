@@ -27,8 +27,7 @@ namespace Origin
         public orVarValue_Equation.Operator m_Oper = orVarValue_Equation.Operator.Equal;     //operator
         
         /// <summary>
-        /// B's value is parsed once in Start; later changes to m_Var_B do not affect int or float
-        /// comparisons. String comparisons read B live.
+        /// B's value, parsed again at each Execute for int and float comparisons.
         /// </summary>
         private float mValueF;
         private int mValueI;
@@ -92,8 +91,7 @@ namespace Origin
                         }
                         catch (Exception)
                         {
-                            // A failed parse of B only logs and still marks the component inited,
-                            // so the comparison then runs against 0.
+                            // A failed parse of B only logs and still marks the component inited.
                             Debug.LogError("Error: orEEX_VarValueCheck.m_Type is int, but m_Value is invalid: " + m_Var_B.m_VarValue + " , name: " + transform.parent.name + "/" + this.name);
                         }
                     }
@@ -138,6 +136,7 @@ namespace Origin
                 case orVar.Type.Int:
                     try
                     {
+                        this.mValueI = Int32.Parse(m_Var_B.m_VarValue);
                         _Execute(Int32.Parse(this.m_Var_A.m_VarValue));
                     }
                     catch (Exception)
@@ -148,6 +147,7 @@ namespace Origin
                 case orVar.Type.Float:
                     try
                     {
+                        this.mValueF = Single.Parse(m_Var_B.m_VarValue);
                         _Execute(Single.Parse(this.m_Var_A.m_VarValue));
                     }
                     catch (Exception)

@@ -61,9 +61,8 @@ namespace Origin
             {
                 Debug.LogError("Error: orEEX_Var_MathOper.m_LeftVar.m_VarValue is not num, name: " + transform.parent.name + "/" + this.name);
             }
-            // The check is on the left value, but Execute divides by the right one and uses 1 in
-            // place of a zero divisor.
-            if (m_Oper == Oper.DividedBy && leftValue == 0 )
+            // Execute uses 1 in place of a zero divisor.
+            if (m_Oper == Oper.DividedBy && m_RightOperValueType == OperVarType.FixedNum && m_RightValue == 0 )
             {
                 Debug.LogError("Error: orEEX_Var_MathOper.divided zero, name: " + transform.parent.name + "/" + this.name);
             }

@@ -1,12 +1,11 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Origin
 {
     /// <summary>
     /// A named value held as text with its type. SetValue only stores the value; SetValueWithEEX
-    /// also tells the equation listeners on this node (orCEVar_EquationEEX) the new value and runs
-    /// the executers that the var lists.
+    /// also tells the equation listeners on this node (orCEVar_EquationEEX) the new value in the
+    /// var's type.
     /// </summary>
     [AddComponentMenu("O/EEX/Var")]
     public class orVar : MonoBehaviour
@@ -23,16 +22,11 @@ namespace Origin
         public bool m_UseNodeNameForVarName = false;
         public Type m_VarType = Type.String;
         public string m_VarValue = string.Empty;
-        public orConditionEventExecuter[] m_EEXs;
-
-        private List<orConditionEventExecuter> mEEXs = new List<orConditionEventExecuter>();
 
         protected virtual void Awake()
         {
             if (m_UseNodeNameForVarName)
                 m_VarName = name;
-            if (m_EEXs != null && !orEEXBase.Util_InitEEXs(m_EEXs, mEEXs))
-                Debug.LogError("Error: orVar.InitEEXs() failed, name: " + transform.parent.name + "/" + name);
         }
 
         /// <summary>Called after every change of the value.</summary>
@@ -47,22 +41,26 @@ namespace Origin
         public void SetValueWithEEX(string value)
         {
             SetValue(value);
-            foreach (orCEVar_EquationEEX e in GetComponents<orCEVar_EquationEEX>()) e.Execute(value);
-            orEEXBase.Util_ExecuteEEX(mEEXs);
+            int i;
+            float f;
+            foreach (orCEVar_EquationEEX e in GetComponents<orCEVar_EquationEEX>())
+            {
+                if (m_VarType == Type.Int && int.TryParse(value, out i)) e.Execute(i);
+                else if (m_VarType == Type.Float && float.TryParse(value, out f)) e.Execute(f);
+                else e.Execute(value);
+            }
         }
 
         public void SetValueWithEEX(int value)
         {
             SetValue(value.ToString());
             foreach (orCEVar_EquationEEX e in GetComponents<orCEVar_EquationEEX>()) e.Execute(value);
-            orEEXBase.Util_ExecuteEEX(mEEXs);
         }
 
         public void SetValueWithEEX(float value)
         {
             SetValue(value.ToString());
             foreach (orCEVar_EquationEEX e in GetComponents<orCEVar_EquationEEX>()) e.Execute(value);
-            orEEXBase.Util_ExecuteEEX(mEEXs);
         }
 
         /// <summary>The text is read as the given type and passed on as that type.</summary>

@@ -27,6 +27,7 @@ namespace Origin.Tests
             orConditionEvent_Var a = Add<orConditionEvent_Var>(Node("a", ce));
             orConditionEvent_Var b = Add<orConditionEvent_Var>(Node("b", ce));
             Counter(ce);
+            SceneTest.Count own = Add<SceneTest.Count>(ce); // an executer on the event's own node
 
             a.SetBool(true);
             Host.Frame(2);
@@ -34,6 +35,7 @@ namespace Origin.Tests
             b.SetBool(true);
             Host.Frame(3);
             Assert.Equal(runs, Count);
+            Assert.Equal(runs, own.n);
             Assert.Equal(varsStayOn, a.m_On && b.m_On);
             Assert.Equal(type == orConditionEvent.Type.NoResetAfterTrigger, ev.IsExecuted());
 
@@ -49,25 +51,24 @@ namespace Origin.Tests
         [Fact]
         public void SetVarsFromConstantOtherVarAndNamedObjectRunTheVarsListeners()
         {
-            orConditionEventExecuter inc = Counter();
-            orVar target = Add<orVar>(Node("target"), v => v.m_EEXs = Eexs(inc));
+            orVar target = Var("target", orVar.Type.String, "");
             Add<orCEVar_EquationEEX_Equal>(target.gameObject, l => { l.m_Value = "open"; l.m_EEXs = Eexs(Counter()); });
             Host.Frame();
 
             orEEX_SetVar set = Add<orEEX_SetVar>(Node("set"), s => { s.m_Var = target; s.m_Value = "open"; s.m_IsCallVarEEX = true; });
             set.Execute();
             Assert.Equal("open", target.m_VarValue);
-            Assert.Equal(2, Count); // the var's own executer and its "== open" listener
+            Assert.Equal(1, Count); // its "== open" listener
 
             orVar other = Var("other", orVar.Type.String, "from other");
             Add<orEEX_SetVar>(Node("copy"), s => { s.m_Var = target; s.m_Type = orEEX_SetVar.RightOperValueType.SetValueByOtherVar; s.m_OtherVar = other; }).Execute();
             Assert.Equal("from other", target.m_VarValue);
-            Assert.Equal(2, Count); // a plain set runs nothing
+            Assert.Equal(1, Count); // a plain set runs nothing
 
-            orVar named = Var("NamedVar", orVar.Type.Int, "0");
+            orVar named = Var("NamedVar", orVar.Type.Float, "0");
             orVar nameOfObj = Var("nameOf", orVar.Type.String, "NamedVar");
-            Add<orEEX_SetRefVar>(Node("ref"), s => { s.m_Var_NameOfRefObj = nameOfObj; s.m_Value = "7"; s.m_IsCallVarEEX = true; }).Execute();
-            Assert.Equal("7", named.m_VarValue);
+            Add<orEEX_SetRefVar>(Node("ref"), s => { s.m_Var_NameOfRefObj = nameOfObj; s.m_Value = "1.5"; s.m_IsCallVarEEX = true; }).Execute();
+            Assert.Equal("1.5", named.m_VarValue);
 
             orConditionEvent_Var flag = Add<orConditionEvent_Var>(Node("flag"));
             Add<orEEX_SetCEVar>(Node("setce"), s => { s.m_Vars_SetTrue = new[] { flag }; }).Execute();
@@ -153,6 +154,10 @@ namespace Origin.Tests
 
             more.Execute();
             Assert.Equal(1, Count);
+            b.m_VarValue = "5"; // B is read at each comparison
+            more.Execute();
+            Assert.Equal(1, Count);
+            b.m_VarValue = "2";
             mixed.Execute(); // a type mismatch leaves the component uninitialised
             Assert.Equal(1, Count);
             Assert.Contains(Errors(), e => e.Contains("m_Var_A.type != m_Var_B.type"));
@@ -206,6 +211,12 @@ namespace Origin.Tests
             m.m_Oper = orEEX_Var_MathOper.Oper.DividedBy;
             m.Execute();
             Assert.Equal("5", result.m_VarValue);
+
+            // Only a fixed divisor of 0 is reported, not a left value of 0.
+            orVar zero = Var("zero", orVar.Type.Float, "0");
+            Add<orEEX_Var_MathOper>(Node("by4"), x => { x.m_Oper = orEEX_Var_MathOper.Oper.DividedBy; x.m_LeftVar = zero; x.m_RightValue = 4f; x.m_ResultVar = result; });
+            Add<orEEX_Var_MathOper>(Node("by0"), x => { x.m_Oper = orEEX_Var_MathOper.Oper.DividedBy; x.m_LeftVar = left; x.m_ResultVar = result; });
+            Assert.Equal(new[] { "Error: orEEX_Var_MathOper.divided zero, name: Level/by0" }, Errors());
         }
 
         [Fact]
@@ -274,7 +285,9 @@ namespace Origin.Tests
             orVar state = Var("state", orVar.Type.String, "");
             orConditionEventExecuter inc = Counter();
             GameObject relay = Node("relay");
-            Add<orEventDelegate_CallEEXs>(relay, r => { r.m_EEXs = Eexs(inc); r.m_Vars = new[] { state }; r.m_Vars_Value = new[] { "called" }; });
+            orVar lvl = Var("lvl", orVar.Type.Int, "0"); // its listener hears an int
+            Add<orVarValue_Equation>(lvl.gameObject, e => { e.m_Value = "5"; e.m_Oper = orVarValue_Equation.Operator.GreaterThanMyValue; e.m_EEXs = Eexs(inc); });
+            Add<orEventDelegate_CallEEXs>(relay, r => { r.m_EEXs = Eexs(inc); r.m_Vars = new[] { state, lvl }; r.m_Vars_Value = new[] { "called", "7" }; r.m_Vars_IsCallEEX = true; });
             GameObject anim = Node("anim");
             Add<orFingerAnim_EventEEXs>(anim, a =>
             {
@@ -286,9 +299,9 @@ namespace Origin.Tests
 
             relay.SendMessage("CallEvent"); // an NGUI event delegate names this method
             Assert.Equal("called", state.m_VarValue);
-            Assert.Equal(1, Count);
-            anim.SendMessage("AnimEvent_Walk"); // an animation event names this method
             Assert.Equal(2, Count);
+            anim.SendMessage("AnimEvent_Walk"); // an animation event names this method
+            Assert.Equal(3, Count);
             Assert.Empty(Errors());
         }
     }
