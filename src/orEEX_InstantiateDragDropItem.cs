@@ -22,6 +22,8 @@ namespace Origin
 				Debug.LogError( "Warring: orEEX_GameObj_Instantiate.Execute().Failed to Instantiate obj: " + m_Object + "  , name: " + transform.parent.name + "/" + name );
 				return;
 			}
+			if( inst_obj.GetComponent<orDragDropItem_2>() != null )
+				inst_obj.GetComponent<orDragDropItem_2>().M_PrefabObjName = m_Object.name;
 			
 			if( m_Parent != null )
 				inst_obj.transform.parent = m_Parent;

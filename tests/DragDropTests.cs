@@ -268,6 +268,8 @@ namespace Origin.Tests
             put.Execute();
             Assert.Equal("Key(Clone)", other.reparentTarget.GetChild(0).name);
             Near(Vector3.zero, other.reparentTarget.GetChild(0).localPosition);
+            other.UpdateToSerializeState();
+            Assert.Equal("Key", State(other));
         }
 
         // Job 25: the pickup effect
