@@ -105,10 +105,10 @@ namespace Origin
             {
                 return;
             }
-            // Arrived once the player stands within 0.1 units of the target point, on the ground plane.
+            // Arrived once the player stands within 0.1 units of where the agent stops, on the ground plane.
             Vector3 d = mTargetArea.GetTargetPoint().position - mPlayerMover.transform.position;
             d.y = 0;
-            if (d.magnitude <= 0.1f)
+            if (d.magnitude <= mPlayerMover.GetComponent<NavMeshAgent>().stoppingDistance + 0.1f)
             {
                 mTargetArea.PlayerIn(mPlayerMoveAnim, mTargetArea.GetFaceTo());
                 mReachedArea = mTargetArea;

@@ -131,6 +131,13 @@ namespace Origin.Tests
             Assert.Equal(1, b.eex.n);
             Assert.Equal(1, a.eex.n);
             Assert.Equal("AreaB", spawn.m_VarValue);
+
+            mover.GetComponent<NavMeshAgent>().stoppingDistance = 0.3f; // the agent stops 0.3 short of A
+            Tap(a.targetPoint.transform.position);
+            Host.Frame(60);
+            Assert.Equal(3.7f, mover.transform.position.x, 3);
+            Assert.True(a.trigger.IsActive());
+            Assert.Equal("AreaA", spawn.m_VarValue);
             Assert.Empty(Errors());
         }
 
