@@ -104,7 +104,7 @@ namespace Origin
             }
             return true;
         }
-        public bool Save()
+        public virtual bool Save()
         {
             if (mSaveLoadObj.Save() == false)
             {

@@ -84,6 +84,7 @@ namespace Origin
             if (orGlobalData.GetCurInputDevice() ==string.Empty)
             {
                 v_inputDevice.SetValueWithEEX(m_Debug_DefaultDevice);
+                orGlobalData.SetCurInputDevice(m_Debug_DefaultDevice);
                 Debug.LogError("Error: orGameFrame.orGlobalData.GetCurInputDevice() is empty, set it: " + m_Debug_DefaultDevice);
             }
             else

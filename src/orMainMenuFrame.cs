@@ -4,13 +4,20 @@ using System.Xml;
 namespace Origin
 {
     /// <summary>
-    /// Main-menu frame: loads and saves the system config (the SysConfig serialize vars), and reads
-    /// the config XMLs that ship with the game.
+    /// Main-menu frame: loads and saves the system config (the SysConfig serialize vars), hands the
+    /// settings and the chosen user and input device on to orGlobalData after loading and on every
+    /// save, and reads the config XMLs that ship with the game.
     /// </summary>
     [AddComponentMenu("O/FrameWork/MainMenu Frame")]
     public class orMainMenuFrame : orBaseFrame
     {
         public const string m_PathName_Config = "Config";
+
+        public orVar m_InputVar_MusicVolume;
+        public orVar m_InputVar_SoundVolume;
+        public orVar m_InputVar_EnableInputDevice;
+        public orVar m_InputVar_CurUserID;
+        public orVar m_InputVar_CurInputDevice;
 
         protected override void _Awake()
         {
@@ -32,7 +39,27 @@ namespace Origin
                     return false;
                 }
             }
-            return base._LoadData();
+            if (!base._LoadData())
+            {
+                return false;
+            }
+            _SetGlobalData();
+            return true;
+        }
+
+        public override bool Save()
+        {
+            _SetGlobalData();
+            return base.Save();
+        }
+
+        private void _SetGlobalData()
+        {
+            if (m_InputVar_MusicVolume != null) orGlobalData.SetMusicVolume(m_InputVar_MusicVolume.m_VarValue);
+            if (m_InputVar_SoundVolume != null) orGlobalData.SetSoundVolume(m_InputVar_SoundVolume.m_VarValue);
+            if (m_InputVar_EnableInputDevice != null) orGlobalData.SetEnableInputDevice(m_InputVar_EnableInputDevice.m_VarValue);
+            if (m_InputVar_CurUserID != null) orGlobalData.SetCurUserID(m_InputVar_CurUserID.m_VarValue);
+            if (m_InputVar_CurInputDevice != null) orGlobalData.SetCurInputDevice(m_InputVar_CurInputDevice.m_VarValue);
         }
 
         /// <summary>

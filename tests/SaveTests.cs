@@ -128,8 +128,9 @@ namespace Origin.Tests
         public void SysMenuShowsLevelsUpToTheFurthestReachedWhichNeverMovesBackAndShowsThePuzzle()
         {
             orGlobalData.SetCurUserID("u2");
-            orGlobalData.SetCurInputDevice("mouse");
+            orGlobalData.SetCurInputDevice(string.Empty); // a level started on its own
             Load("Forest_2_Slope");
+            Assert.Equal("finger", orGlobalData.GetCurInputDevice());
             Load("Tutorial_2_Pedal_Hint"); // an earlier level
             Assert.Equal("Tutorial_2_Pedal_Hint", orGlobalData.GetCurUserLevelName());
             Assert.Equal("Forest_2_Slope", orGlobalData.GetCurUserLastReachedLevelName());
@@ -144,17 +145,18 @@ namespace Origin.Tests
             Assert.Equal("shown", mPuzzleShown.m_VarValue);
             mMenu.HidePuzzleGame();
             Assert.Equal("hidden", mPuzzleShown.m_VarValue);
-            Assert.Empty(Errors());
+            Assert.Equal(new[] { "Error: orGameFrame.orGlobalData.GetCurInputDevice() is empty, set it: finger" }, Errors());
         }
 
         [Theory]
-        [InlineData("str", true, "Loading")]
-        [InlineData("str", false, "Snow_1_Seesaw")]
-        [InlineData("var", true, "Loading")]
-        [InlineData("var", false, "Snow_1_Seesaw")]
-        [InlineData("load", false, "Snow_1_Seesaw")]
-        public void SwitchLevelExecutersLoadTheLevelOrTheLoadingSceneBeforeIt(string kind, bool loading, string scene)
+        [InlineData("str", true)]
+        [InlineData("str", false)]
+        [InlineData("var", true)]
+        [InlineData("var", false)]
+        [InlineData("load", false)]
+        public void SwitchLevelExecutersLoadTheLevelOrTheLoadingSceneBeforeIt(string kind, bool loading)
         {
+            SceneManager.Builders["Loading"] = () => Add<orLoadingFrame>(new GameObject("LoadingFrame"));
             orGlobalData.SetNextLevelName("Tutorial_1");
             orVar level = Var("level", orVar.Type.String, "Snow_1_Seesaw");
             orConditionEventExecuter eex =
@@ -164,9 +166,11 @@ namespace Origin.Tests
             eex.Execute();
             Assert.Equal("", SceneManager.GetActiveScene().name); // at the end of the frame
             Host.Frame(1);
-            Assert.Equal(scene, SceneManager.GetActiveScene().name);
+            Assert.Equal(loading ? "Loading" : "Snow_1_Seesaw", SceneManager.GetActiveScene().name);
             Assert.Equal(loading ? "Snow_1_Seesaw" : "Tutorial_1", orGlobalData.GetNextLevelName());
             Assert.Null(GameObject.Find("level"));
+            Host.Frame(1); // the loading scene has started and loads the next level
+            Assert.Equal("Snow_1_Seesaw", SceneManager.GetActiveScene().name);
             Assert.Empty(Errors());
         }
 
@@ -188,15 +192,17 @@ namespace Origin.Tests
 
         // Job 11
         [Fact]
-        public void MainMenuFrameWritesTheSysConfigSavesItAndANewFrameReadsItBack()
+        public void MainMenuFrameWritesTheSysConfigSavesItAndHandsItOnToTheNextLevel()
         {
             orSerializeVar volume = null;
             orEEX_Save_MainMenuData save = null;
             SceneManager.Builders["MainMenu"] = () =>
             {
-                GameObject root = new GameObject("MainMenu");
-                Add<orMainMenuFrame>(Node("Frame", root));
-                volume = SVar("music_volume", orSerializeVar.Tag.SysConfig, orVar.Type.Float, "1", Node("Config", root));
+                GameObject root = new GameObject("MainMenu"), config = Node("Config", root);
+                orMainMenuFrame frame = Add<orMainMenuFrame>(Node("Frame", root));
+                frame.m_InputVar_MusicVolume = volume = SVar("music_volume", orSerializeVar.Tag.SysConfig, orVar.Type.Float, "1", config);
+                frame.m_InputVar_CurUserID = Var("user", orVar.Type.String, "u3", config);
+                frame.m_InputVar_CurInputDevice = Var("device", orVar.Type.String, "mouse", config);
                 save = Add<orEEX_Save_MainMenuData>(Node("save", root));
             };
             SceneManager.LoadScene("MainMenu");
@@ -205,10 +211,22 @@ namespace Origin.Tests
             volume.m_VarValue = "0.5";
             save.Execute();
             Assert.Contains("value=\"0.5\"", Saved("SysConfig.xml"));
+            Assert.Equal(0.5f, orGlobalData.GetMusicVolume());
 
+            orGlobalData.SetMusicVolume(1f);
             SceneManager.LoadScene("MainMenu");
             Host.Frame(2);
             Assert.Equal("0.5", volume.m_VarValue);
+            Assert.Equal(0.5f, orGlobalData.GetMusicVolume());
+
+            // The level after the menu: the chosen user's folder, device and music volume.
+            Load("Forest_2_Slope");
+            Assert.True(File.Exists(Path.Combine(SaveFolder.Save, "Save_u3", "Forest_2_Slope.xml")));
+            Assert.Equal("mouse", GameObject.Find("(SysCall)BaseModule/Config/var_InputDevice").GetComponent<orVar>().m_VarValue);
+            AudioSource music = Add<AudioSource>(Node("music", mRoot), a => a.clip = new AudioClip(1f));
+            Add<orEventExecuter_Audio>(Node("play", mRoot), e => { e.m_Obj = music; e.m_AudioType = orEventExecuter_Audio.AudioType.Music; e.m_Volume = 1f; }).Execute();
+            orGlobalData.SetMusicVolume(1f);
+            Assert.Equal(0.5f, music.volume);
             Assert.Empty(Errors());
         }
 
