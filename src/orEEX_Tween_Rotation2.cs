@@ -26,13 +26,7 @@ namespace Origin
 
         protected override void _Awake()
         {
-            // Without auto run, mOper keeps its default value, Start, because Start is the first
-            // enum member. The object therefore spins from the first frame even when m_IsAutoRun
-            // is off.
-            if (m_IsAutoRun)
-            {
-                mOper = Oper.Start;
-            }
+            mOper = m_IsAutoRun ? Oper.Start : Oper.Stop;
         }
         void Update()
         {

@@ -153,18 +153,22 @@ namespace Origin.Tests
         public void RotationTweensSpinInDegreesPerSecondUntilStopped()
         {
             GameObject tower = Node("tower"), wheel = Node("wheel");
-            orEEX_Tween_Rotation2 spin = Add<orEEX_Tween_Rotation2>(Node("spin", tower), e => { e.m_Axis = orEEX_Tween_Rotation2.Axis.Z; e.m_RollSpeed = 60f; });
+            orEEX_Tween_Rotation2 spin = Add<orEEX_Tween_Rotation2>(Node("spin", tower), e => { e.m_Axis = orEEX_Tween_Rotation2.Axis.Z; e.m_RollSpeed = 60f; e.m_IsAutoRun = true; });
+            orEEX_Tween_Rotation2 idle = Add<orEEX_Tween_Rotation2>(Node("idle", tower), e => e.m_RollSpeed = 60f);
             orEEX_Tween_Rotation_3 turn = Eex<orEEX_Tween_Rotation_3>(e => { e.m_Transform = wheel.transform; e.m_RollSpeed = 30f; });
 
-            Host.Frame(30);                                        // Rotation2 spins from the start; Rotation_3 waits
+            Host.Frame(30);                                        // Rotation2 spins from the start with auto-run; else it waits, as Rotation_3 does
             Assert.Equal(30f, spin.transform.localEulerAngles.z, 2);
+            Assert.Equal(0f, idle.transform.localEulerAngles.y, 2);
             Assert.Equal(0f, wheel.transform.localEulerAngles.y, 2);
             turn.Execute();
+            idle.Execute();
             spin.m_Oper = orEEX_Tween_Rotation2.Oper.Stop;
             spin.Execute();
             Host.Frame(60);
             Assert.Equal(30f, spin.transform.localEulerAngles.z, 2);
             Assert.Equal(30f, wheel.transform.localEulerAngles.y, 2);
+            Assert.Equal(60f, idle.transform.localEulerAngles.y, 2);
         }
 
         [Fact]
