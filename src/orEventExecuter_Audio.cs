@@ -85,10 +85,8 @@ namespace Origin
 
         private IEnumerator waitToDestroy(AudioSource aso)
         {
-            // The wait is measured from the start of the coroutine and does not include
-            // m_DelayTime. It also runs in scaled time, so with a delay or a slowed timeScale the
-            // clone may be cut off early.
-            yield return new WaitForSeconds(aso.clip.length);
+            // The wait runs in scaled time, so with a slowed timeScale the clone may be cut off early.
+            yield return new WaitForSeconds(m_DelayTime + aso.clip.length);
             Destroy(aso.gameObject);
         }
 

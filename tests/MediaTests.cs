@@ -240,7 +240,7 @@ namespace Origin.Tests
             AudioSource sfx = Add<AudioSource>(Node("sfx"), a => { a.clip = new AudioClip(1f); });
             orVar vol = Var("vol", orVar.Type.Float, "0.6");
             orEventExecuter_Audio play = Eex<orEventExecuter_Audio>(e => { e.m_Obj = music; e.m_AudioType = orEventExecuter_Audio.AudioType.Music; });
-            orEventExecuter_Audio clone = Eex<orEventExecuter_Audio>(e => { e.m_Obj = sfx; e.m_OperType = orEventExecuter_Audio.OperType.PLAY_CLONE; e.m_Volume = 1f; });
+            orEventExecuter_Audio clone = Eex<orEventExecuter_Audio>(e => { e.m_Obj = sfx; e.m_OperType = orEventExecuter_Audio.OperType.PLAY_CLONE; e.m_Volume = 1f; e.m_DelayTime = 0.3f; });
 
             play.Execute();
             clone.Execute();
@@ -255,14 +255,17 @@ namespace Origin.Tests
             play.m_OperType = orEventExecuter_Audio.OperType.PAUSE; play.Execute();
             Assert.False(music.isPlaying);
             Assert.Equal(0.5f, music.time, 3);
-            Host.Frame(35);                                       // 1.08 s: the clone's clip is over and it is gone
-            Assert.Null(GameObject.Find("sfx(Clone)"));
+            Host.Frame(35);                                       // 1.08 s: the clone, 0.3 s late, still plays
+            Assert.Same(copy, GameObject.Find("sfx(Clone)").GetComponent<AudioSource>());
+            Assert.True(copy.isPlaying);
             play.m_OperType = orEventExecuter_Audio.OperType.VOLUME; play.m_VolumeMode = orEventExecuter_Audio.VolumeMode.Var; play.m_VolumeVar = vol; play.Execute();
             Assert.Equal(0.3f, music.volume, 4);
             play.m_OperType = orEventExecuter_Audio.OperType.PLAY; play.Execute();
             Assert.Equal(0.5f, music.time, 3);                    // goes on from the pause
             play.m_OperType = orEventExecuter_Audio.OperType.STOP; play.Execute();
             Assert.False(music.isPlaying);
+            Host.Frame(15);                                       // 1.33 s: the clone's clip is over and it is gone
+            Assert.Null(GameObject.Find("sfx(Clone)"));
             Assert.Empty(Errors());
         }
 
