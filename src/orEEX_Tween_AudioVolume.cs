@@ -108,19 +108,7 @@ namespace Origin
             // false moves the state to Finished, and the follow-up actions run only once.
             if (mVolume_Tween.Update())
             {
-                float vol = 1f;
-                if (this.m_Type == orEventExecuter_Audio.AudioType.SFX)
-                {
-                    vol = orGlobalData.GetSoundVolume();
-                }
-                else
-                {
-                    vol = orGlobalData.GetMusicVolume();
-                }
-                
-                // The global volume is applied again on every frame, so the volume can change even
-                // on the first frame of a run.
-                m_Obj.volume = mVolume_Tween.GetValue() * vol;
+                m_Obj.volume = mVolume_Tween.GetValue();
             }
             else
             {
@@ -167,11 +155,12 @@ namespace Origin
             }
 
             // A begin value of exactly -1 means the fade starts from the source's current volume.
-            // Example: begin -1, volume 0.5, sound volume 0.8 gives a start of 0.4.
-            float beginV = (m_BeginV == -1f) ? m_Obj.volume : m_BeginV;
-            beginV *= (this.m_Type == orEventExecuter_Audio.AudioType.SFX ) ? orGlobalData.GetSoundVolume() :orGlobalData.GetMusicVolume();
+            // Otherwise the begin and end values are scaled by the global volume. Example: begin 1,
+            // sound volume 0.8 gives a start of 0.8.
+            float vol = (this.m_Type == orEventExecuter_Audio.AudioType.SFX ) ? orGlobalData.GetSoundVolume() :orGlobalData.GetMusicVolume();
+            float beginV = (m_BeginV == -1f) ? m_Obj.volume : m_BeginV * vol;
 
-            mVolume_Tween.Init(this.gameObject, beginV, this.m_EndV, this.m_Duration);
+            mVolume_Tween.Init(this.gameObject, beginV, this.m_EndV * vol, this.m_Duration);
 
             if (mVolume_Tween != null)
             {

@@ -78,15 +78,10 @@ namespace Origin
                     }
                 }
             }
-            // Any negative start value is replaced with the current volume, and that value is
-            // stored back into the field. Later calls therefore start from the volume captured the
-            // first time.
-            if (m_BeginV < 0)
-            {
-                m_BeginV = AudioListener.volume;
-            }
+            // Any negative start value means the current volume, read anew on every call.
+            float beginV = (m_BeginV < 0) ? AudioListener.volume : m_BeginV;
             //*********
-            mVolume_Tween.Init(gameObject, m_BeginV, m_EndV, m_Duration, null);
+            mVolume_Tween.Init(gameObject, beginV, m_EndV, m_Duration, null);
             // The tween always ignores time scale, so it still fades while the game is paused with
             // timeScale 0.
             mVolume_Tween.StartTween(true);

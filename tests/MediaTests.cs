@@ -285,10 +285,12 @@ namespace Origin.Tests
         public void VolumeTweensFadeTheSourceAndTheListener()
         {
             orGlobalData.SetMusicVolume(0.5f);
-            AudioSource music = Add<AudioSource>(Node("music"));
+            orGlobalData.SetSoundVolume(0.6f);
+            AudioSource music = Add<AudioSource>(Node("music")), sfx = Add<AudioSource>(Node("sfx"), a => a.volume = 0.6f);
             orEEX_SetVar done = Done(out orVar flag);
             orEEX_Tween_AudioVolume fade = Eex<orEEX_Tween_AudioVolume>(e => { e.m_Obj = music; e.m_Type = orEventExecuter_Audio.AudioType.Music; e.m_FinishEEXs = new orConditionEventExecuter[] { done }; });
-            orEEX_Tween_ListenerVolume down = Eex<orEEX_Tween_ListenerVolume>(e => { e.m_BeginV = 1f; e.m_EndV = 0f; });
+            orEEX_Tween_AudioVolume sfxFade = Eex<orEEX_Tween_AudioVolume>(e => { e.m_Obj = sfx; e.m_BeginV = -1f; e.m_EndV = 0f; });
+            orEEX_Tween_ListenerVolume down = Eex<orEEX_Tween_ListenerVolume>(e => { e.m_BeginV = -1f; e.m_EndV = 0f; });
             orEEX_Tween_ListenerVolume menu = Eex<orEEX_Tween_ListenerVolume>(e => { e.m_BeginV = 0.2f; e.m_EndV = 0.6f; e.m_IsSysMenuCall = true; });
             Host.Frame();
 
@@ -301,16 +303,22 @@ namespace Origin.Tests
             Time.timeScale = 1f;
             menu.Execute();                                       // the system menu's fade stops the others and holds the lock
             down.Execute();
+            sfxFade.Execute();                                    // from the source's own 0.6, not scaled again
             Host.Frame(30);
+            Assert.Equal(0.3f, sfx.volume, 3);
             Assert.Equal(0.25f, music.volume, 3);
             Assert.Equal(0.4f, AudioListener.volume, 3);
             Host.Frame(40);
             Assert.Equal(0.5f, music.volume, 3);
+            fade.m_BeginV = 1f; fade.m_EndV = 0f;
+            fade.Execute();                                       // from 1 x the music volume 0.5
+            Host.Frame();
+            Assert.Equal(0.492f, music.volume, 3);
             Assert.Equal("done", flag.m_VarValue);
             Assert.Equal(0.6f, AudioListener.volume, 3);
-            down.Execute();                                       // the lock is released once the menu's fade is over
+            down.Execute();                                       // the lock is released once the menu's fade is over; begin -1: from 0.6 now
             Host.Frame(30);
-            Assert.Equal(0.5f, AudioListener.volume, 3);
+            Assert.Equal(0.3f, AudioListener.volume, 3);
         }
 
         [Fact]
