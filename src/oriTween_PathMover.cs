@@ -98,9 +98,10 @@ namespace Origin
                 if ((mMoveDir == 1f && mPercentage >= 1f) || (mMoveDir == -1f && mPercentage <= 0f))
                 {
                     mState = State.Finished;
-                    // Clamps the overshoot to the end reached, and skips positioning for this
-                    // final frame.
+                    // Clamps the overshoot to the end reached and puts the object there, keeping the
+                    // last heading.
                     mPercentage = mPercentage >= 1f ? 1f : 0f;
+                    iTween.PutOnPath(gameObject, mPathNodes, mPercentage);
                     return;
                 }
 

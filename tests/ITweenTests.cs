@@ -41,10 +41,16 @@ namespace Origin.Tests
             Host.Frame(20);
             Assert.Equal(State.Finished, mover.GetState());
 
-            // Backward, up still points along the path's own direction.
+            // Backward, up still points along the path's own direction; each end reached is put on the path.
+            mover.m_SPeed = 2f;
             mover.StartMove(false);
             Host.Frame(10);
             Assert.True(mover.transform.up.y > 0.9f && mover.transform.position.y < 9.9f);
+            Host.Frame(20);
+            Assert.Equal(Vector3.zero, mover.transform.position);
+            mover.StartMove();
+            Host.Frame(30);
+            Assert.Equal(new Vector3(10, 10, 0), mover.transform.position);
         }
 
         [Fact]
