@@ -153,18 +153,22 @@ namespace Origin.Tests
         public void RotationTweensSpinInDegreesPerSecondUntilStopped()
         {
             GameObject tower = Node("tower"), wheel = Node("wheel");
-            orEEX_Tween_Rotation2 spin = Add<orEEX_Tween_Rotation2>(Node("spin", tower), e => { e.m_Axis = orEEX_Tween_Rotation2.Axis.Z; e.m_RollSpeed = 60f; });
+            orEEX_Tween_Rotation2 spin = Add<orEEX_Tween_Rotation2>(Node("spin", tower), e => { e.m_Axis = orEEX_Tween_Rotation2.Axis.Z; e.m_RollSpeed = 60f; e.m_IsAutoRun = true; });
+            orEEX_Tween_Rotation2 idle = Add<orEEX_Tween_Rotation2>(Node("idle", tower), e => e.m_RollSpeed = 60f);
             orEEX_Tween_Rotation_3 turn = Eex<orEEX_Tween_Rotation_3>(e => { e.m_Transform = wheel.transform; e.m_RollSpeed = 30f; });
 
-            Host.Frame(30);                                        // Rotation2 spins from the start; Rotation_3 waits
+            Host.Frame(30);                                        // Rotation2 spins from the start with auto-run; else it waits, as Rotation_3 does
             Assert.Equal(30f, spin.transform.localEulerAngles.z, 2);
+            Assert.Equal(0f, idle.transform.localEulerAngles.y, 2);
             Assert.Equal(0f, wheel.transform.localEulerAngles.y, 2);
             turn.Execute();
+            idle.Execute();
             spin.m_Oper = orEEX_Tween_Rotation2.Oper.Stop;
             spin.Execute();
             Host.Frame(60);
             Assert.Equal(30f, spin.transform.localEulerAngles.z, 2);
             Assert.Equal(30f, wheel.transform.localEulerAngles.y, 2);
+            Assert.Equal(60f, idle.transform.localEulerAngles.y, 2);
         }
 
         [Fact]
@@ -236,7 +240,7 @@ namespace Origin.Tests
             AudioSource sfx = Add<AudioSource>(Node("sfx"), a => { a.clip = new AudioClip(1f); });
             orVar vol = Var("vol", orVar.Type.Float, "0.6");
             orEventExecuter_Audio play = Eex<orEventExecuter_Audio>(e => { e.m_Obj = music; e.m_AudioType = orEventExecuter_Audio.AudioType.Music; });
-            orEventExecuter_Audio clone = Eex<orEventExecuter_Audio>(e => { e.m_Obj = sfx; e.m_OperType = orEventExecuter_Audio.OperType.PLAY_CLONE; e.m_Volume = 1f; });
+            orEventExecuter_Audio clone = Eex<orEventExecuter_Audio>(e => { e.m_Obj = sfx; e.m_OperType = orEventExecuter_Audio.OperType.PLAY_CLONE; e.m_Volume = 1f; e.m_DelayTime = 0.3f; });
 
             play.Execute();
             clone.Execute();
@@ -251,14 +255,17 @@ namespace Origin.Tests
             play.m_OperType = orEventExecuter_Audio.OperType.PAUSE; play.Execute();
             Assert.False(music.isPlaying);
             Assert.Equal(0.5f, music.time, 3);
-            Host.Frame(35);                                       // 1.08 s: the clone's clip is over and it is gone
-            Assert.Null(GameObject.Find("sfx(Clone)"));
+            Host.Frame(35);                                       // 1.08 s: the clone, 0.3 s late, still plays
+            Assert.Same(copy, GameObject.Find("sfx(Clone)").GetComponent<AudioSource>());
+            Assert.True(copy.isPlaying);
             play.m_OperType = orEventExecuter_Audio.OperType.VOLUME; play.m_VolumeMode = orEventExecuter_Audio.VolumeMode.Var; play.m_VolumeVar = vol; play.Execute();
             Assert.Equal(0.3f, music.volume, 4);
             play.m_OperType = orEventExecuter_Audio.OperType.PLAY; play.Execute();
             Assert.Equal(0.5f, music.time, 3);                    // goes on from the pause
             play.m_OperType = orEventExecuter_Audio.OperType.STOP; play.Execute();
             Assert.False(music.isPlaying);
+            Host.Frame(15);                                       // 1.33 s: the clone's clip is over and it is gone
+            Assert.Null(GameObject.Find("sfx(Clone)"));
             Assert.Empty(Errors());
         }
 
@@ -278,10 +285,12 @@ namespace Origin.Tests
         public void VolumeTweensFadeTheSourceAndTheListener()
         {
             orGlobalData.SetMusicVolume(0.5f);
-            AudioSource music = Add<AudioSource>(Node("music"));
+            orGlobalData.SetSoundVolume(0.6f);
+            AudioSource music = Add<AudioSource>(Node("music")), sfx = Add<AudioSource>(Node("sfx"), a => a.volume = 0.6f);
             orEEX_SetVar done = Done(out orVar flag);
             orEEX_Tween_AudioVolume fade = Eex<orEEX_Tween_AudioVolume>(e => { e.m_Obj = music; e.m_Type = orEventExecuter_Audio.AudioType.Music; e.m_FinishEEXs = new orConditionEventExecuter[] { done }; });
-            orEEX_Tween_ListenerVolume down = Eex<orEEX_Tween_ListenerVolume>(e => { e.m_BeginV = 1f; e.m_EndV = 0f; });
+            orEEX_Tween_AudioVolume sfxFade = Eex<orEEX_Tween_AudioVolume>(e => { e.m_Obj = sfx; e.m_BeginV = -1f; e.m_EndV = 0f; });
+            orEEX_Tween_ListenerVolume down = Eex<orEEX_Tween_ListenerVolume>(e => { e.m_BeginV = -1f; e.m_EndV = 0f; });
             orEEX_Tween_ListenerVolume menu = Eex<orEEX_Tween_ListenerVolume>(e => { e.m_BeginV = 0.2f; e.m_EndV = 0.6f; e.m_IsSysMenuCall = true; });
             Host.Frame();
 
@@ -294,16 +303,22 @@ namespace Origin.Tests
             Time.timeScale = 1f;
             menu.Execute();                                       // the system menu's fade stops the others and holds the lock
             down.Execute();
+            sfxFade.Execute();                                    // from the source's own 0.6, not scaled again
             Host.Frame(30);
+            Assert.Equal(0.3f, sfx.volume, 3);
             Assert.Equal(0.25f, music.volume, 3);
             Assert.Equal(0.4f, AudioListener.volume, 3);
             Host.Frame(40);
             Assert.Equal(0.5f, music.volume, 3);
+            fade.m_BeginV = 1f; fade.m_EndV = 0f;
+            fade.Execute();                                       // from 1 x the music volume 0.5
+            Host.Frame();
+            Assert.Equal(0.492f, music.volume, 3);
             Assert.Equal("done", flag.m_VarValue);
             Assert.Equal(0.6f, AudioListener.volume, 3);
-            down.Execute();                                       // the lock is released once the menu's fade is over
+            down.Execute();                                       // the lock is released once the menu's fade is over; begin -1: from 0.6 now
             Host.Frame(30);
-            Assert.Equal(0.5f, AudioListener.volume, 3);
+            Assert.Equal(0.3f, AudioListener.volume, 3);
         }
 
         [Fact]
