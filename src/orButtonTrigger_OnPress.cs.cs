@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Origin
 {
-	public abstract class orButtonTrigger_OnPress : orButtonTrigger
+	public class orButtonTrigger_OnPress : orButtonTrigger
 	{
 		/// <summary>
 		/// 绑定的变量

@@ -8,8 +8,6 @@ namespace Origin.Tests
     /// <summary>The ui part: NGUI buttons, toggles, pointer triggers and NGUI tweens.</summary>
     public class UiTests : SceneTest
     {
-        public class PressTrigger : orButtonTrigger_OnPress { }
-
         static orConditionEventExecuter[] E(params orConditionEventExecuter[] e) { return e; }
         static orConditionEvent_Var[] V(params orConditionEvent_Var[] v) { return v; }
         static orConditionEvent_Var Flag(GameObject root, string name, bool on = false) { return Add<orConditionEvent_Var>(Node(name, root), v => v.m_On = on); }
@@ -176,7 +174,7 @@ namespace Origin.Tests
             orVar time = Var("time", orVar.Type.Float, "0", root);
             GameObject go = Node("trigger", root);
             Add<SphereCollider>(go);
-            Add<PressTrigger>(go, t => { t.m_IsActive = true; t.m_PressTimeCountVar = time; t.m_ReleasedEEX = E(released); });
+            Add<orButtonTrigger_OnPress>(go, t => { t.m_IsActive = true; t.m_PressTimeCountVar = time; t.m_ReleasedEEX = E(released); });
             Host.Frame();
 
             go.SendMessage("OnPress", true);
