@@ -30,8 +30,7 @@ namespace Origin
 		{
 			if( mIsInited == false ) return;
 
-			// m_NormalColor_ is not checked, so the colour is always written.
-			m_Button.defaultColor = m_NormalColor;
+			if( m_NormalColor_ ) m_Button.defaultColor = m_NormalColor;
 		}
 	}
 

@@ -60,6 +60,9 @@ namespace Origin.Tests
             Host.Frame();
 
             colour.Execute();
+            Assert.NotEqual(red, button.defaultColor); // m_NormalColor_ is off
+            colour.m_NormalColor_ = true;
+            colour.Execute();
             input.Execute();
             Assert.Equal(red, button.defaultColor);
             Assert.Equal(red, go.GetComponent<UISprite>().color);
