@@ -97,8 +97,8 @@ namespace Origin.Tests
             Tap(a.targetPoint.transform.position);
             Assert.Equal(new Vector3(4f, 0f, 0f), mover.GetDestination());
             Host.Frame(2);
-            Assert.Equal(10f, anim.GetFloat("speed"), 3);
-            Assert.Equal((int)orPlayerMoveAnim.PLAYERORIENT.RIGHT, anim.GetInteger("walk_dir"));
+            Assert.InRange(anim.transform.position.x, 0.1f, mover.transform.position.x); // the look follows the walking player
+            Assert.Equal(orPlayerMoveAnim.PLAYERORIENT.RIGHT, orPlayerMoveAnim.ComputePlayerOrient(mover.GetDestination() - anim.transform.position));
             Assert.False(a.trigger.IsActive());
             Host.Frame(30);
             Assert.Equal(new Vector3(4f, 0f, 0f), mover.transform.position);

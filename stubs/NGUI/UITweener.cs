@@ -34,7 +34,6 @@ public abstract class UITweener : MonoBehaviour
     }
 
     public void PlayForward() { mDirection = 1; enabled = true; }
-    public void PlayReverse() { mDirection = -1; enabled = true; }
 
     /// <summary>Goes back to the start of the current direction and sets the value there.</summary>
     public void ResetToBeginning() { mFactor = mDirection < 0 ? 1f : 0f; OnUpdate(mFactor); }

@@ -18,16 +18,15 @@ namespace UnityEngine
             Vector3 a = from.normalized, b = to.normalized;
             if (a == Vector3.zero || b == Vector3.zero) return identity;
             float d = Math.Max(-1f, Math.Min(1f, Vector3.Dot(a, b)));
-            Vector3 axis = Cross(a, b);
+            Vector3 axis = Vector3.Cross(a, b);
             if (axis.magnitude < 1e-6f)
             {
                 if (d > 0f) return identity;
-                axis = Cross(a, Vector3.right);
-                if (axis.magnitude < 1e-6f) axis = Cross(a, Vector3.up);
+                axis = Vector3.Cross(a, Vector3.right);
+                if (axis.magnitude < 1e-6f) axis = Vector3.Cross(a, Vector3.up);
             }
             return AngleAxis((float)Math.Acos(d) * Mathf.Rad2Deg, axis);
         }
-        static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
     }
 
     public partial class Transform

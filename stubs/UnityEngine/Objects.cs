@@ -42,7 +42,6 @@ namespace UnityEngine
             float t = (float)Math.Sqrt(1f + z.z - x.x - y.y) * 2f;
             return new Quaternion((z.x + x.z) / t, (z.y + y.z) / t, 0.25f * t, (x.y - y.x) / t);
         }
-        public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
     }
 
     public partial class Transform
@@ -52,8 +51,5 @@ namespace UnityEngine
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
         /// <summary>Turns the object's forward (z) toward a point in the world, its up toward the world's up.</summary>
         public void LookAt(Vector3 worldPosition) { Vector3 d = worldPosition - position; if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, Vector3.up); }
-        public void LookAt(Transform target) { LookAt(target.position); }
     }
-
-    /// <summary>Draws nothing here: only whether it is on.</summary>
 }

@@ -165,8 +165,6 @@ namespace UnityEngine
         readonly Dictionary<string, float> mFloats = new Dictionary<string, float>();
         readonly Dictionary<string, int> mInts = new Dictionary<string, int>();
         public void SetFloat(string name, float value) { mFloats[name] = value; }
-        public float GetFloat(string name) { float f; mFloats.TryGetValue(name, out f); return f; }
         public void SetInteger(string name, int value) { mInts[name] = value; }
-        public int GetInteger(string name) { int i; mInts.TryGetValue(name, out i); return i; }
     }
 }
