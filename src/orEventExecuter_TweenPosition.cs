@@ -218,8 +218,8 @@ namespace Origin
                 }
 
                 mTweenT = m_TweenPositionObj.transform;
-                // This runs on every Execute in VarObj mode, so repeated calls add the finish
-                // callback again each time.
+                // This runs on every Execute in VarObj mode; AddOnFinished skips a callback the
+                // tween already holds, so repeated calls keep it once.
                 m_TweenPositionObj.AddOnFinished(OnTweenFinished);
             }
 

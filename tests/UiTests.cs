@@ -259,7 +259,8 @@ namespace Origin.Tests
             orEEX_TweenPosition2 move = Add<orEEX_TweenPosition2>(Node("move", root), e =>
                 { e.m_Mode = orEEX_TweenPosition2.Mode.World; e.m_Duration = 0.5f; e.m_ObjT = obj; e.m_To_Obj = target; e.m_FinishEEXs = E(fin); });
             orEventExecuter_TweenPosition follow = Add<orEventExecuter_TweenPosition>(Node("follow", root), e =>
-                { e.m_ObjT = mirror.transform; e.m_TweenPositionObj = tween; e.m_From = from.transform; e.m_To = target.transform; e.m_FinishEEXs = E(fin2); });
+                { e.m_ObjT = mirror.transform; e.m_TweenPositionObjType = orEventExecuter_TweenPosition.TargetType.VarObj; e.m_TweenPositionObj_ObjNameVar = Var("tweenName", orVar.Type.String, "tween", root);
+                  e.m_From = from.transform; e.m_To = target.transform; e.m_FinishEEXs = E(fin2); });
             Host.Frame();
 
             Play(move, fin, 0.5f);
@@ -267,6 +268,8 @@ namespace Origin.Tests
             Play(follow, fin2, 0.5f);
             Assert.Equal(target.transform.position, tween.transform.position);
             Assert.InRange(Vector3.Distance(mirror.transform.position, target.transform.position), 0f, 0.25f);
+            fin2.n = 0;
+            Play(follow, fin2, 0.5f); // the tween found by name again keeps one finish call
         }
 
         [Fact]

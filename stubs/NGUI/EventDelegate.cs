@@ -32,5 +32,6 @@ public class EventDelegate
         foreach (EventDelegate d in list.ToArray()) if (d != null) d.Execute();
     }
 
-    public static void Add(List<EventDelegate> list, Callback call) { list.Add(new EventDelegate(call)); }
+    /// <summary>Adds the call unless the list already holds it.</summary>
+    public static void Add(List<EventDelegate> list, Callback call) { if (!list.Exists(d => d != null && d.mCallback == call)) list.Add(new EventDelegate(call)); }
 }
