@@ -184,6 +184,7 @@ namespace Origin
 
         private void OnTweenFinished()
         {
+            Update(); // copies the last value before the copy stops
             mIsPlay = false;
             mIsFinished = true;
             orEEXBase.Util_ExecuteEEX(this.mFinishEEXs);

@@ -95,6 +95,7 @@ namespace Origin
         /// </summary>
         void OnTweenFinished()
         {
+            Update(); // copies the last value before the copy stops
             mIsPlay = false;
             mIsFinished = true;
             orEEXBase.Util_ExecuteEEX(mFinishEEXs);

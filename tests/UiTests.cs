@@ -242,7 +242,7 @@ namespace Origin.Tests
             tween.duration = 0.5f;
             Play(follow, fin2, 0.5f);
             Assert.Equal(to.transform.localScale, tween.transform.localScale);
-            Assert.InRange(mirror.transform.localScale.x, 3.9f, 4f);
+            Assert.Equal(to.transform.localScale, mirror.transform.localScale);
             reset.Execute();
             Assert.Equal(from.transform.localScale, tween.transform.localScale);
         }
@@ -267,7 +267,7 @@ namespace Origin.Tests
             Assert.Equal(target.transform.position, obj.transform.position);
             Play(follow, fin2, 0.5f);
             Assert.Equal(target.transform.position, tween.transform.position);
-            Assert.InRange(Vector3.Distance(mirror.transform.position, target.transform.position), 0f, 0.25f);
+            Assert.Equal(target.transform.position, mirror.transform.position);
             fin2.n = 0;
             Play(follow, fin2, 0.5f); // the tween found by name again keeps one finish call
         }
@@ -288,7 +288,7 @@ namespace Origin.Tests
 
             Play(turn, fin, 0.5f);
             Assert.Equal(90f, tween.transform.eulerAngles.z, 3);
-            Assert.InRange(obj.transform.eulerAngles.z, 85f, 90f);
+            Assert.Equal(90f, obj.transform.eulerAngles.z, 3);
         }
     }
 }
