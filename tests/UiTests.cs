@@ -8,8 +8,6 @@ namespace Origin.Tests
     /// <summary>The ui part: NGUI buttons, toggles, pointer triggers and NGUI tweens.</summary>
     public class UiTests : SceneTest
     {
-        public class PressTrigger : orButtonTrigger_OnPress { }
-
         static orConditionEventExecuter[] E(params orConditionEventExecuter[] e) { return e; }
         static orConditionEvent_Var[] V(params orConditionEvent_Var[] v) { return v; }
         static orConditionEvent_Var Flag(GameObject root, string name, bool on = false) { return Add<orConditionEvent_Var>(Node(name, root), v => v.m_On = on); }
@@ -61,6 +59,9 @@ namespace Origin.Tests
             orEEX_InputEnable_UI input = Add<orEEX_InputEnable_UI>(Node("input", root), e => { e.m_UIPanels = new[] { panel }; e.m_Enable = false; });
             Host.Frame();
 
+            colour.Execute();
+            Assert.NotEqual(red, button.defaultColor); // m_NormalColor_ is off
+            colour.m_NormalColor_ = true;
             colour.Execute();
             input.Execute();
             Assert.Equal(red, button.defaultColor);
@@ -176,7 +177,7 @@ namespace Origin.Tests
             orVar time = Var("time", orVar.Type.Float, "0", root);
             GameObject go = Node("trigger", root);
             Add<SphereCollider>(go);
-            Add<PressTrigger>(go, t => { t.m_IsActive = true; t.m_PressTimeCountVar = time; t.m_ReleasedEEX = E(released); });
+            Add<orButtonTrigger_OnPress>(go, t => { t.m_IsActive = true; t.m_PressTimeCountVar = time; t.m_ReleasedEEX = E(released); });
             Host.Frame();
 
             go.SendMessage("OnPress", true);
@@ -241,7 +242,7 @@ namespace Origin.Tests
             tween.duration = 0.5f;
             Play(follow, fin2, 0.5f);
             Assert.Equal(to.transform.localScale, tween.transform.localScale);
-            Assert.InRange(mirror.transform.localScale.x, 3.9f, 4f);
+            Assert.Equal(to.transform.localScale, mirror.transform.localScale);
             reset.Execute();
             Assert.Equal(from.transform.localScale, tween.transform.localScale);
         }
@@ -258,14 +259,17 @@ namespace Origin.Tests
             orEEX_TweenPosition2 move = Add<orEEX_TweenPosition2>(Node("move", root), e =>
                 { e.m_Mode = orEEX_TweenPosition2.Mode.World; e.m_Duration = 0.5f; e.m_ObjT = obj; e.m_To_Obj = target; e.m_FinishEEXs = E(fin); });
             orEventExecuter_TweenPosition follow = Add<orEventExecuter_TweenPosition>(Node("follow", root), e =>
-                { e.m_ObjT = mirror.transform; e.m_TweenPositionObj = tween; e.m_From = from.transform; e.m_To = target.transform; e.m_FinishEEXs = E(fin2); });
+                { e.m_ObjT = mirror.transform; e.m_TweenPositionObjType = orEventExecuter_TweenPosition.TargetType.VarObj; e.m_TweenPositionObj_ObjNameVar = Var("tweenName", orVar.Type.String, "tween", root);
+                  e.m_From = from.transform; e.m_To = target.transform; e.m_FinishEEXs = E(fin2); });
             Host.Frame();
 
             Play(move, fin, 0.5f);
             Assert.Equal(target.transform.position, obj.transform.position);
             Play(follow, fin2, 0.5f);
             Assert.Equal(target.transform.position, tween.transform.position);
-            Assert.InRange(Vector3.Distance(mirror.transform.position, target.transform.position), 0f, 0.25f);
+            Assert.Equal(target.transform.position, mirror.transform.position);
+            fin2.n = 0;
+            Play(follow, fin2, 0.5f); // the tween found by name again keeps one finish call
         }
 
         [Fact]
@@ -284,7 +288,7 @@ namespace Origin.Tests
 
             Play(turn, fin, 0.5f);
             Assert.Equal(90f, tween.transform.eulerAngles.z, 3);
-            Assert.InRange(obj.transform.eulerAngles.z, 85f, 90f);
+            Assert.Equal(90f, obj.transform.eulerAngles.z, 3);
         }
     }
 }
