@@ -165,11 +165,11 @@ public class Ink : MonoBehaviour
 					//计算相对半透明比率
 					float ratio = mLifeTimeCount/(m_LifeTime - m_StartFadeoutTime);
 					// The ratio falls from 1 to 0 across the fade window, so alpha goes from
-					// m_FadeoutStartAlpha + m_FadeoutEndAlpha down to m_FadeoutEndAlpha. For
+					// m_FadeoutStartAlpha down to m_FadeoutEndAlpha. For
 					// example, with life 10, fade start 6 and 2 seconds left, the window is 4 and
 					// the ratio is 0.5. Only r, g and b are written here; alpha keeps the value
 					// set in Activate.
-					float alpha = ratio*m_FadeoutStartAlpha + m_FadeoutEndAlpha;
+					float alpha = ratio*(m_FadeoutStartAlpha - m_FadeoutEndAlpha) + m_FadeoutEndAlpha;
 					mFadeoutColor=mBaseNode.GetComponent<Renderer>().material.color;
 					mFadeoutColor.r = alpha;
 					mFadeoutColor.g = alpha;
@@ -451,7 +451,7 @@ public class Ink : MonoBehaviour
 			if(i1 + 1 >= linePoints.Count)
 			{
 				//判断上一个点与该点是否相同
-				if(newlinePoints2.Count <= 1 || (newlinePoints2[newlinePoints2.Count - 1].x != linePoints[linePoints.Count - 1].x && newlinePoints2[newlinePoints2.Count - 1].y != linePoints[linePoints.Count - 1].y))
+				if(newlinePoints2.Count <= 1 || (newlinePoints2[newlinePoints2.Count - 1].x != linePoints[linePoints.Count - 1].x || newlinePoints2[newlinePoints2.Count - 1].y != linePoints[linePoints.Count - 1].y))
 				newlinePoints2.Add(linePoints[linePoints.Count - 1]);
 				break;
 			}

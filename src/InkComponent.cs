@@ -18,6 +18,7 @@ namespace Origin
         public int m_InkPoolSize = 8;
         public InkType m_InkType = InkType.Light;
         public float m_LineWidth = 0.2f;
+        public float m_InkLifeTime = 0f; // 0: permanent; above 0: each ink drawn disappears after so many seconds
         public orInkBall m_InkBall;
         public orInkOperListner[] m_InkOperListners;
 
@@ -27,7 +28,7 @@ namespace Origin
 
         void Awake()
         {
-            mInkOperator = new InkOperator(this);
+            GetInkOperator();
         }
 
         void Start()
@@ -41,7 +42,7 @@ namespace Origin
             {
                 Debug.LogError("Error: InkComponent.m_InkBall == null, name: " + transform.parent.name + "/" + name);
             }
-            for (int i = 0; i < m_InkPoolSize; i++)
+            for (int i = 0; i <= m_InkPoolSize; i++)
             {
                 Ink ink = Object.Instantiate(m_InkPrefab, transform);
                 mFreeInks.Add(ink);
@@ -55,7 +56,7 @@ namespace Origin
 
         public InkOperator GetInkOperator()
         {
-            return mInkOperator;
+            return mInkOperator ?? (mInkOperator = new InkOperator(this));
         }
 
         public void CancelDrawingInk()
@@ -63,14 +64,11 @@ namespace Origin
             mInkOperator.Cancel();
         }
 
-        // Makes an ink of the stroke's points from the pool (the oldest ink is reused when it is
-        // empty) and tells the listeners; a stroke Ink.Init refuses leaves no ink.
+        // Makes an ink of the stroke's points from the pool (one spare beyond m_InkPoolSize, so the
+        // oldest ink gives way only once the stroke is built) and tells the listeners; a stroke
+        // Ink.Init refuses leaves no ink.
         public bool DrawInk(List<Vector2> points, float inkLength)
         {
-            if (mFreeInks.Count == 0 && mLiveInks.Count > 0)
-            {
-                KillInkObj(mLiveInks[0].gameObject, true);
-            }
             if (mFreeInks.Count == 0)
             {
                 return false;
@@ -81,6 +79,11 @@ namespace Origin
                 ink.Activate(false);
                 return false;
             }
+            if (mFreeInks.Count == 1 && mLiveInks.Count > 0)
+            {
+                KillInkObj(mLiveInks[0].gameObject, true);
+            }
+            ink.SetLifeTime(m_InkLifeTime);
             ink.Activate(true);
             ink.AwakeBody();
             mFreeInks.RemoveAt(0);

@@ -28,7 +28,6 @@ public class orEventExecuter_Input_Enable : orConditionEventExecuter
 			}
 		}
 		var inkSys = orGameObjRef.Instance().GetInkSystem();
-		// The operator is cached once, so one created later is not picked up.
 		if( inkSys != null )
 			mInkOper = inkSys.GetInkOperator();
 	}

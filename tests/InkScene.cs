@@ -48,7 +48,7 @@ namespace Origin.Tests
         protected orEEX_SetVar Setter(orVar v, string value) { return Add<orEEX_SetVar>(Node("set_" + v.name, mLevel), s => { s.m_Var = v; s.m_Value = value; }); }
 
         /// <summary>The ink system: a pool made from an ink prefab (its "base" child, four polygon points, body and shape), the ink ball and a listener.</summary>
-        protected InkComponent InkSystem(float lifeTime = 0f, float fadeStart = 0f, int pool = 3)
+        protected InkComponent InkSystem(float lifeTime = 0f, float endAlpha = 0f, int pool = 3)
         {
             GameObject prefab = new GameObject("ink");
             prefab.SetActive(false);
@@ -59,7 +59,7 @@ namespace Origin.Tests
             for (int i = 0; i < 4; i++) { points[i] = new GameObject("p" + i).transform; points[i].SetParent(prefab.transform, false); points[i].localPosition = new Vector3(i == 1 || i == 2 ? 0.5f : -0.5f, i < 2 ? -0.1f : 0.1f, 0f); }
             Add<FSShapeComponent>(prefab, s => { s.PolygonPoints = points; s.CollisionGroup = mCgInk; });
             Add<FSBodyComponent>(prefab, b => b.Type = BodyType.Dynamic);
-            Add<Ink>(prefab, k => { k.m_LifeTime = lifeTime; k.m_StartFadeoutTime = fadeStart; });
+            Add<Ink>(prefab, k => k.m_FadeoutEndAlpha = endAlpha);
             Resources.Register("ink", prefab);
             prefab.SetActive(true);
 
@@ -73,7 +73,7 @@ namespace Origin.Tests
             orInkOperListner listener = Add<orInkOperListner>(Node("listener", mLevel), l =>
             { l.m_EEX_DrawInkDone = new orConditionEventExecuter[] { Setter(mDrawn, "yes") }; l.m_Var_DrawInkDone = new[] { mDrawnFlag }; l.m_EEX_EraseInkDone = new orConditionEventExecuter[] { Setter(mErased, "yes") }; });
             return mInkSys = Add<InkComponent>(Node("inksystem", mLevel), c =>
-            { c.m_InkPrefab = prefab.GetComponent<Ink>(); c.m_InkPoolSize = pool; c.m_InkBall = inkBall; c.m_InkOperListners = new[] { listener }; });
+            { c.m_InkPrefab = prefab.GetComponent<Ink>(); c.m_InkPoolSize = pool; c.m_InkLifeTime = lifeTime; c.m_InkBall = inkBall; c.m_InkOperListners = new[] { listener }; });
         }
 
         /// <summary>The pool's inks that hold a drawn stroke (fixtures on an enabled body).</summary>

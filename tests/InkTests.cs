@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using FarseerPhysics.Dynamics;
 using UnityEngine;
@@ -40,6 +41,8 @@ namespace Origin.Tests
             Assert.Empty(LiveInks());
             Assert.Empty(body.FixtureList);
             Assert.Equal("yes", mErased.m_VarValue);
+            Assert.True(mInkSys.DrawInk(new List<Vector2> { new Vector2(0f, 0f), new Vector2(1f, 0f), new Vector2(1f, 1f), new Vector2(1f, 2f), new Vector2(1f, 2.1f) }, 3.1f));
+            Assert.Equal(3, Assert.Single(LiveInks()).GetComponent<FSBodyComponent>().PhysicsBody.FixtureList.Count);   // its upright last run too
             Assert.Empty(Errors());
         }
 
@@ -66,19 +69,20 @@ namespace Origin.Tests
         [Fact]
         public void AnInkWithALifetimeFadesThenIsKilled()
         {
-            InkSystem(lifeTime: 1f, fadeStart: 0.5f, pool: 1);
+            InkSystem(lifeTime: 1f, endAlpha: 0.3f, pool: 1);   // the ink system's lifetime
             Host.Frame(2);
             Stroke(-3f, 2f, 3f, 2f);
             Ink ink = Assert.Single(LiveInks());
             Renderer r = ink.transform.FindChild("base").GetComponent<Renderer>();
-            Assert.Equal(1f, r.material.color.r, 3);
-            Host.Frame(45);   // 0.75 s: a half of the fade left
-            Assert.InRange(r.material.color.r, 0.3f, 0.7f);
+            Assert.Equal(0.3f + 0.7f * 59 / 60, r.material.color.r, 3);   // from the start alpha 1 down to the end alpha
+            Host.Frame(45);
+            Assert.Equal(0.3f + 0.7f * 14 / 60, r.material.color.r, 3);
             Host.Frame(20);
             Assert.Empty(LiveInks());
             Assert.False(r.enabled);
-            Stroke(-3f, 2f, 3f, 2f);   // the pool of one gives it again
-            Assert.Same(ink, Assert.Single(LiveInks()));
+            Stroke(-3f, 2f, 3f, 2f);   // the pool of one gives an ink again, and a tap leaves it be
+            Press(-1f, 5f); Release();
+            Assert.Single(LiveInks());
         }
 
         [Theory]
@@ -135,10 +139,12 @@ namespace Origin.Tests
         [Fact]
         public void InputEnableSwitchesTheUIPanelsAndTheInkInput()
         {
-            InkSystem();
+            mLevel.SetActive(false);   // all wake at once, the executers above the ink system
             UIPanel panel = Add<UIPanel>(Node("panel", mLevel));
             var off = Add<orEventExecuter_Input_Enable>(Node("off", mLevel), e => { e.m_UIPanels = new[] { panel }; e.m_IsSceneInputEnable = false; e.m_IsUIInputEnable = false; });
             var on = Add<orEventExecuter_Input_Enable>(Node("on", mLevel), e => e.m_UIPanels = new[] { panel });
+            InkSystem();
+            mLevel.SetActive(true);
             Host.Frame(2);
             off.Execute();
             Stroke(-3f, 2f, 3f, 2f);
