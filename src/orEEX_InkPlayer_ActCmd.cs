@@ -43,11 +43,9 @@ namespace Origin
 		void Start() 	
 		{	
 			// Walk and Jump read m_TargetObj in Execute, so a missing target leaves the component
-			// uninitialised. FreezeJump is checked here too, though its branch never reads the
-			// target.
+			// uninitialised.
 			if( m_Cmd == InkPlayerCmd.Walk 
-			    || m_Cmd == InkPlayerCmd.Jump 
-			    || m_Cmd == InkPlayerCmd.FreezeJump)
+			    || m_Cmd == InkPlayerCmd.Jump)
 			{
 				if( m_TargetObj == null )
 				{

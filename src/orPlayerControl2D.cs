@@ -45,6 +45,8 @@ namespace Origin
         private bool mIsWalking = false;
         private bool mIsFreezeJump = false;
         private bool mIsFreezing = false;
+        private bool mIsGrounded = true;
+        private float mGravityScale = 1;
         private float mUpForce = 0;
 
         void Start()
@@ -149,9 +151,12 @@ namespace Origin
             {
                 mIsFreezeJump = false;
                 mIsFreezing = true;
+                mGravityScale = mBody.GravityScale;
                 mBody.GravityScale = 0;
                 mBody.LinearVelocity = new FVector2(v.X, 0);
             }
+            if (mSprite != null && mIsGrounded == false && IsGrounded()) mSprite.PlayAnim_JumpLanding();
+            mIsGrounded = IsGrounded();
             if (mSprite != null)
             {
                 mSprite.PlayAnim_WalkSpeed(mBody.LinearVelocity.X);
@@ -186,8 +191,8 @@ namespace Origin
                     break;
                 case "CancelFreezeJump":
                     mIsFreezeJump = false;
+                    if (mIsFreezing) mBody.GravityScale = mGravityScale;
                     mIsFreezing = false;
-                    mBody.GravityScale = 1;
                     break;
                 case "TrhowMagicWater":
                     if (mSprite != null) mSprite.PlayAnim_ThrowMagicWater();
@@ -224,7 +229,7 @@ namespace Origin
 
         public Vector3 GetTouchPointObjPos()
         {
-            return mTouchPoint;
+            return new Vector3(mTouchPoint.x, transform.position.y, mTouchPoint.z); // the walk stops on x alone
         }
 
         public void SetTouchPointObjPos(Vector3 pos)

@@ -113,7 +113,7 @@ namespace Origin.Tests
             mPlayer = Add<orPlayerControl2D>(body.gameObject, p => { p.m_MoveForce = 20f; p.m_MaxSpeed = 3f; p.m_JumpForce = 400f; p.m_FreezeJumpForce = 400f; });
             GameObject sprite = Node("SpriteLogic", root);
             sprite.transform.position = new Vector3(x - 0.2f, y + 0.3f, 0f);
-            Add<Renderer>(sprite);
+            Add<Renderer>(sprite); Add<Animator>(sprite);
             mSprite = Add<orPlayer2D>(sprite);
             Box("groundCheckSphere_Jump", x, y - 0.5f, BodyType.Kinematic, sensor: true, w: 0.2f, h: 0.2f, parent: root);
             Box("groundCheckSphere_JumpFreeze", x, y - 0.5f, BodyType.Kinematic, sensor: true, w: 0.2f, h: 0.2f, parent: root);

@@ -15,7 +15,7 @@ namespace Origin.Tests
             Player();
             orVar reached = Var("reached", orVar.Type.String, "", mLevel);
             GameObject right = Node("right", mLevel), left = Node("left", mLevel);
-            right.transform.position = new Vector3(4f, 0.5f, 0f);
+            right.transform.position = new Vector3(4f, 0f, 0f);   // below the player's centre
             left.transform.position = new Vector3(-4f, 0.5f, 0f);
             var walkRight = Add<orEEX_InkPlayer_ActCmd>(Node("walkR", mLevel), c => { c.m_TargetObj = right.transform; c.m_Walk_ReachedTargetFinishedEEXs = new orConditionEventExecuter[] { Setter(reached, "right") }; });
             var walkLeft = Add<orEEX_InkPlayer_ActCmd>(Node("walkL", mLevel), c => c.m_TargetObj = left.transform);
@@ -43,23 +43,32 @@ namespace Origin.Tests
         public void ThePlayerJumpsAndLandsAndAFreezeJumpHangsAtItsTopUntilCancelled()
         {
             Player();
+            mPlayer.m_GroundCheck = Add<orGroundCheckSphere>(mPlayer.gameObject, g => g.m_NoJumpCG = new FSCollisionGroup[0]);
+            var gravity = Add<orEEX_Set_PhysicsBody_Attributes>(Node("gravity", mLevel), e => { e.m_Bodies = new[] { mPlayer.GetComponent<FSBodyComponent>() }; e.m_GravityScale_ = true; e.m_GravityScale = 0.5f; });
+            var freeze = Add<orEEX_InkPlayer_ActCmd>(Node("freeze", mLevel), c => c.m_Cmd = orEEX_InkPlayer_ActCmd.InkPlayerCmd.FreezeJump);   // no target
+            Animator anim = mSprite.GetComponent<Animator>();
             Host.Frame(30);
             float ground = PlayerPos.y;
+            anim.ResetTrigger("JumpLand");
             mPlayer.SetAICmd("Jump");
             Host.Frame(20);
-            Assert.True(PlayerPos.y > ground + 1f);
+            Assert.True(PlayerPos.y > ground + 1f && !anim.GetBool("JumpLand"));
             Host.Frame(90);
             Assert.Equal(ground, PlayerPos.y, 1);
+            Assert.True(anim.GetBool("JumpLand"));
 
-            mPlayer.SetAICmd("FreezeJump");
-            Host.Frame(60);
+            gravity.Execute();
+            freeze.Execute();
+            Host.Frame(120);
             float top = PlayerPos.y;
             Assert.True(top > ground + 3f);
             Host.Frame(60);
             Assert.Equal(top, PlayerPos.y, 3);
             mPlayer.SetAICmd("CancelFreezeJump");
+            Assert.Equal(0.5f, mPlayer.GetComponent<FSBodyComponent>().PhysicsBody.GravityScale);
             Host.Frame(120);
             Assert.Equal(ground, PlayerPos.y, 1);
+            Assert.Empty(Errors());
         }
 
         [Theory]
