@@ -124,14 +124,11 @@ namespace  Origin
                         {
                             if (m_Mode == Mode.AttractiveForce)
                             {
-                                // Direction uses FixtureA's body even when that is the sensor
-                                // itself. In that case the vector is zero and Normalize gives no
-                                // usable direction.
-                                mApplyForce = mBody.Position - mLastContacts[i].FixtureA.Body.Position;
+                                mApplyForce = mBody.Position - body.Position;
                             }
                             else//m_Mode == Mode.RepulsiveForce 
                             {
-                                mApplyForce = mLastContacts[i].FixtureA.Body.Position - mBody.Position;
+                                mApplyForce = body.Position - mBody.Position;
                             }
 
                             float strength = m_AttractiveRepulsiveForce;
@@ -139,7 +136,7 @@ namespace  Origin
                             {
                                 // Strength grows with distance from the centre. Example: 10 at
                                 // 0.75 of a 1.5 radius gives 5.
-                                strength *= FVector2.Distance(mBody.Position, mLastContacts[i].FixtureA.Body.Position) / mRadius;//衰减
+                                strength *= FVector2.Distance(mBody.Position, body.Position) / mRadius;//衰减
                             }
 
                             // The direction is normalized only after strength is set, so the force

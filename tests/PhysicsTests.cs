@@ -73,12 +73,22 @@ namespace Origin.Tests
             FSBodyComponent fan = Box("fan", 20f, 0f, BodyType.Static, sensor: true, w: 3f, h: 3f);
             FSBodyComponent c = Box("c", 20f, 0f, BodyType.Dynamic, pushed);
             Comp<orContactSensor_ApplyForce>(fan.gameObject, f => { f.m_BodyCGS = new[] { pushed }; f.m_Force = new UnityEngine.Vector2(-100f, 0f); });
+            FSBodyComponent pull = Box("pull", 30f, 0f, BodyType.Static, sensor: true, w: 3f, h: 3f);   // made before its box, so the field is FixtureA
+            Comp<SphereCollider>(pull.gameObject, s => s.radius = 0.5f);
+            Comp<orContactSensor_ForceField>(pull.gameObject, f => { f.m_BodyCGS = new[] { pushed }; f.m_Mode = orContactSensor_ForceField.Mode.AttractiveForce; f.m_AttractiveRepulsiveForce = 30f; f.m_IsAttenuation = true; });
+            FSBodyComponent d = Box("d", 31f, 0f, BodyType.Dynamic, pushed);
+            FSBodyComponent push = Box("push", 40f, 0f, BodyType.Static, sensor: true, w: 3f, h: 3f);
+            Comp<SphereCollider>(push.gameObject, s => s.radius = 0.5f);
+            Comp<orContactSensor_ForceField>(push.gameObject, f => { f.m_BodyCGS = new[] { pushed }; f.m_Mode = orContactSensor_ForceField.Mode.RepulsiveForce; f.m_AttractiveRepulsiveForce = 30f; f.m_IsAttenuation = true; });
+            FSBodyComponent e = Box("e", 41f, 0f, BodyType.Dynamic, pushed);
 
             Host.Frame(12);   // 10 fixed steps: each pushes 100 x 0.02 for 0.02 s on a mass of 1
             Assert.Equal(0.4f - 0.04f, a.PhysicsBody.LinearVelocity.Y, 3);
             Assert.Equal(0.4f - 0.04f, b.PhysicsBody.LinearVelocity.X, 3);
             Assert.Equal(0f, a.PhysicsBody.LinearVelocity.X, 3);
             Assert.True(c.PhysicsBody.LinearVelocity.X < -0.2f);   // pushed each frame, by the frame's time
+            Assert.Equal(-0.4f * 0.02f * 9, d.PhysicsBody.LinearVelocity.X, 3);   // towards the field: 30 x 0.02, by 1 of 1.5 (its radius)
+            Assert.Equal(0.4f * 0.02f * 9, e.PhysicsBody.LinearVelocity.X, 3);    // and away from it
         }
 
         [Fact]
