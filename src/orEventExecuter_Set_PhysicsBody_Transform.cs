@@ -87,8 +87,7 @@ namespace Origin
                         // Rotation is applied after the move and reads the body's new position, so
                         // both steps agree when both flags are set.
                         mDestPos = mBody.Position;                       
-                        // Takes the z part of the transform's quaternion as it stands.
-                        mBody.SetTransform(mDestPos, m_DestTransform.rotation.z);
+                        mBody.SetTransform(mDestPos, m_DestTransform.eulerAngles.z * Mathf.Deg2Rad);
                     }
                     break;
                 case Mode.ConstNum:

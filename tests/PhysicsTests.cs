@@ -228,11 +228,14 @@ namespace Origin.Tests
             FSBodyComponent box = Box("box", 0f, 0f, BodyType.Dynamic);
             GameObject dest = Node("dest", mLevel);
             dest.transform.localPosition = new Vector3(3f, 4f, 0f);
-            orEventExecuter_Set_PhysicsBody_Transform toDest = Comp<orEventExecuter_Set_PhysicsBody_Transform>(Node("toDest", mLevel), e => { e.m_Body = box; e.m_DestTransform = dest.transform; });
+            dest.transform.localRotation = Quaternion.Euler(0f, 0f, 90f);
+            orEventExecuter_Set_PhysicsBody_Transform toDest = Comp<orEventExecuter_Set_PhysicsBody_Transform>(Node("toDest", mLevel), e => { e.m_Body = box; e.m_DestTransform = dest.transform; e.m_Rotation_ = true; });
             orEventExecuter_Set_PhysicsBody_Transform turn = Comp<orEventExecuter_Set_PhysicsBody_Transform>(Node("turn", mLevel), e => { e.m_Body = box; e.m_Mode = orEventExecuter_Set_PhysicsBody_Transform.Mode.ConstNum; e.m_Position_ = false; e.m_Rotation_ = true; e.m_Rotation = 1f; });
             orEventExecuter_Set_PhysicsBody_Velocity speed = Comp<orEventExecuter_Set_PhysicsBody_Velocity>(Node("speed", mLevel), e => { e.m_Body = box; e.m_IsSetLinearVelocity = true; e.m_LinearVelocity = new UnityEngine.Vector2(1f, 0f); });
             Host.Frame();
-            toDest.Execute(); turn.Execute(); speed.Execute();
+            toDest.Execute();
+            Assert.Equal(Mathf.PI / 2f, box.PhysicsBody.Rotation, 3);
+            turn.Execute(); speed.Execute();
             Host.Frame(6);    // 5 steps of 0.02 s at 1 a second
             Assert.Equal(3.1f, box.transform.position.x, 3);
             Assert.Equal(4f, box.transform.position.y, 3);
