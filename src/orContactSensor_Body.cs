@@ -184,13 +184,10 @@ namespace  Origin
 		{
             for (int i = 0; i < mContacts.Count; i++)
             {
-                // Stepping back after a removal can still skip an element. After removing index 0,
-                // i stays 0 and then becomes 1, so the new index 0 is not checked until the next
-                // step.
                 if (!mContacts[i].IsTouching())
                 {
                     mContacts.RemoveAt(i);
-                    i = Mathf.Max(0, i - 1);
+                    i--;
                 }
             }
 
@@ -416,7 +413,7 @@ namespace  Origin
                 if (!mContacts[i].IsTouching())
                 {
                     mContacts.RemoveAt(i);
-                    i = Mathf.Max(0, i - 1);
+                    i--;
                 }
             }
 

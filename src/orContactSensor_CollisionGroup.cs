@@ -107,14 +107,13 @@ namespace  Origin
                 }
                 else
                 {
-					// Pruning runs only on later frames. With a removal it can skip an element, as
-					// in the other sensors.
+					// Pruning runs only on later frames.
 					for (int i = 0; i < mContacts.Count; i++)
 					{
 						if (!mContacts[i].IsTouching())
 						{
 							mContacts.RemoveAt (i);
-							i = Mathf.Max (0, i - 1);
+							i--;
 						}
 					}
 

@@ -49,13 +49,19 @@ namespace Origin.Tests
             orVar isInside = Flag("inside");
             FSBodyComponent sensor = Box("sensor", 0f, 0f, BodyType.Static, sensor: true, w: 4f);
             Comp<orContactSensor_CollisionGroup>(sensor.gameObject, s => { s.m_CollisionGroup = new[] { Group(Category.Cat2) }; s.m_Vars_IsBodyInside2 = new[] { isInside }; });
-            Box("ball", 0f, 1.2f, BodyType.Dynamic, Group(ballGroup));
+            FSCollisionGroup group = Group(ballGroup);
+            FSBodyComponent ball = Box("ball", 0f, 1.2f, BodyType.Dynamic, group);
+            Comp<FSShapeComponent>(Node("second", ball.gameObject), s => s.CollisionGroup = group);   // two fixtures, two contacts
+            Count leaves = Comp<Count>(Node("leaves", mLevel)), leaves2 = Comp<Count>(Node("leaves2", mLevel));
+            Comp<orContactSensor_Body>(sensor.gameObject, s => { s.m_OtherBody = ball; s.m_LeaveEventExecuters = new[] { leaves }; });
+            Comp<orContactSensor_Body2>(sensor.gameObject, s => { s.m_OtherBody = ball; s.m_LeaveEventExecuters = new[] { leaves2 }; });
 
             Host.Frame(20);
             Assert.Equal(inside, isInside.m_VarValue);
-            Host.Frame(60);
-            Assert.True(FSWorldComponent.PhysicsWorld.BodyList[1].Position.Y < -1.5f);
+            ball.PhysicsBody.Position = new FVector2(0f, -3f);   // out in one step: both contacts end at once
+            Host.Frame();
             Assert.Equal(left, isInside.m_VarValue);
+            Assert.Equal((1, 1), (leaves.n, leaves2.n));
         }
 
         [Fact]
