@@ -338,7 +338,8 @@ namespace Origin.Tests
                 e.m_LimitedEnable_Set = e.m_LimitedEnable = e.m_UpperLimit_Set = true; e.m_UpperLimit = 0.5f;
             });
             orEEX_Joint_Revolute_Setting wrong = Comp<orEEX_Joint_Revolute_Setting>(Node("wrong", mLevel), e => { e.m_Joint = hinge; e.m_BodyA = wheel; e.m_BodyB = axle; });
-            Host.Frame();
+            Host.Frame(60);
+            Assert.False(wheel.PhysicsBody.Awake);   // at rest, asleep: the setting wakes it
             motor.Execute();
             Host.Frame(6);
             Assert.Equal(2f, wheel.PhysicsBody.AngularVelocity, 3);

@@ -61,8 +61,16 @@ namespace FarseerPhysics.Dynamics.Joints
     {
         internal FVector2 LocalAnchorA, LocalAnchorB;
         internal float ReferenceAngle;
-        public bool LimitEnabled, MotorEnabled;
-        public float LowerLimit, UpperLimit, MaxMotorTorque, MotorSpeed;
+        bool mLimitEnabled, mMotorEnabled;
+        float mLowerLimit, mUpperLimit, mMaxMotorTorque, mMotorSpeed;
+        // Each setting wakes both bodies, as Farseer's setters do.
+        public bool LimitEnabled { get { return mLimitEnabled; } set { WakeBodies(); mLimitEnabled = value; } }
+        public bool MotorEnabled { get { return mMotorEnabled; } set { WakeBodies(); mMotorEnabled = value; } }
+        public float LowerLimit { get { return mLowerLimit; } set { WakeBodies(); mLowerLimit = value; } }
+        public float UpperLimit { get { return mUpperLimit; } set { WakeBodies(); mUpperLimit = value; } }
+        public float MaxMotorTorque { get { return mMaxMotorTorque; } set { WakeBodies(); mMaxMotorTorque = value; } }
+        public float MotorSpeed { get { return mMotorSpeed; } set { WakeBodies(); mMotorSpeed = value; } }
+        void WakeBodies() { BodyA.Awake = true; BodyB.Awake = true; }
 
         internal RevoluteJoint(Body a, Body b, FVector2 worldAnchor)
         {
