@@ -49,13 +49,19 @@ namespace Origin.Tests
             orVar isInside = Flag("inside");
             FSBodyComponent sensor = Box("sensor", 0f, 0f, BodyType.Static, sensor: true, w: 4f);
             Comp<orContactSensor_CollisionGroup>(sensor.gameObject, s => { s.m_CollisionGroup = new[] { Group(Category.Cat2) }; s.m_Vars_IsBodyInside2 = new[] { isInside }; });
-            Box("ball", 0f, 1.2f, BodyType.Dynamic, Group(ballGroup));
+            FSCollisionGroup group = Group(ballGroup);
+            FSBodyComponent ball = Box("ball", 0f, 1.2f, BodyType.Dynamic, group);
+            Comp<FSShapeComponent>(Node("second", ball.gameObject), s => s.CollisionGroup = group);   // two fixtures, two contacts
+            Count leaves = Comp<Count>(Node("leaves", mLevel)), leaves2 = Comp<Count>(Node("leaves2", mLevel));
+            Comp<orContactSensor_Body>(sensor.gameObject, s => { s.m_OtherBody = ball; s.m_LeaveEventExecuters = new[] { leaves }; });
+            Comp<orContactSensor_Body2>(sensor.gameObject, s => { s.m_OtherBody = ball; s.m_LeaveEventExecuters = new[] { leaves2 }; });
 
             Host.Frame(20);
             Assert.Equal(inside, isInside.m_VarValue);
-            Host.Frame(60);
-            Assert.True(FSWorldComponent.PhysicsWorld.BodyList[1].Position.Y < -1.5f);
+            ball.PhysicsBody.Position = new FVector2(0f, -3f);   // out in one step: both contacts end at once
+            Host.Frame();
             Assert.Equal(left, isInside.m_VarValue);
+            Assert.Equal((1, 1), (leaves.n, leaves2.n));
         }
 
         [Fact]
@@ -73,12 +79,22 @@ namespace Origin.Tests
             FSBodyComponent fan = Box("fan", 20f, 0f, BodyType.Static, sensor: true, w: 3f, h: 3f);
             FSBodyComponent c = Box("c", 20f, 0f, BodyType.Dynamic, pushed);
             Comp<orContactSensor_ApplyForce>(fan.gameObject, f => { f.m_BodyCGS = new[] { pushed }; f.m_Force = new UnityEngine.Vector2(-100f, 0f); });
+            FSBodyComponent pull = Box("pull", 30f, 0f, BodyType.Static, sensor: true, w: 3f, h: 3f);   // made before its box, so the field is FixtureA
+            Comp<SphereCollider>(pull.gameObject, s => s.radius = 0.5f);
+            Comp<orContactSensor_ForceField>(pull.gameObject, f => { f.m_BodyCGS = new[] { pushed }; f.m_Mode = orContactSensor_ForceField.Mode.AttractiveForce; f.m_AttractiveRepulsiveForce = 30f; f.m_IsAttenuation = true; });
+            FSBodyComponent d = Box("d", 31f, 0f, BodyType.Dynamic, pushed);
+            FSBodyComponent push = Box("push", 40f, 0f, BodyType.Static, sensor: true, w: 3f, h: 3f);
+            Comp<SphereCollider>(push.gameObject, s => s.radius = 0.5f);
+            Comp<orContactSensor_ForceField>(push.gameObject, f => { f.m_BodyCGS = new[] { pushed }; f.m_Mode = orContactSensor_ForceField.Mode.RepulsiveForce; f.m_AttractiveRepulsiveForce = 30f; f.m_IsAttenuation = true; });
+            FSBodyComponent e = Box("e", 41f, 0f, BodyType.Dynamic, pushed);
 
             Host.Frame(12);   // 10 fixed steps: each pushes 100 x 0.02 for 0.02 s on a mass of 1
             Assert.Equal(0.4f - 0.04f, a.PhysicsBody.LinearVelocity.Y, 3);
             Assert.Equal(0.4f - 0.04f, b.PhysicsBody.LinearVelocity.X, 3);
             Assert.Equal(0f, a.PhysicsBody.LinearVelocity.X, 3);
             Assert.True(c.PhysicsBody.LinearVelocity.X < -0.2f);   // pushed each frame, by the frame's time
+            Assert.Equal(-0.4f * 0.02f * 9, d.PhysicsBody.LinearVelocity.X, 3);   // towards the field: 30 x 0.02, by 1 of 1.5 (its radius)
+            Assert.Equal(0.4f * 0.02f * 9, e.PhysicsBody.LinearVelocity.X, 3);    // and away from it
         }
 
         [Fact]
@@ -218,11 +234,14 @@ namespace Origin.Tests
             FSBodyComponent box = Box("box", 0f, 0f, BodyType.Dynamic);
             GameObject dest = Node("dest", mLevel);
             dest.transform.localPosition = new Vector3(3f, 4f, 0f);
-            orEventExecuter_Set_PhysicsBody_Transform toDest = Comp<orEventExecuter_Set_PhysicsBody_Transform>(Node("toDest", mLevel), e => { e.m_Body = box; e.m_DestTransform = dest.transform; });
+            dest.transform.localRotation = Quaternion.Euler(0f, 0f, 90f);
+            orEventExecuter_Set_PhysicsBody_Transform toDest = Comp<orEventExecuter_Set_PhysicsBody_Transform>(Node("toDest", mLevel), e => { e.m_Body = box; e.m_DestTransform = dest.transform; e.m_Rotation_ = true; });
             orEventExecuter_Set_PhysicsBody_Transform turn = Comp<orEventExecuter_Set_PhysicsBody_Transform>(Node("turn", mLevel), e => { e.m_Body = box; e.m_Mode = orEventExecuter_Set_PhysicsBody_Transform.Mode.ConstNum; e.m_Position_ = false; e.m_Rotation_ = true; e.m_Rotation = 1f; });
             orEventExecuter_Set_PhysicsBody_Velocity speed = Comp<orEventExecuter_Set_PhysicsBody_Velocity>(Node("speed", mLevel), e => { e.m_Body = box; e.m_IsSetLinearVelocity = true; e.m_LinearVelocity = new UnityEngine.Vector2(1f, 0f); });
             Host.Frame();
-            toDest.Execute(); turn.Execute(); speed.Execute();
+            toDest.Execute();
+            Assert.Equal(Mathf.PI / 2f, box.PhysicsBody.Rotation, 3);
+            turn.Execute(); speed.Execute();
             Host.Frame(6);    // 5 steps of 0.02 s at 1 a second
             Assert.Equal(3.1f, box.transform.position.x, 3);
             Assert.Equal(4f, box.transform.position.y, 3);
@@ -319,7 +338,8 @@ namespace Origin.Tests
                 e.m_LimitedEnable_Set = e.m_LimitedEnable = e.m_UpperLimit_Set = true; e.m_UpperLimit = 0.5f;
             });
             orEEX_Joint_Revolute_Setting wrong = Comp<orEEX_Joint_Revolute_Setting>(Node("wrong", mLevel), e => { e.m_Joint = hinge; e.m_BodyA = wheel; e.m_BodyB = axle; });
-            Host.Frame();
+            Host.Frame(60);
+            Assert.False(wheel.PhysicsBody.Awake);   // at rest, asleep: the setting wakes it
             motor.Execute();
             Host.Frame(6);
             Assert.Equal(2f, wheel.PhysicsBody.AngularVelocity, 3);
