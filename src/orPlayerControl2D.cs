@@ -155,8 +155,9 @@ namespace Origin
                 mBody.GravityScale = 0;
                 mBody.LinearVelocity = new FVector2(v.X, 0);
             }
-            if (mSprite != null && mIsGrounded == false && IsGrounded()) mSprite.PlayAnim_JumpLanding();
-            mIsGrounded = IsGrounded();
+            bool isGrounded = IsGrounded();
+            if (mSprite != null && mIsGrounded == false && isGrounded) mSprite.PlayAnim_JumpLanding();
+            mIsGrounded = isGrounded;
             if (mSprite != null)
             {
                 mSprite.PlayAnim_WalkSpeed(mBody.LinearVelocity.X);
