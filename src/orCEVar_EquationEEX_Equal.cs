@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 namespace Origin
@@ -48,7 +49,7 @@ namespace Origin
             try
             {
                 // Exact float equality: 0.1f+0.2f does not match "0.3".
-                if (float.Parse(m_Value) == value)
+                if (float.Parse(m_Value, CultureInfo.InvariantCulture) == value)
                 {
                     orEEXBase.Util_ExecuteEEX(mEEXs);
                 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -163,7 +164,7 @@ namespace Origin
                     {
                         try
                         {
-                            this.mValueF = Single.Parse(m_Value);
+                            this.mValueF = Single.Parse(m_Value, CultureInfo.InvariantCulture);
                         }
                         catch (Exception)
                         {

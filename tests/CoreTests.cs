@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -94,14 +95,18 @@ namespace Origin.Tests
         [InlineData(orVar.Type.String, "abc", orVarValue_Equation.Operator.GreaterThanMyValue, "zz", true)]
         [InlineData(orVar.Type.String, "abc", orVarValue_Equation.Operator.Unequal, "abd", true)]
         [InlineData(orVar.Type.Int, "x", orVarValue_Equation.Operator.Unequal, "3", false)]
-        public void VarAgainstValueRunsItsBranchOnlyWhenTheOperatorHolds(orVar.Type type, string value, orVarValue_Equation.Operator oper, string myValue, bool runs)
+        [InlineData(orVar.Type.Float, "1", orVarValue_Equation.Operator.GreaterThanMyValue, "0.5", true, "de-DE")] // the level's "0.5" under a comma culture
+        public void VarAgainstValueRunsItsBranchOnlyWhenTheOperatorHolds(orVar.Type type, string value, orVarValue_Equation.Operator oper, string myValue, bool runs, string culture = null)
         {
             orVar v = Var("v", type, value);
             orVar flag = Var("flag", orVar.Type.String, "");
             orConditionEventExecuter inc = Counter();
             orEEX_VarValueEquation eq = Add<orEEX_VarValueEquation>(Node("eq"), e =>
             { e.m_Var = v; e.m_Value = myValue; e.m_Oper = oper; e.m_EEXs = Eexs(inc); e.m_Vars_SetTrue = new[] { flag }; });
+            CultureInfo was = CultureInfo.CurrentCulture;
+            if (culture != null) CultureInfo.CurrentCulture = new CultureInfo(culture);
             Host.Frame();
+            CultureInfo.CurrentCulture = was;
             eq.Execute();
             Assert.Equal(runs ? 1 : 0, Count);
             Assert.Equal(runs ? "true" : "", flag.m_VarValue);
