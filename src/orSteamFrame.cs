@@ -416,11 +416,11 @@ namespace Origin
 
             // stateVars <
             writer.WriteStartElement(mXKW_StateVars);
-            // A failed var write is only logged: the start elements are still closed and true is
-            // returned, so the file is written with whatever vars were emitted before the failure.
+            // A failed var write is logged and false is returned, so the file is not written.
             if (!_WriteData(writer))
             {
                 Debug.LogError("Error: orSaveLoad._ToXML() failed");
+                return false;
             }
 
             // stateVars />
@@ -447,6 +447,7 @@ namespace Origin
                 for (int j = 0; j < serializeVars.Length; ++j)
                 {
                     if (i != j
+                        && serializeVars[i].m_Tag == m_SerializeVarTag
                         && serializeVars[i].m_Tag == serializeVars[j].m_Tag
                         && serializeVars[i].m_VarName == serializeVars[j].m_VarName)
                     {
@@ -583,21 +584,24 @@ namespace Origin
             setting.NewLineHandling = NewLineHandling.Entitize;
             setting.Encoding = System.Text.Encoding.UTF8;
             setting.Indent = true;
-            XmlWriter writer = XmlWriter.Create(pathUrl, setting);
+            // Written in memory first: the file is replaced only once every var is written.
+            MemoryStream stream = new MemoryStream();
+            XmlWriter writer = XmlWriter.Create(stream, setting);
             if (writer == null)
             {
                 Debug.LogError("Error: orSaveLoad.XmlWriter.Create(" + pathUrl + ") failed");
                 return false;
             }
 
-            // As with _WriteData, a failed _ToXML is logged but the writer is still closed and
-            // Save reports success.
+            // A failed _ToXML is logged and Save reports failure; the file keeps what it held.
             if (!_ToXML(writer))
             {
                 Debug.LogError("Error: orSaveLoad._ToXML() failed");
+                return false;
             }
 
             writer.Close();
+            File.WriteAllBytes(pathUrl, stream.ToArray());
 
             Debug.Log(".Save File Succ:  " + pathUrl);
             return true;

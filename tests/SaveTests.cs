@@ -121,6 +121,13 @@ namespace Origin.Tests
             Assert.Equal("5", mCoins.m_VarValue);
             Assert.Equal("1", mRestored.m_VarValue);
             Assert.Empty(Errors());
+
+            // Two scene vars of one name: the scene's file keeps what it held; the player's still saves.
+            SVar("door", orSerializeVar.Tag.Scene, orVar.Type.String, "closed", mRoot);
+            mCoins.m_VarValue = "7";
+            Assert.False(mFrame.Save());
+            Assert.Contains("value=\"open\"", Saved("Save_u1/Forest_2_Slope.xml"));
+            Assert.Contains("value=\"7\"", Saved("Save_u1/Player.xml"));
         }
 
         // Job 12
