@@ -45,7 +45,7 @@ namespace Origin
 				if( m_EventExecuters[i] == null )
 				{
 					Debug.LogError( "Error: orEventExecuter_TimerEvent.m_EventExecuters[" + i + "] == null, name:  " + name );
-					return;
+					continue;
 				}
 
 				// Every executer component on each listed object is collected, not only the one
@@ -62,7 +62,7 @@ namespace Origin
 				if( m_SetTrueVars[i] == null )
 				{
 					Debug.LogError( "Error: orEventExecuter_TimerEvent.m_SetTrueVars[" + i + "] == null, name:  " + name );
-					return;
+					continue;
 				}
 
 				orConditionEvent_Var[] acomps = m_SetTrueVars[i].GetComponents<orConditionEvent_Var>();
@@ -76,7 +76,7 @@ namespace Origin
 				if( m_SetFalseVars[i] == null )
 				{
 					Debug.LogError( "Error: orEventExecuter_TimerEvent.m_SetFalseVars[" + i + "] == null, name:  " + name );
-					return;
+					continue;
 				}
 
 				orConditionEvent_Var[] acomps = m_SetFalseVars[i].GetComponents<orConditionEvent_Var>();
@@ -85,8 +85,6 @@ namespace Origin
 					mSetFalseVars.Add( acom );
 			}
 
-			// A null entry in any list returns before this line, leaving the countdown at zero, so
-			// the timer fires on its first counted frame.
 			mDelayTimeCount = m_DelayTime;
 		}
 

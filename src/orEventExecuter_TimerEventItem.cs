@@ -53,7 +53,7 @@ namespace Origin
 				if( m_EventExecuters[i] == null )
 				{
 					Debug.LogError( "Error: orEventExecuter_TimerEvent.m_EventExecuters[" + i + "] == null, name:  " + transform.parent.name + "/" + name );
-					return;
+					continue;
 				}
 
 				orConditionEventExecuter[] comps = m_EventExecuters[i].GetComponents<orConditionEventExecuter>();
@@ -68,7 +68,7 @@ namespace Origin
 				if( m_SetTrueVars[i] == null )
 				{
 					Debug.LogError( "Error: orEventExecuter_TimerEvent.m_SetTrueVars[" + i + "] == null, name:  " + transform.parent.name + "/" + name );
-					return;
+					continue;
 				}
 				
 				orConditionEvent_Var[] acomps = m_SetTrueVars[i].GetComponents<orConditionEvent_Var>();
@@ -82,7 +82,7 @@ namespace Origin
 				if( m_SetFalseVars[i] == null )
 				{
 					Debug.LogError( "Error: orEventExecuter_TimerEvent.m_SetFalseVars[" + i + "] == null, name:  " + transform.parent.name + "/" + name );
-					return;
+					continue;
 				}
 				
 				orConditionEvent_Var[] acomps = m_SetFalseVars[i].GetComponents<orConditionEvent_Var>();
@@ -91,13 +91,13 @@ namespace Origin
 					mSetFalseVars.Add( acom );
 			}
 
-			// Null entries here are logged in Awake but still iterated when firing.
+			// Null entries here are logged in Awake and skipped when firing.
 			for( int i = 0; i < m_SetVars.Length; ++i )
 			{
 				if( m_SetVars[i] == null )
 				{
 					Debug.LogError( "Error: orEventExecuter_TimerEvent.m_SetVars[" + i + "] == null, name:  " + transform.parent.name + "/" + name );
-					return;
+					continue;
 				}
 			}
 
@@ -142,6 +142,8 @@ namespace Origin
 
 				foreach( orVar var in m_SetVars )
 				{
+					if( var == null )
+						continue;
 					// SetValueWithEEX passes the type and fires the Var's own executers; the plain
 					// assignment only stores the text.
 					if( m_SetVarValueWithEEX )
