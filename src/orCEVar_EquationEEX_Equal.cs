@@ -30,33 +30,37 @@ namespace Origin
 
         public override void Execute(int value)
         {
+            bool isEqual = false;
             try
             {
                 // m_Value is parsed on every call, and a parse exception is caught and logged.
-                if (int.Parse(m_Value) == value)
-                {
-                    orEEXBase.Util_ExecuteEEX(mEEXs);
-                }
+                isEqual = int.Parse(m_Value) == value;
             }
             catch (System.Exception)
             {
                 Debug.LogError("Error: orCEVar_EquationEEX_Equal._RestoreByVar().type is int, but m_Value is invalid: "+m_Value+" , name: " + transform.parent.name + "/" + name);
             }
+            if (isEqual)
+            {
+                orEEXBase.Util_ExecuteEEX(mEEXs);
+            }
         }
 
         public override void Execute(float value)
         {
+            bool isEqual = false;
             try
             {
                 // Exact float equality: 0.1f+0.2f does not match "0.3".
-                if (float.Parse(m_Value, CultureInfo.InvariantCulture) == value)
-                {
-                    orEEXBase.Util_ExecuteEEX(mEEXs);
-                }
+                isEqual = float.Parse(m_Value, CultureInfo.InvariantCulture) == value;
             }
             catch (System.Exception)
             {
                 Debug.LogError("Error: orCEVar_EquationEEX_Equal._RestoreByVar().type is float, but m_Value is invalid: " + m_Value + " , name: " + transform.parent.name + "/" + name);
+            }
+            if (isEqual)
+            {
+                orEEXBase.Util_ExecuteEEX(mEEXs);
             }
         }
         #endregion // exb interface

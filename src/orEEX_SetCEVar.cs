@@ -12,7 +12,7 @@ namespace Origin
 		public orConditionEvent_Var[] m_Vars_SetFalse;  // 全部设置false
 		
 		/// <summary>
-		/// Null entries are only logged; Execute still dereferences them.
+		/// Null entries are only logged; Execute skips them.
 		/// </summary>
 		protected override void _Awake ()
 		{
@@ -37,10 +37,12 @@ namespace Origin
 		{
 			for (int i = 0; i < this.m_Vars_SetTrue.Length; i++) 
 			{
+				if (this.m_Vars_SetTrue[i] == null) continue;
 				this.m_Vars_SetTrue[i].SetBool(true);
 			}			
 			for (int i = 0; i < this.m_Vars_SetFalse.Length; i++) 
 			{
+				if (this.m_Vars_SetFalse[i] == null) continue;
 				this.m_Vars_SetFalse[i].SetBool(false);
 			}
 		}

@@ -12,7 +12,7 @@ namespace Origin
 
         protected override void _Awake()
         {
-            // Null entries are only logged here; Execute does not skip them.
+            // Null entries are only logged here; Execute skips them.
             for (int i = 0; i < m_Objects.Length; ++i)
             {
                 if (m_Objects[i] == null)
@@ -26,6 +26,7 @@ namespace Origin
         {
             for (int i = 0; i < m_Objects.Length; ++i)
             {
+                if (m_Objects[i] == null) continue;
                 m_Objects[i].SetActive(m_SetIsActive);
             }
         }
