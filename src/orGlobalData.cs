@@ -94,11 +94,10 @@ namespace Origin
         // next level
         private static string m_NextLevelName = "Tutorial_1";
         public static void SetNextLevelName(string levelName,Transform t=null) {
-            // Empty names are rejected and the previous name is kept. If t has no parent, the
-            // logging line throws.
+            // Empty names are rejected and the previous name is kept.
             if (levelName == string.Empty)
             {
-                Debug.LogError("Error: orGlobalData.SetNextLevelName.levelName == empty, name: " + (t!=null ? t.parent.name+"/"+t.name : "null"));
+                Debug.LogError("Error: orGlobalData.SetNextLevelName.levelName == empty, name: " + (t!=null ? (t.parent!=null ? t.parent.name+"/" : "")+t.name : "null"));
                 return;
             }
              m_NextLevelName = levelName; 

@@ -165,11 +165,15 @@ namespace Origin
 
                 // The saved last-unlocked ID is applied once, on the first Update after Start
                 // succeeded, so other components have had their Awake/Start before the load. If
-                // the stored value does not parse as an int, mLastUnlockedAchID is left at 0 by
-                // TryParse and the icons are not refreshed here.
+                // the stored value does not parse as an int, mLastUnlockedAchID is set back to -1
+                // (nothing unlocked) and the icons are not refreshed here.
                 if (int.TryParse(m_InputVar_LastUnlockedAchID.m_VarValue, out mLastUnlockedAchID))
                 {
                     UpdateAchsState();
+                }
+                else
+                {
+                    mLastUnlockedAchID = -1;
                 }
             }
         }
