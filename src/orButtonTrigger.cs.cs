@@ -76,8 +76,7 @@ namespace Origin
 		{
 			mIsEnableTrigger = enable;
 
-			// Only the box collider follows this flag here; a sphere collider keeps its state
-			// until SetActive runs again.
+			// Whichever collider exists follows this flag, as in SetActive.
 			if(m_BoxCollider)
 			{
 				if(IsActive() && mIsEnableTrigger)
@@ -88,6 +87,10 @@ namespace Origin
 				{
 					m_BoxCollider.enabled = false;
 				}
+			}
+			if(m_SphereCollider)
+			{
+				m_SphereCollider.enabled = IsActive() && mIsEnableTrigger;
 			}
 		}
 	}

@@ -46,17 +46,17 @@ namespace Origin
 		
 		protected virtual void OnPress(bool isPressed)
 		{
-			if(!IsActive())
+			// Presses are ignored while inactive or disabled; the release of a press taken
+			// before still ends it.
+			if(!IsActive() && !mIsPressed)
 			{
 				return;
 			}
-			if(!mIsEnableTrigger)
+			if(!mIsEnableTrigger && !mIsPressed)
 			{
 				return;
 			}
 			
-			// Presses are ignored while inactive or disabled, so a release arriving then leaves
-			// the pressed state and counter unchanged.
 			mIsPressed = isPressed;
 			
 			if(!mIsPressed)

@@ -176,8 +176,8 @@ namespace Origin.Tests
             Count released = Add<Count>(Node("released", root));
             orVar time = Var("time", orVar.Type.Float, "0", root);
             GameObject go = Node("trigger", root);
-            Add<SphereCollider>(go);
-            Add<orButtonTrigger_OnPress>(go, t => { t.m_IsActive = true; t.m_PressTimeCountVar = time; t.m_ReleasedEEX = E(released); });
+            SphereCollider sphere = Add<SphereCollider>(go);
+            orButtonTrigger_OnPress press = Add<orButtonTrigger_OnPress>(go, t => { t.m_IsActive = true; t.m_PressTimeCountVar = time; t.m_ReleasedEEX = E(released); });
             Host.Frame();
 
             go.SendMessage("OnPress", true);
@@ -187,6 +187,18 @@ namespace Origin.Tests
             Host.Frame(10);
             Assert.Equal(1, released.n);
             Assert.Equal(0.5f, float.Parse(time.m_VarValue, CultureInfo.CurrentCulture), 3);
+
+            // Disabled while held: the sphere collider follows, and the release still ends the press.
+            go.SendMessage("OnPress", true);
+            Host.Frame(6);
+            press.SetEnableTrigger(false);
+            Assert.False(sphere.enabled);
+            go.SendMessage("OnPress", false);
+            Host.Frame(10);
+            Assert.Equal(2, released.n);
+            Assert.Equal(0.1f, float.Parse(time.m_VarValue, CultureInfo.CurrentCulture), 3);
+            press.SetEnableTrigger(true);
+            Assert.True(sphere.enabled);
         }
 
         // Runs a tween executer: halfway the finish executers have not run; at the end they have run once.
