@@ -134,7 +134,8 @@ namespace Origin
             }
             for (int c = 0; c < vars.Length; c++)
             {
-                // A null element throws here, because only the array itself is checked.
+                // A null element, which Util_InitVars only reports, is skipped.
+                if (vars[c] == null) continue;
                 vars[c].SetBool(b);
             }
         }

@@ -46,7 +46,7 @@ namespace Origin
                     mEEX_DrawInkDone.Add(ceExecters[j]);
                 }
             }
-            // This check only logs; DrawInkDone still indexes every slot, including null ones.
+            // This check only logs; DrawInkDone skips the null slots.
             for (int i = 0; i < m_Var_DrawInkDone.Length; ++i)
             {
                 if (m_Var_DrawInkDone[i] == null)
@@ -95,6 +95,7 @@ namespace Origin
             // setvar
             for (int i = 0; i < m_Var_DrawInkDone.Length; ++i)
             {
+                if (m_Var_DrawInkDone[i] == null) continue;
                 // Every flag gets the same value, m_SetVarValue_DrawInkDone.
                 m_Var_DrawInkDone[i].SetBool(m_SetVarValue_DrawInkDone);
             }

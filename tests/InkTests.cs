@@ -46,6 +46,24 @@ namespace Origin.Tests
             Assert.Empty(Errors());
         }
 
+        [Fact]
+        public void AListenerSetsItsFlagsPastAnEmptySlot()
+        {
+            InkSystem();
+            orInkOperListner listener = mInkSys.m_InkOperListners[0];
+            orConditionEvent_Var erasedFlag = Add<orConditionEvent_Var>(Node("erasedFlag", mLevel));
+            listener.m_Var_DrawInkDone = new[] { null, mDrawnFlag };
+            listener.m_Var_EraseInkDone = new[] { null, erasedFlag };
+            Host.Frame(2);
+            Stroke(-3f, 2f, 3f, 2f);
+            Assert.True(mDrawnFlag.m_On);
+            Ink ink = Assert.Single(LiveInks());
+            Press(ink.transform.position.x + 1f, ink.transform.position.y);
+            Release();
+            Assert.Empty(LiveInks());
+            Assert.True(erasedFlag.m_On);
+        }
+
         [Theory]
         [InlineData("disabled")]
         [InlineData("erase only")]
