@@ -229,7 +229,11 @@ namespace Origin
 				Debug.LogError("Error: orGame_Puzzle.SetSpriteSet().mIsInited == false, name: " + this.transform.parent.name + "/" + this.name);
 				return false;
 			}
-			return InitMatrix (sp);
+			if (!InitMatrix (sp)) {
+				return false;
+			}
+			Disturb ();
+			return true;
 		}
 
 		private bool InitMatrix (Sprite sp)

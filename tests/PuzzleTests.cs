@@ -51,6 +51,9 @@ namespace Origin.Tests
                 Assert.Equal("exchanged", oper.m_VarValue);
             }
             Assert.Equal("true", succ.m_VarValue);
+
+            Assert.True(puzzle.SetSpriteSet(Sprite.Create(new Texture2D(300, 282), new Rect(0f, 0f, 300f, 282f), new Vector2(0.5f, 0.5f))));
+            Assert.Contains(tiles, t => t.localPosition != Home(t)); // a new picture is shuffled too
             Assert.Empty(Errors());
         }
     }
