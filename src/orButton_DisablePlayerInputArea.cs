@@ -14,7 +14,7 @@ namespace Origin
         void Start()
         {
             // The game object reference is taken from an object named "root"; if it is missing,
-            // OnHover will dereference null.
+            // OnHover does nothing.
             GameObject rootObj = GameObject.Find("root");
             if (rootObj == null)
             {
@@ -34,6 +34,7 @@ namespace Origin
         /// </summary>
         void OnHover(bool isInArea)
         {
+            if (mGameObjRef == null) return;
             if (m_IsAreaEnabled)
             {
                 if (mGameObjRef.GetInkScenePlayer())

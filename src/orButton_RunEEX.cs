@@ -41,7 +41,7 @@ namespace Origin
 			}
 
 
-			// Null flag entries are only logged; OnClick does not skip them.
+			// Null flag entries are only logged; OnClick skips them.
 			for( int i = 0; i < m_Vars_OnClick_SetTrue.Length; ++i )
 			{
 				if( m_Vars_OnClick_SetTrue[i] == null )
@@ -75,10 +75,12 @@ namespace Origin
 
 			for( int i = 0; i < m_Vars_OnClick_SetTrue.Length ; ++i )
 			{
+				if( m_Vars_OnClick_SetTrue[i] == null ) continue;
 				m_Vars_OnClick_SetTrue[i].SetBool( true );
 			}
 			for( int i = 0; i < m_Vars_OnClick_SetFalse.Length ; ++i )
 			{
+				if( m_Vars_OnClick_SetFalse[i] == null ) continue;
 				m_Vars_OnClick_SetFalse[i].SetBool( false );
 			}
 		}

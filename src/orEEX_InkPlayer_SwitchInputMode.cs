@@ -39,7 +39,7 @@ namespace Origin
 		
 		public override void Execute()
 		{
-			if( orGameObjRef.Instance().M_IsPlayerOn  == false )
+			if( orGameObjRef.Instance().M_IsPlayerOn  == false || mPlayerCtrl2D == null )
 			{
 				return;
 			}

@@ -88,7 +88,7 @@ namespace Origin
         /// </summary>
         void OnClick()
         {
-            if (mButton == null)
+            if (mButton == null || mStateEEXs == null)
             {// not init
                 return;
             }
