@@ -100,12 +100,12 @@ namespace  Origin
                         mLastContacts[i].GetWorldManifold(out mContactNormal, out mContactPoints);
 
 
-                        // The pushed body is the side that is not this sensor. Its contact point
-                        // is taken from the matching manifold slot.
+                        // The pushed body is the side that is not this sensor. The contact point
+                        // is the manifold's first, which every touching manifold holds.
                         if (mBody == mLastContacts[i].FixtureA.Body)
                         {
                             body = mLastContacts[i].FixtureB.Body;
-                            worldPoint = mContactPoints[1];
+                            worldPoint = mContactPoints[0];
                         }
                         else 
                         {
@@ -155,7 +155,7 @@ namespace  Origin
                     if (!mLastContacts[i].IsTouching()) 
                     {
                         mLastContacts.RemoveAt(i);
-                        i = Mathf.Max(0, i - 1);
+                        i--;
                     }
                 }
             }
@@ -165,9 +165,7 @@ namespace  Origin
         {
             for (int i = 0; i < m_BodyCGS.Length; i++)
             {
-                // Throws when a group slot is empty, because BelongsTo is read without a null
-                // check.
-                if (fixtureB.CollisionCategories == m_BodyCGS[i].BelongsTo) 
+                if (m_BodyCGS[i] != null && fixtureB.CollisionCategories == m_BodyCGS[i].BelongsTo) 
                 {
                     if (!mLastContacts.Contains(contact)) 
                     {

@@ -71,7 +71,7 @@ namespace Origin.Tests
             FSCollisionGroup pushed = Group(Category.Cat2);
             FSBodyComponent field = Box("field", 0f, 0f, BodyType.Static, sensor: true, w: 3f, h: 3f);
             Comp<SphereCollider>(field.gameObject, c => c.radius = 0.5f);
-            Comp<orContactSensor_ForceField>(field.gameObject, f => { f.m_BodyCGS = new[] { pushed }; f.m_FixedForce = new UnityEngine.Vector2(0f, 100f); });
+            Comp<orContactSensor_ForceField>(field.gameObject, f => { f.m_BodyCGS = new[] { null, pushed }; f.m_FixedForce = new UnityEngine.Vector2(0f, 100f); });   // an empty slot is only logged
             FSBodyComponent a = Box("a", 0f, 0f, BodyType.Dynamic, pushed);
             FSBodyComponent wall = Box("wall", 10f, 0f, BodyType.Static, sensor: true, w: 3f, h: 3f);
             FSBodyComponent b = Box("b", 10f, 0f, BodyType.Dynamic);
