@@ -52,13 +52,12 @@ namespace Origin
 
                         Body applyBody;
                         FVector2 applyPoint1;
-                        // The other body is picked by which fixture is not ours. The point index
-                        // differs with the side; with a single-point manifold, index 1 may not
-                        // hold a real point.
+                        // The other body is picked by which fixture is not ours. The point is the
+                        // manifold's first, which every touching manifold holds.
                         if (mBody == mLastContacts[i].FixtureA.Body)
                         {
                             applyBody = mLastContacts[i].FixtureB.Body;
-                            applyPoint1 = mContactPoints[1];
+                            applyPoint1 = mContactPoints[0];
                         }
                         else
                         {
@@ -81,7 +80,7 @@ namespace Origin
                     if (!mLastContacts[i].IsTouching())
                     {
                         mLastContacts.RemoveAt(i);
-                        i = Mathf.Max(0, i - 1);
+                        i--;
                     }
                 }
             }

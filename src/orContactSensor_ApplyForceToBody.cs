@@ -24,7 +24,7 @@ namespace Origin
 
         void Start()
         {
-            Debug.LogWarning("Be careful to use it! : the more points the more forces be apply, name:  " + transform.parent.name + "/" + name);
+            Debug.LogWarning("Be careful to use it! : the more points the more forces be apply, name:  " + (transform.parent != null ? transform.parent.name : "") + "/" + name);
 
             for (int i = 0; i < m_Bodies.Length; i++)
             {
@@ -57,7 +57,7 @@ namespace Origin
                         if (mBody == mLastContacts[i].FixtureA.Body)
                         {
                             applyBody = mLastContacts[i].FixtureB.Body;
-                            applyPoint1 = mContactPoints[1];
+                            applyPoint1 = mContactPoints[0];
                         }
                         else
                         {
@@ -91,7 +91,7 @@ namespace Origin
                     if (!mLastContacts[i].IsTouching())
                     {
                         mLastContacts.RemoveAt(i);
-                        i = Mathf.Max(0, i - 1);
+                        i--;
                     }
                 }
             }

@@ -74,6 +74,7 @@ namespace Origin.Tests
             Comp<orContactSensor_ForceField>(field.gameObject, f => { f.m_BodyCGS = new[] { null, pushed }; f.m_FixedForce = new UnityEngine.Vector2(0f, 100f); });   // an empty slot is only logged
             FSBodyComponent a = Box("a", 0f, 0f, BodyType.Dynamic, pushed);
             FSBodyComponent wall = Box("wall", 10f, 0f, BodyType.Static, sensor: true, w: 3f, h: 3f);
+            wall.transform.parent = null;   // at the scene's root
             FSBodyComponent b = Box("b", 10f, 0f, BodyType.Dynamic);
             Comp<orContactSensor_ApplyForceToBody>(wall.gameObject, f => { f.m_Bodies = new[] { b }; f.m_Force = new UnityEngine.Vector2(100f, 0f); });
             FSBodyComponent fan = Box("fan", 20f, 0f, BodyType.Static, sensor: true, w: 3f, h: 3f);
