@@ -41,8 +41,7 @@ namespace Origin
         /// </summary>
         void Start()
         {
-            // The name in the log uses transform.parent, so the object needs a parent.
-            Debug.LogError("Error: orContactRigid_CollisionGroup. Don't use me, replace by orContact_RigidBody_Impulse, name: " + transform.parent.name + "/" + name);
+            Debug.LogError("Error: orContactRigid_CollisionGroup. Don't use me, replace by orContact_RigidBody_Impulse, name: " + (transform.parent != null ? transform.parent.name : "") + "/" + name);
 
             if (m_CollisionGroup != null)
             {        
@@ -132,7 +131,7 @@ namespace Origin
                 }
             }
 
-            // Null vars are only reported here. The SetBool loops in Update do not skip them.
+            // Null vars are only reported here; the SetBool loops in Update skip them.
             for (int i = 0; i < m_LessEqualImpluseVars.Length; i++)
             {
                 if (m_LessEqualImpluseVars[i] == null)
@@ -194,7 +193,10 @@ namespace Origin
 
                             for (int ii = 0; ii < m_LessEqualImpluseVars.Length; ii++)
                             {
-                                m_LessEqualImpluseVars[ii].SetBool(m_LessEqualImpluseVarValue);
+                                if (m_LessEqualImpluseVars[ii] != null)
+                                {
+                                    m_LessEqualImpluseVars[ii].SetBool(m_LessEqualImpluseVarValue);
+                                }
                             }
                         }
                         else
@@ -209,7 +211,10 @@ namespace Origin
 
                             for (int ii = 0; ii < m_GreatImpluseVars.Length; ii++)
                             {
-                                m_GreatImpluseVars[ii].SetBool(m_GreatImpluseVarValue);
+                                if (m_GreatImpluseVars[ii] != null)
+                                {
+                                    m_GreatImpluseVars[ii].SetBool(m_GreatImpluseVarValue);
+                                }
                             }
                         }
                     }
@@ -223,7 +228,7 @@ namespace Origin
                     if (!mContacts[i].IsTouching())
                     {
                         mContacts.RemoveAt(i);
-                        i = Mathf.Max(0, i - 1);
+                        i--;
                     }
                 }
             }

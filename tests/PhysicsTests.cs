@@ -104,6 +104,7 @@ namespace Origin.Tests
             orVar hit = Flag("hit"), rest = Flag("rest");
             FSBodyComponent ball = Box("ball", 0f, 2f, BodyType.Dynamic);
             FSBodyComponent ground = Ground();
+            ground.transform.parent = null;   // at the scene's root
             Comp<orContactRigid_CollisionGroup>(ground.gameObject, c =>
             {
                 c.m_Bodies = new[] { ball }; c.m_ImpulseThreshold = 1f;
