@@ -67,8 +67,7 @@ namespace Origin
         // Use this for initialization
         void Start()
         {
-            // Only the case where both are null stops here; m_Bodies may not be null past this
-            // point, since the loop reads its Length.
+            // Only the case where both are null stops here; a null m_Bodies adds no bodies.
             if (m_Body == null && m_Bodies == null)
             {
                 Debug.LogError("Error: orEEX_ApplyBodyForce. no bodies, name: " +
@@ -78,16 +77,14 @@ namespace Origin
 
 
 
-            for (int i = 0; i < m_Bodies.Length; ++i)
+            for (int i = 0; m_Bodies != null && i < m_Bodies.Length; ++i)
             {
                 if (m_Bodies[i] == null)
                 {
                     Debug.LogError("Error: orEEX_ApplyBodyForce.m_Bodies[" + i +
                         "] == null, name: " +
                         transform.parent.name + "/" + name);
-                    // One null entry ends Start early, leaving the list partly filled and the
-                    // FVector2 copies at zero.
-                    return;
+                    continue;
                 }
 
                 mBodies.Add(m_Bodies[i].PhysicsBody);

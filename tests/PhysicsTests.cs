@@ -154,6 +154,19 @@ namespace Origin.Tests
         }
 
         [Fact]
+        public void ApplyBodyForcePushesItsBodyWithNoListOrAnEmptySlotInIt()
+        {
+            NoGravity();
+            FSBodyComponent a = Box("a", 0f, 0f, BodyType.Dynamic), b = Box("b", 3f, 0f, BodyType.Dynamic);
+            orEEX_ApplyBodyForce pushA = Comp<orEEX_ApplyBodyForce>(Node("pushA", mLevel), e => { e.m_Body = a; e.m_IsApplyLinearImpulse = true; e.m_Impulse = new UnityEngine.Vector2(2f, 0f); });
+            pushA.m_Bodies = null;   // no list: Start takes the single body alone
+            orEEX_ApplyBodyForce pushB = Comp<orEEX_ApplyBodyForce>(Node("pushB", mLevel), e => { e.m_Body = b; e.m_Bodies = new FSBodyComponent[] { null }; e.m_IsApplyLinearImpulse = true; e.m_Impulse = new UnityEngine.Vector2(2f, 0f); });
+            Host.Frame();
+            pushA.Execute(); pushB.Execute();
+            Assert.Equal((2f, 2f), (a.PhysicsBody.LinearVelocity.X, b.PhysicsBody.LinearVelocity.X));
+        }
+
+        [Fact]
         public void ASleepingBodyIgnoresNewGravityUntilAllBodiesAreWoken()
         {
             FSBodyComponent ball = Box("ball", 0f, 0.5f, BodyType.Dynamic);
