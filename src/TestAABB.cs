@@ -8,10 +8,11 @@ public class TestAABB : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// The bounds start from a default AABB, so every Min and Max is taken against its starting
-		// values.
+		// The bounds start empty, so the first child sets them.
 		AABB aabb;
 		aabb =  new AABB();
+		aabb.LowerBound.X = aabb.LowerBound.Y = float.MaxValue;
+		aabb.UpperBound.X = aabb.UpperBound.Y = float.MinValue;
 		for (int i=0; i<transform.childCount; i++)
 		{
 			Vector3 pos = transform.GetChild(i).transform.position;

@@ -61,7 +61,7 @@ namespace Origin
                 if (!mLastContacts[i].IsTouching())
                 {
                     mLastContacts.RemoveAt(i);
-                    i = Mathf.Max(0, i - 1);
+                    i--;
                 }
             }
         }

@@ -73,7 +73,7 @@ namespace  Origin
 			}
 			if (m_OtherBody == null) 
             {
-				Debug.LogError ("Error: orContactSensor_Body2.m_OtherBody == null, name: " + transform.parent.name + "/" + name);
+				Debug.LogError ("Error: orContactSensor_Body2.m_OtherBody == null, name: " + (transform.parent != null ? transform.parent.name : "") + "/" + name);
 				return;
 			}
 			mOtherBody = m_OtherBody.PhysicsBody;
@@ -304,7 +304,7 @@ namespace  Origin
             }
             if (m_OtherBody == null)
             {
-                Debug.LogError("Error: orContactSensor_Body2.m_OtherBody == null, name: " + transform.parent.name + "/" + name);
+                Debug.LogError("Error: orContactSensor_Body2.m_OtherBody == null, name: " + (transform.parent != null ? transform.parent.name : "") + "/" + name);
                 return;
             }
             mOtherBody = m_OtherBody.PhysicsBody;
@@ -404,9 +404,9 @@ namespace  Origin
 
         protected virtual void _Update()
         {
-            // Taken before pruning, so leave fires when contacts that existed at the start of this
-            // step are all gone after it.
-            int tPrevContactCount = mContacts.Count;
+            // The contacts held at the last step, taken before pruning, so leave fires when they
+            // are all gone after it; contacts recorded since then raised no enter and count not.
+            int tPrevContactCount = mContacts.Count - mNewContactNum;
 
             for (int i = 0; i < mContacts.Count; i++)
             {
