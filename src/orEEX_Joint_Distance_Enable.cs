@@ -37,7 +37,7 @@ namespace Origin
 
             // The joint's BodyA and BodyB must be the same components as m_BodyA and m_BodyB; a
             // mismatch is only logged.
-            if(m_Joint.BodyA != m_BodyA || m_Joint.BodyB != m_BodyB )
+            if(m_Joint != null && (m_Joint.BodyA != m_BodyA || m_Joint.BodyB != m_BodyB))
             {
                 Debug.LogError("Error: orEEX_Joint_Distance_Enable: (m_Joint.BodyA != m_BodyA || m_Joint.BodyB != m_BodyB), name: " +
                    transform.parent.name + "/" + name);

@@ -37,6 +37,7 @@ namespace Origin
         {
             for (int i = 0; i < m_Bodies.Length; ++i)
             {
+                if (m_Bodies[i] == null) continue;
                 m_Bodies[i].gameObject.SetActive(m_IsGameObjActive);
                 m_Bodies[i].PhysicsBody.Enabled = m_Enable;
                 m_Bodies[i].PhysicsBody.Awake = m_IsAwake;

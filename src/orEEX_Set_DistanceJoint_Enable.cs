@@ -31,6 +31,7 @@ namespace Origin
         {
             for(int i=0;i<m_Joints.Length;++i)
             {
+                if (m_Joints[i] == null) continue;
                 m_Joints[i].GetJoint().Enabled = m_IsEnable;
             }
         }

@@ -63,6 +63,8 @@ namespace Origin
         {
             for (int i = 0; i < mBodies.Length; ++i)
             {
+                if (mBodies[i] == null) continue;
+
                 if (m_V0 == true)
                 {
                     mBodies[i].IsBullet = m_V0_IsBullet;

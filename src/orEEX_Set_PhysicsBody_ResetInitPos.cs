@@ -37,7 +37,7 @@ namespace Origin
                 {
                     Debug.LogError("Error: orEEX_Set_PhysicsBody_ResetInitPos.m_Body == null, name: " +
                       transform.parent.name + "/" + name);
-                    return;
+                    continue;
                 }
 
                 mBallInitPos[i] = m_Bodies[i].PhysicsBody.Position;
@@ -57,6 +57,7 @@ namespace Origin
         {
             for (int i = 0; i < m_Bodies.Length; ++i)
             {
+                if (m_Bodies[i] == null) continue;
                 m_Bodies[i].PhysicsBody.Position = mBallInitPos[i];
                 m_Bodies[i].PhysicsBody.Enabled = m_IsBodyEnable;
                 m_Bodies[i].PhysicsBody.Awake = m_IsAwake;

@@ -41,6 +41,7 @@ namespace Origin
         {
             for (int i = 0; i < m_Bodys.Length; ++i)
             { 
+                if (m_Bodys[i] == null) continue;
                 m_Bodys[i].gameObject.SetActive(m_IsGameObjActive);
 
                 m_Bodys[i].PhysicsBody.Enabled = m_SetIsActive; 

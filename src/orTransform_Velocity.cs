@@ -28,6 +28,7 @@ namespace Origin
 
         void FixedUpdate()
         {
+            if (mBody == null) return;
             // Example: a move of 0.04 over a fixedDeltaTime of 0.02 gives a velocity of 2.
             mVelocity = mBody.Position - mBodyPrevPos;
             mVelocity /=Time.fixedDeltaTime;
