@@ -84,8 +84,7 @@ namespace  Origin
 				return;
 			}
 
-            // Subscribed before the lists below are filled, so an early return from the executer
-            // checks leaves the callback live with partial or empty executer lists.
+            // Subscribed before the lists below are filled.
             mSelfBody.OnCollision += OnCollisionEvent;
 
 		   
@@ -94,9 +93,7 @@ namespace  Origin
                 if (m_EnterEventExecuters[i] == null) 
                 {
                     Debug.LogError("Error: orContactSensor_Body2.m_EnterEventExecuter[" + i + "] == null, name:  " + transform.parent.name + "/" + name);
-                    // Stops Start at the first empty slot. Later executers, the variable checks
-                    // and _Start are skipped.
-                    return;
+                    continue;
                 }
                 // Every orConditionEventExecuter on the referenced object is collected, not just
                 // the referenced component, so one slot can run several scripts.
@@ -111,7 +108,7 @@ namespace  Origin
                 if (m_LeaveEventExecuters[i] == null) 
                 {
                     Debug.LogError("Error: orContactSensor_Body2.m_LeaveEventExecuter[" + i + "] == null, name:  " + transform.parent.name + "/" + name);
-                    return;
+                    continue;
                 }
                 orConditionEventExecuter[] scripts = m_LeaveEventExecuters[i].GetComponents<orConditionEventExecuter>();
                 foreach (orConditionEventExecuter script in scripts)
@@ -323,7 +320,7 @@ namespace  Origin
                 if (m_EnterEventExecuters[i] == null)
                 {
                     Debug.LogError("Error: orContactSensor_Body2.m_EnterEventExecuter[" + i + "] == null, name:  " + transform.parent.name + "/" + name);
-                    return;
+                    continue;
                 }
                 orConditionEventExecuter[] scripts = m_EnterEventExecuters[i].GetComponents<orConditionEventExecuter>();
                 foreach (orConditionEventExecuter script in scripts)
@@ -336,7 +333,7 @@ namespace  Origin
                 if (m_LeaveEventExecuters[i] == null)
                 {
                     Debug.LogError("Error: orContactSensor_Body2.m_LeaveEventExecuter[" + i + "] == null, name:  " + transform.parent.name + "/" + name);
-                    return;
+                    continue;
                 }
                 orConditionEventExecuter[] scripts = m_LeaveEventExecuters[i].GetComponents<orConditionEventExecuter>();
                 foreach (orConditionEventExecuter script in scripts)

@@ -78,9 +78,7 @@ namespace  Origin
                 else
                 {
                     Debug.LogError("Error: orContactSensor_CollisionGroup.m_CollisionGroup[" + i +"] == null, name: " + transform.parent.name+"/" +name);
-                    // Leaves mBody unset and the callback unsubscribed, so this sensor never
-                    // reacts.
-                    return;
+                    continue;
                 }
 
             }
