@@ -73,7 +73,7 @@ namespace  Origin
 			}
 			if (m_OtherBody == null) 
             {
-				Debug.LogError ("Error: orContactSensor_Body2.m_OtherBody == null, name: " + transform.parent.name + "/" + name);
+				Debug.LogError ("Error: orContactSensor_Body2.m_OtherBody == null, name: " + (transform.parent != null ? transform.parent.name : "") + "/" + name);
 				return;
 			}
 			mOtherBody = m_OtherBody.PhysicsBody;
@@ -84,8 +84,7 @@ namespace  Origin
 				return;
 			}
 
-            // Subscribed before the lists below are filled, so an early return from the executer
-            // checks leaves the callback live with partial or empty executer lists.
+            // Subscribed before the lists below are filled.
             mSelfBody.OnCollision += OnCollisionEvent;
 
 		   
@@ -94,9 +93,7 @@ namespace  Origin
                 if (m_EnterEventExecuters[i] == null) 
                 {
                     Debug.LogError("Error: orContactSensor_Body2.m_EnterEventExecuter[" + i + "] == null, name:  " + transform.parent.name + "/" + name);
-                    // Stops Start at the first empty slot. Later executers, the variable checks
-                    // and _Start are skipped.
-                    return;
+                    continue;
                 }
                 // Every orConditionEventExecuter on the referenced object is collected, not just
                 // the referenced component, so one slot can run several scripts.
@@ -111,7 +108,7 @@ namespace  Origin
                 if (m_LeaveEventExecuters[i] == null) 
                 {
                     Debug.LogError("Error: orContactSensor_Body2.m_LeaveEventExecuter[" + i + "] == null, name:  " + transform.parent.name + "/" + name);
-                    return;
+                    continue;
                 }
                 orConditionEventExecuter[] scripts = m_LeaveEventExecuters[i].GetComponents<orConditionEventExecuter>();
                 foreach (orConditionEventExecuter script in scripts)
@@ -304,7 +301,7 @@ namespace  Origin
             }
             if (m_OtherBody == null)
             {
-                Debug.LogError("Error: orContactSensor_Body2.m_OtherBody == null, name: " + transform.parent.name + "/" + name);
+                Debug.LogError("Error: orContactSensor_Body2.m_OtherBody == null, name: " + (transform.parent != null ? transform.parent.name : "") + "/" + name);
                 return;
             }
             mOtherBody = m_OtherBody.PhysicsBody;
@@ -323,7 +320,7 @@ namespace  Origin
                 if (m_EnterEventExecuters[i] == null)
                 {
                     Debug.LogError("Error: orContactSensor_Body2.m_EnterEventExecuter[" + i + "] == null, name:  " + transform.parent.name + "/" + name);
-                    return;
+                    continue;
                 }
                 orConditionEventExecuter[] scripts = m_EnterEventExecuters[i].GetComponents<orConditionEventExecuter>();
                 foreach (orConditionEventExecuter script in scripts)
@@ -336,7 +333,7 @@ namespace  Origin
                 if (m_LeaveEventExecuters[i] == null)
                 {
                     Debug.LogError("Error: orContactSensor_Body2.m_LeaveEventExecuter[" + i + "] == null, name:  " + transform.parent.name + "/" + name);
-                    return;
+                    continue;
                 }
                 orConditionEventExecuter[] scripts = m_LeaveEventExecuters[i].GetComponents<orConditionEventExecuter>();
                 foreach (orConditionEventExecuter script in scripts)
@@ -404,9 +401,9 @@ namespace  Origin
 
         protected virtual void _Update()
         {
-            // Taken before pruning, so leave fires when contacts that existed at the start of this
-            // step are all gone after it.
-            int tPrevContactCount = mContacts.Count;
+            // The contacts held at the last step, taken before pruning, so leave fires when they
+            // are all gone after it; contacts recorded since then raised no enter and count not.
+            int tPrevContactCount = mContacts.Count - mNewContactNum;
 
             for (int i = 0; i < mContacts.Count; i++)
             {

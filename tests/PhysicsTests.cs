@@ -71,9 +71,10 @@ namespace Origin.Tests
             FSCollisionGroup pushed = Group(Category.Cat2);
             FSBodyComponent field = Box("field", 0f, 0f, BodyType.Static, sensor: true, w: 3f, h: 3f);
             Comp<SphereCollider>(field.gameObject, c => c.radius = 0.5f);
-            Comp<orContactSensor_ForceField>(field.gameObject, f => { f.m_BodyCGS = new[] { pushed }; f.m_FixedForce = new UnityEngine.Vector2(0f, 100f); });
+            Comp<orContactSensor_ForceField>(field.gameObject, f => { f.m_BodyCGS = new[] { null, pushed }; f.m_FixedForce = new UnityEngine.Vector2(0f, 100f); });   // an empty slot is only logged
             FSBodyComponent a = Box("a", 0f, 0f, BodyType.Dynamic, pushed);
             FSBodyComponent wall = Box("wall", 10f, 0f, BodyType.Static, sensor: true, w: 3f, h: 3f);
+            wall.transform.parent = null;   // at the scene's root
             FSBodyComponent b = Box("b", 10f, 0f, BodyType.Dynamic);
             Comp<orContactSensor_ApplyForceToBody>(wall.gameObject, f => { f.m_Bodies = new[] { b }; f.m_Force = new UnityEngine.Vector2(100f, 0f); });
             FSBodyComponent fan = Box("fan", 20f, 0f, BodyType.Static, sensor: true, w: 3f, h: 3f);
@@ -103,6 +104,7 @@ namespace Origin.Tests
             orVar hit = Flag("hit"), rest = Flag("rest");
             FSBodyComponent ball = Box("ball", 0f, 2f, BodyType.Dynamic);
             FSBodyComponent ground = Ground();
+            ground.transform.parent = null;   // at the scene's root
             Comp<orContactRigid_CollisionGroup>(ground.gameObject, c =>
             {
                 c.m_Bodies = new[] { ball }; c.m_ImpulseThreshold = 1f;
@@ -149,6 +151,19 @@ namespace Origin.Tests
             push.Execute();
             Assert.Equal(vx, ball.PhysicsBody.LinearVelocity.X, 3);
             Assert.Equal(vy, ball.PhysicsBody.LinearVelocity.Y, 3);
+        }
+
+        [Fact]
+        public void ApplyBodyForcePushesItsBodyWithNoListOrAnEmptySlotInIt()
+        {
+            NoGravity();
+            FSBodyComponent a = Box("a", 0f, 0f, BodyType.Dynamic), b = Box("b", 3f, 0f, BodyType.Dynamic);
+            orEEX_ApplyBodyForce pushA = Comp<orEEX_ApplyBodyForce>(Node("pushA", mLevel), e => { e.m_Body = a; e.m_IsApplyLinearImpulse = true; e.m_Impulse = new UnityEngine.Vector2(2f, 0f); });
+            pushA.m_Bodies = null;   // no list: Start takes the single body alone
+            orEEX_ApplyBodyForce pushB = Comp<orEEX_ApplyBodyForce>(Node("pushB", mLevel), e => { e.m_Body = b; e.m_Bodies = new FSBodyComponent[] { null }; e.m_IsApplyLinearImpulse = true; e.m_Impulse = new UnityEngine.Vector2(2f, 0f); });
+            Host.Frame();
+            pushA.Execute(); pushB.Execute();
+            Assert.Equal((2f, 2f), (a.PhysicsBody.LinearVelocity.X, b.PhysicsBody.LinearVelocity.X));
         }
 
         [Fact]
