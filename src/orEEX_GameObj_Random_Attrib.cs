@@ -90,12 +90,13 @@ namespace Origin
 				m_Objects	= GameObject.FindGameObjectsWithTag( m_ObjTag );
 			} else if( m_Mode == Mode.TransformNameVar ) {
 				m_Objects		= new GameObject[1];
-				// GameObject.Find returns null when no active object has that name, and nothing
-				// here skips a null entry before the loop reads its transform.
+				// GameObject.Find returns null when no active object has that name; the loop
+				// skips a null entry.
 				m_Objects[ 0 ]	= GameObject.Find( m_TransformNameVar.m_VarValue );
 			} else {}
 			
 			for( int ii = 0; ii < m_Objects.Length; ii++ ) {
+				if( m_Objects[ ii ] == null ) continue;
 				//Set pos
 				if( m_Pos_X_ || m_Pos_Y_ || m_Pos_Z_ ) { 
 					Vector3 p = m_Objects[ ii ].transform.position;

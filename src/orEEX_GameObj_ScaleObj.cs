@@ -120,7 +120,7 @@ namespace Origin
 			}
 			else if( m_Mode == Mode.GameObjNameVar ) {
 				// One slot per name variable; a name with no match leaves a null slot, which is
-				// only logged here.
+				// logged here and skipped below.
 				m_Objects	= new GameObject[ m_NameOfObjs.Length ];
 				
 				for( int ii = 0; ii < m_NameOfObjs.Length; ii++ ) {
@@ -133,6 +133,7 @@ namespace Origin
 			}
 			
 			for( int ii = 0; ii < m_Objects.Length; ii++ ) {
+				if( m_Objects[ ii ] == null ) continue;
 				if( m_ParamMode == ParamMode.ConstValue ) {
 					Vector3 p = m_Objects[ ii ].transform.localScale;
 					

@@ -141,6 +141,7 @@ namespace Origin
 			else {}
 			
 			for( int ii = 0; ii < m_Objects.Length; ii++ ) {
+				if( m_Objects[ ii ] == null ) continue;
 				if( m_v0 ) {
 					m_Objects[ ii ].SetActive( m_SetIsActive );
 				}

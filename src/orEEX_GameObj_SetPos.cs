@@ -138,14 +138,15 @@ namespace Origin
 			else if(m_Mode == Mode.TransformNameVar)
 			{
 				m_Objects = new GameObject[1];
-				// GameObject.Find returns null when no active object has this name, and that null
-				// lands in the array unchecked.
+				// GameObject.Find returns null when no active object has this name; the loop
+				// skips that null.
 				m_Objects[0] = GameObject.Find(m_TransformNameVar.m_VarValue);
 			}
 			
 
 			for(int c = 0; c < m_Objects.Length; c++)
 			{
+				if(m_Objects[c] == null) continue;
 				if(m_Pos_X_)
 				{
 					// Each axis is read, changed and written back on its own, so the other two

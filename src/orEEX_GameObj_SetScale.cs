@@ -134,7 +134,7 @@ namespace Origin
 			else if(m_Mode == Mode.GameObjNameVar)
 			{
 				// One slot per name variable. A name that isn't found leaves its slot null after
-				// the error is logged.
+				// the error is logged, and the loop below skips it.
 				m_Objects = new GameObject[m_NameOfObjs.Length];
 				for(int c = 0; c < m_NameOfObjs.Length; c++)
 				{
@@ -149,6 +149,7 @@ namespace Origin
 			// 2. Excute Set Attribute for each Obj
 			for(int c = 0; c < m_Objects.Length; c++)
 			{
+				if(m_Objects[c] == null) continue;
 				// In constant mode only flagged axes change. In variable mode each axis changes
 				// only when its variable exists and parses as a float, so an empty or non-numeric
 				// value leaves that axis as it was.

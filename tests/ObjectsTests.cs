@@ -121,6 +121,20 @@ namespace Origin.Tests
         }
 
         [Fact]
+        public void ByNameExecutersSkipANameThatFindsNoObject()
+        {
+            GameObject b = Node("b");
+            orVar none = Var("none", orVar.Type.String, "nobody"), nb = Var("nb", orVar.Type.String, "b");
+            Eex<orEEX_GameObj_SetScale>(e => { e.m_Mode = orEEX_GameObj_SetScale.Mode.GameObjNameVar; e.m_NameOfObjs = new[] { none, nb }; e.m_LocalScale_X_ = true; e.m_LocalScale_X = 3f; }).Execute();
+            Eex<orEEX_GameObj_ScaleObj>(e => { e.m_Mode = orEEX_GameObj_ScaleObj.Mode.GameObjNameVar; e.m_NameOfObjs = new[] { none, nb }; e.m_ScaleFactor_Y_ = true; e.m_ScaleFactor_Y = 2f; }).Execute();
+            Eex<orEEX_GameObj_SetPos>(e => { e.m_Mode = orEEX_GameObj_SetPos.Mode.TransformNameVar; e.m_TransformNameVar = none; e.m_Pos_X_ = true; }).Execute();
+            Eex<orEEX_GameObj_SetAttributes>(e => { e.m_Mode = orEEX_GameObj_SetAttributes.Mode.TransformNameVar; e.m_TransformNameVar = none; e.m_SetPosition = true; }).Execute();
+            Eex<orEEX_GameObj_Random_Attrib>(e => { e.m_Mode = orEEX_GameObj_Random_Attrib.Mode.TransformNameVar; e.m_TransformNameVar = none; e.m_Pos_X_ = true; }).Execute();
+            Near(new Vector3(3f, 2f, 1f), b.transform.localScale);
+            Assert.Equal(2, Errors().Length);                     // the scalers log the name they miss
+        }
+
+        [Fact]
         public void RandomAttribStaysWithinItsRanges()
         {
             GameObject parent = At("parent", new Vector3(100f, 100f, 0f));
