@@ -146,8 +146,8 @@ namespace Origin{
 
 			if(newObj.GetComponent<orDragDropItem_2>() != null)
 			{
-				// Copies the prefab name from the variable onto the drag-drop item.
-				newObj.GetComponent<orDragDropItem_2>().M_PrefabObjName = m_PrefabName.m_VarValue;
+				// Copies the prefab name (from the variable, if one is set) onto the drag-drop item.
+				newObj.GetComponent<orDragDropItem_2>().M_PrefabObjName = (m_PrefabName != null) ? m_PrefabName.m_VarValue : m_PrefabObj.name;
 			}
 			
 			// Parent is set before any local values are written, so those values are taken

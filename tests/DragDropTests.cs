@@ -241,6 +241,10 @@ namespace Origin.Tests
             Assert.Equal(",PartA,PartC,PartB", c.m_Var_RunTimeState.m_VarValue);
             Assert.Equal(",PartA,PartC,PartB", c.m_Var_InitDataFromSerilizer.m_VarValue);
             Assert.True(c.IsAssembleCompleted());
+
+            GameObject key = Prefab("Key", go => Add<orDragDropItem_2>(go)), shelf = Node("shelf");
+            Add<orEEX_InstantiatePrefab>(Node("put", Node("event")), e => { e.m_PrefabObj = key; e.m_ParentObj = shelf; }).Execute();
+            Assert.Equal("Key", shelf.transform.GetChild(0).GetComponent<orDragDropItem_2>().M_PrefabObjName);   // given as an object: its name
             Assert.Empty(Errors());
         }
 
