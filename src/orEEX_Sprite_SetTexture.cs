@@ -178,21 +178,22 @@ public class orEEX_Sprite_SetTexture : orConditionEventExecuter
             // Loaded again for each renderer, so every renderer gets its own Sprite built from the
             // same texture.
             Texture2D tex2D = Resources.Load( m_TexturePath + tex_name ) as Texture2D;
+            Rect rect = m_TextureRect;
             if( tex2D == null )
             {
                 Debug.LogError( "Error: orEEX_Sprite_SetTexture.Execute().Load Texture["+ tex_name + "] failed:" +
                                 ", name: " + transform.parent.name + "/" + name );
-                // The fallback rect is written into m_TextureRect and stays there for later calls,
-                // unless the custom-rect flag is off and the rect is rebuilt below.
+                // The fallback rect is used for this sprite only; m_TextureRect is kept for later
+                // calls.
                 tex2D = m_EmptyTextureSprite.sprite.texture;
-                m_TextureRect = m_EmptyTextureSprite.sprite.rect;
+                rect = m_EmptyTextureSprite.sprite.rect;
             }
             // Without a custom rect the whole texture is used, e.g. a 256x128 texture gives
             // Rect(0, 0, 256, 128).
             if( m_TextureRectCustom_ == false )
-                m_TextureRect = new Rect( 0.0f, 0.0f, tex2D.width, tex2D.height );
+                rect = new Rect( 0.0f, 0.0f, tex2D.width, tex2D.height );
 			// The pivot is normalised: (0.5, 0.5) is the centre of the rect.
-			m_SpriteRenderers[ i ].sprite = Sprite.Create( tex2D, m_TextureRect, m_TexturePivot );
+			m_SpriteRenderers[ i ].sprite = Sprite.Create( tex2D, rect, m_TexturePivot );
             if( m_SpriteRenderers[ i ].sprite.texture == null )
             {
                 Debug.LogError( "Error: orEEX_Sprite_SetTexture.Execute().Sprite.Create().["+ tex_name + "] failed:" +

@@ -100,6 +100,11 @@ namespace Origin.Tests
             Assert.Same(blank, a.sprite.texture);
             Assert.Same(tree, b.sprite.texture);
             Assert.Equal(2, Errors().Length);
+            set.m_TextureRectCustom_ = true; set.m_TextureRect = new Rect(0f, 0f, 64f, 32f);
+            set.Execute();                                         // "rock" again: the placeholder's rect is for this sprite only
+            set.m_Str_TextureName = "tree";
+            set.Execute();
+            Assert.Equal("(x:0.00, y:0.00, width:64.00, height:32.00)", a.sprite.rect.ToString());
 
             Sprite leaf = Sprite.Create(blank, new Rect(0f, 0f, 4f, 4f), Vector2.zero);
             orEEX_Spriterenderer_SetSprite setSprite = Eex<orEEX_Spriterenderer_SetSprite>(e => { e.m_SpriteRenderers = new[] { a, b }; e.m_Sprite = leaf; });
