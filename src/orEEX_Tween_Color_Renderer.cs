@@ -228,9 +228,8 @@ namespace Origin
                             {
                                 if (m_ColorType == ColorType.SpriteColor)
                                 {
-                                    // If SpriteColor is chosen on a renderer without a
-                                    // SpriteRenderer in TransformNameVar mode, mSpriteRenderer is
-                                    // null at this point.
+                                    // Execute starts no SpriteColor tween without a
+                                    // SpriteRenderer.
                                     mSpriteRenderer.color = mColor;
                                 }
                             }
@@ -279,7 +278,7 @@ namespace Origin
                     return;
                 }
                 Renderer lR = lTargetObj.GetComponent<Renderer>();
-                if (lR == null)
+                if (lR == null || (m_ColorType == ColorType.SpriteColor && lR.GetComponent<SpriteRenderer>() == null))
                 {
                     Debug.LogError("Error: orEEX_Tween_Color.Execute().obj: " + m_TransformNameVar.m_VarValue + " has not SpriteRenderer Component, name:  " + transform.parent.name + "/" + name);
                     return;
@@ -290,7 +289,8 @@ namespace Origin
                 mSpriteRenderer = lR.GetComponent<SpriteRenderer>();
             }
             //**********
-            if (m_Renderer == null) { return; }
+            // Awake has logged a SpriteColor target without a SpriteRenderer.
+            if (m_Renderer == null || (m_ColorType == ColorType.SpriteColor && mSpriteRenderer == null)) { return; }
 
             //***************
             if (m_ColorType == ColorType.MainColor)

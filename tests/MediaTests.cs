@@ -152,6 +152,14 @@ namespace Origin.Tests
             Eex<orEEX_Tween_Color_Renderer>(e => { e.m_Mode = orEEX_Tween_Color_Renderer.Mode.TransformNameVar; e.m_TransformNameVar = name; e.m_R_ = true; }).Execute();
             Host.Frame();
             Assert.Contains("can't find obj by var name: nothing", Errors().Single());
+
+            Renderer lamp = Add<Renderer>(Node("lamp"));           // sprite colour on a renderer that is no sprite: logged, nothing runs
+            name.m_VarValue = "lamp";
+            Eex<orEEX_Tween_Color_Renderer>(e => { e.m_Mode = orEEX_Tween_Color_Renderer.Mode.TransformNameVar; e.m_TransformNameVar = name; e.m_ColorType = orEEX_Tween_Color_Renderer.ColorType.SpriteColor; e.m_R_ = true; }).Execute();
+            Eex<orEEX_Tween_Color_Renderer>(e => { e.m_Renderer = lamp; e.m_ColorType = orEEX_Tween_Color_Renderer.ColorType.SpriteColor; e.m_R_ = true; }).Execute();
+            Host.Frame(70);
+            Assert.Contains("lamp has not SpriteRenderer", Errors()[1]);
+            Assert.Equal(3, Errors().Length);
         }
 
         [Fact]
