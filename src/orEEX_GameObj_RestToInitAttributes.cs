@@ -32,6 +32,8 @@ namespace Origin
 			// Lists are filled in m_Objs order, so each index stays matched to its object;
 			// changing m_Objs after Awake breaks that pairing.
 			for (int ii = 0; ii < m_Objs.Length; ii++) {
+				// A null entry keeps its index with placeholder values, and Execute skips it.
+				if (m_Objs[ii] == null) { mVisible.Add(false); mPos.Add(Vector3.zero); mEurlerAngles.Add(Vector3.zero); continue; }
 				Renderer r = m_Objs[ ii ].gameObject.GetComponent<Renderer>();
 				// An object with no Renderer is stored as invisible, but Execute only restores
 				// visibility when a Renderer exists.
@@ -49,6 +51,7 @@ namespace Origin
 		public override void Execute()
 		{
 			for(int ii = 0; ii < m_Objs.Length; ii++ ) {
+				if (m_Objs[ii] == null) continue;
 				if( m_Visible_ ) {
 					if (m_Objs[ii].gameObject.GetComponent<Renderer>() != null) {
 						m_Objs[ii].gameObject.GetComponent<Renderer>().enabled = mVisible[ii];

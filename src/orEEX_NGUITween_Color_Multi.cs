@@ -54,7 +54,7 @@ namespace Origin
             if (m_MainObj == null)
             {
                 Debug.LogError("Error: orEEX_NGUITween_Color_Multi.m_ObjT == null, name: "
-                    + transform.parent.name + "/" + name);
+                    + (transform.parent != null ? transform.parent.name : "") + "/" + name);
                 return;
             }
             if (m_SonObjs != null)

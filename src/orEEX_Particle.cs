@@ -36,7 +36,7 @@ public class orEEX_Particle : orConditionEventExecuter
 		if( m_Particle == null )
 		{
 			Debug.LogError("Note: orEEX_Particle.m_Particle == null " +
-			               ", name: " + transform.parent.name + "/" + name );
+			               ", name: " + (transform.parent != null ? transform.parent.name : "") + "/" + name );
 		}
 	}
 	

@@ -21,6 +21,7 @@ namespace Origin
 		public orVar m_FilePathName_Var;
 
 		bool mIsInited;
+		Sprite mSprite;
 
 		protected override void _Awake()
 		{
@@ -70,8 +71,11 @@ namespace Origin
 			{
 				Rect rec = new Rect( 0,0, texture.width, texture.height );
 				// Builds a new Sprite from the whole texture, pivoted at its centre, on every
-				// call.
-				m_SpriteRenderer.sprite = Sprite.Create( texture, rec, new Vector2( 0.5f, 0.5f ) );	
+				// call, and destroys the one the call before built.
+				if( mSprite != null )
+					Destroy( mSprite );
+				mSprite = Sprite.Create( texture, rec, new Vector2( 0.5f, 0.5f ) );
+				m_SpriteRenderer.sprite = mSprite;	
 			}
 			else
 			{

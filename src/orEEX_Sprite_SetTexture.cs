@@ -61,6 +61,8 @@ public class orEEX_Sprite_SetTexture : orConditionEventExecuter
     public string m________________ = "----------------";
     public string m_________________ = "----------------";
 
+    bool mIsInited;
+
 	//-------------------------------------------------------
     protected override void _Awake()
 	{
@@ -146,11 +148,15 @@ public class orEEX_Sprite_SetTexture : orConditionEventExecuter
 				return;
 			}
 		}
+		mIsInited = true;
     }
 
     //--------------------
     public override void Execute()
     {
+		// A failed check in Start has been logged; nothing is set up to run.
+		if( mIsInited == false )
+			return;
 		// init sprite, if is var 
 		if( m_SpriteType == SpriteType.Var )
 		{

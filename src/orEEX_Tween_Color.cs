@@ -62,7 +62,7 @@ namespace Origin
                 if (m_Obj == null)
                 {
                     Debug.LogError("Error: orEEX_Tween_Color.m_Obj == null, name:  " +
-                        this.transform.parent.name + "/" + this.name);
+                        (this.transform.parent != null ? this.transform.parent.name : "") + "/" + this.name);
                     return;
                 }
                 mColor = m_Obj.color;
@@ -77,8 +77,8 @@ namespace Origin
                 }
             }
 
-            // A channel's tween exists only if it was enabled at Awake. Turning a channel on later
-            // would make Execute call Init on a null tween.
+            // A channel's tween is made here if it is enabled at Awake; Execute makes it for a
+            // channel turned on later.
             if (m_R_)
             {
                 mR = new orTween_Float();
@@ -161,6 +161,8 @@ namespace Origin
         {
             if (m_Mode == Mode.TransformNameVar)
             {
+                // Awake has logged a missing name var.
+                if (m_TransformNameVar == null) { return; }
                 GameObject o = GameObject.Find(m_TransformNameVar.m_VarValue);
                 if (o == null)
                 {
@@ -189,21 +191,25 @@ namespace Origin
             if (m_R_)
             {
                 mColor.r = m_R_BeginV;
+                if (mR == null) { mR = new orTween_Float(); }
                 mR.Init(this.gameObject, m_R_BeginV, this.m_R_EndV, this.m_R_Duration);
             }
             if (m_G_)
             {
                 mColor.g = m_G_BeginV;
+                if (mG == null) { mG = new orTween_Float(); }
                 mG.Init(this.gameObject, m_G_BeginV, this.m_G_EndV, this.m_G_Duration);
             }
             if (m_B_)
             {
                 mColor.b = m_B_BeginV;
+                if (mB == null) { mB = new orTween_Float(); }
                 mB.Init(this.gameObject, m_B_BeginV, this.m_B_EndV, this.m_B_Duration);
             }
             if (m_A_)
             {
                 mColor.a = m_A_BeginV;
+                if (mA == null) { mA = new orTween_Float(); }
                 mA.Init(this.gameObject, m_A_BeginV, this.m_A_EndV, this.m_A_Duration);
             }
 

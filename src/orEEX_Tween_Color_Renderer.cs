@@ -269,6 +269,8 @@ namespace Origin
         {
             if (m_Mode == Mode.TransformNameVar)
             {
+                // Awake has logged a missing name var.
+                if (m_TransformNameVar == null) { return; }
                 // GameObject.Find matches only active objects, so an inactive target makes the
                 // lookup fail.
                 GameObject lTargetObj = GameObject.Find(m_TransformNameVar.m_VarValue);

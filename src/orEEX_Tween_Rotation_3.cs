@@ -33,7 +33,7 @@ namespace Origin
         {
             if (m_Transform == null)
             {
-                Debug.LogError("Error: orEEX_Tween_Rotation_3.m_Transform == null, name:  " + transform.parent.name + "/" + name);
+                Debug.LogError("Error: orEEX_Tween_Rotation_3.m_Transform == null, name:  " + (transform.parent != null ? transform.parent.name : "") + "/" + name);
                 return;
             }
             // Unlike the plain rotation component, the initial state is set explicitly, so it

@@ -124,9 +124,9 @@ namespace Origin
             }
             //*********
             oriTween_PathMover[] movers = m_Mover.GetComponents<oriTween_PathMover>();
-            // mCurMover is not cleared before the search, so if the ID is not found the previously
-            // selected mover stays selected.
+            // mCurMover is cleared before the search, so an ID that is not found is reported below.
             if (movers == null) { return; }
+            mCurMover = null;
             //*** find by m_ID
             for (int i = 0; i < movers.Length; i++)
             {

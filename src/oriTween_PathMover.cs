@@ -84,7 +84,8 @@ namespace Origin
         // Update is called once per frame
         void Update()
         {
-
+            // Start returned early (an ID clash or no path) and copied no nodes.
+            if (mPathNodes == null) { return; }
 
             if (mState == State.Running)
             {
