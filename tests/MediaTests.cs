@@ -100,6 +100,11 @@ namespace Origin.Tests
             Assert.Same(blank, a.sprite.texture);
             Assert.Same(tree, b.sprite.texture);
             Assert.Equal(2, Errors().Length);
+            set.m_TextureRectCustom_ = true; set.m_TextureRect = new Rect(0f, 0f, 64f, 32f);
+            set.Execute();                                         // "rock" again: the placeholder's rect is for this sprite only
+            set.m_Str_TextureName = "tree";
+            set.Execute();
+            Assert.Equal("(x:0.00, y:0.00, width:64.00, height:32.00)", a.sprite.rect.ToString());
 
             Sprite leaf = Sprite.Create(blank, new Rect(0f, 0f, 4f, 4f), Vector2.zero);
             orEEX_Spriterenderer_SetSprite setSprite = Eex<orEEX_Spriterenderer_SetSprite>(e => { e.m_SpriteRenderers = new[] { a, b }; e.m_Sprite = leaf; });
@@ -147,6 +152,14 @@ namespace Origin.Tests
             Eex<orEEX_Tween_Color_Renderer>(e => { e.m_Mode = orEEX_Tween_Color_Renderer.Mode.TransformNameVar; e.m_TransformNameVar = name; e.m_R_ = true; }).Execute();
             Host.Frame();
             Assert.Contains("can't find obj by var name: nothing", Errors().Single());
+
+            Renderer lamp = Add<Renderer>(Node("lamp"));           // sprite colour on a renderer that is no sprite: logged, nothing runs
+            name.m_VarValue = "lamp";
+            Eex<orEEX_Tween_Color_Renderer>(e => { e.m_Mode = orEEX_Tween_Color_Renderer.Mode.TransformNameVar; e.m_TransformNameVar = name; e.m_ColorType = orEEX_Tween_Color_Renderer.ColorType.SpriteColor; e.m_R_ = true; }).Execute();
+            Eex<orEEX_Tween_Color_Renderer>(e => { e.m_Renderer = lamp; e.m_ColorType = orEEX_Tween_Color_Renderer.ColorType.SpriteColor; e.m_R_ = true; }).Execute();
+            Host.Frame(70);
+            Assert.Contains("lamp has not SpriteRenderer", Errors()[1]);
+            Assert.Equal(3, Errors().Length);
         }
 
         [Fact]
