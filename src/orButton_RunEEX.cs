@@ -73,16 +73,8 @@ namespace Origin
 				mEEXs[i].Execute();
 			}
 
-			for( int i = 0; i < m_Vars_OnClick_SetTrue.Length ; ++i )
-			{
-				if( m_Vars_OnClick_SetTrue[i] == null ) continue;
-				m_Vars_OnClick_SetTrue[i].SetBool( true );
-			}
-			for( int i = 0; i < m_Vars_OnClick_SetFalse.Length ; ++i )
-			{
-				if( m_Vars_OnClick_SetFalse[i] == null ) continue;
-				m_Vars_OnClick_SetFalse[i].SetBool( false );
-			}
+			orEEXBase.Util_SetVars( m_Vars_OnClick_SetTrue, true );
+			orEEXBase.Util_SetVars( m_Vars_OnClick_SetFalse, false );
 		}
 	}
 }

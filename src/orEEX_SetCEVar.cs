@@ -35,16 +35,8 @@ namespace Origin
 		/// </summary>
 		public override void Execute ()
 		{
-			for (int i = 0; i < this.m_Vars_SetTrue.Length; i++) 
-			{
-				if (this.m_Vars_SetTrue[i] == null) continue;
-				this.m_Vars_SetTrue[i].SetBool(true);
-			}			
-			for (int i = 0; i < this.m_Vars_SetFalse.Length; i++) 
-			{
-				if (this.m_Vars_SetFalse[i] == null) continue;
-				this.m_Vars_SetFalse[i].SetBool(false);
-			}
+			orEEXBase.Util_SetVars(this.m_Vars_SetTrue, true);
+			orEEXBase.Util_SetVars(this.m_Vars_SetFalse, false);
 		}
 	}
 }

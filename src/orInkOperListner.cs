@@ -93,12 +93,8 @@ namespace Origin
                 mEEX_DrawInkDone[i].Execute();
             }
             // setvar
-            for (int i = 0; i < m_Var_DrawInkDone.Length; ++i)
-            {
-                if (m_Var_DrawInkDone[i] == null) continue;
-                // Every flag gets the same value, m_SetVarValue_DrawInkDone.
-                m_Var_DrawInkDone[i].SetBool(m_SetVarValue_DrawInkDone);
-            }
+            // Every flag gets the same value, m_SetVarValue_DrawInkDone.
+            orEEXBase.Util_SetVars(m_Var_DrawInkDone, m_SetVarValue_DrawInkDone);
         }
         // private:
         List<orConditionEventExecuter> mEEX_DrawInkDone = new List<orConditionEventExecuter>();

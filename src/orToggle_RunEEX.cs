@@ -150,31 +150,15 @@ namespace Origin
             // flag values.
             if (m_IsOn)
             {
-                for (int i = 0; i < m_Vars_IsOn_SetTrue.Length; ++i)
-                {
-                    if (m_Vars_IsOn_SetTrue[i] == null) continue;
-                    m_Vars_IsOn_SetTrue[i].SetBool(true);
-                }
+                orEEXBase.Util_SetVars(m_Vars_IsOn_SetTrue, true);
                 // If a flag is in both the on lists, the false write comes last and wins.
-                for (int i = 0; i < m_Vars_IsOn_SetFalse.Length; ++i)
-                {
-                    if (m_Vars_IsOn_SetFalse[i] == null) continue;
-                    m_Vars_IsOn_SetFalse[i].SetBool(false);
-                }
+                orEEXBase.Util_SetVars(m_Vars_IsOn_SetFalse, false);
             }
             
             if (!m_IsOn)
             {
-                for (int i = 0; i < m_Vars_IsOff_SetTrue.Length; ++i)
-                {
-                    if (m_Vars_IsOff_SetTrue[i] == null) continue;
-                    m_Vars_IsOff_SetTrue[i].SetBool(true);
-                }
-                for (int i = 0; i < m_Vars_IsOff_SetFalse.Length; ++i)
-                {
-                    if (m_Vars_IsOff_SetFalse[i] == null) continue;
-                    m_Vars_IsOff_SetFalse[i].SetBool(false);
-                }
+                orEEXBase.Util_SetVars(m_Vars_IsOff_SetTrue, true);
+                orEEXBase.Util_SetVars(m_Vars_IsOff_SetFalse, false);
             }
         }
 	}
