@@ -84,8 +84,8 @@ namespace Origin
 				               ",  name: " + transform.parent.name + "/" + name);
 				return;
 			}
-			orVar var2 = goFinded.GetComponent<orVar>();
-			if (var2 == null) {
+			orVar refVar = goFinded.GetComponent<orVar>();
+			if (refVar == null) {
 				Debug.LogError("Error: orEEX_SetRefVar.Execute().can't found orVar Component in obj: " + 
 				               m_Var_NameOfRefObj.m_VarValue + 
 				               ",  name: " + transform.parent.name + "/" + name);
@@ -105,36 +105,36 @@ namespace Origin
 			{
 				// With follow-up actions, only String, Int and Float targets are written; any other
 				// type is silently skipped.
-				if (var2.m_VarType == orVar.Type.String)
+				if (refVar.m_VarType == orVar.Type.String)
 				{
-					var2.SetValueWithEEX(m_Value);			
+					refVar.SetValueWithEEX(m_Value);			
 				}
-				else if (var2.m_VarType == orVar.Type.Int)
+				else if (refVar.m_VarType == orVar.Type.Int)
 				{
 					try 
 					{
 						// int.Parse throws on bad or out-of-range text, and the catch turns that
 						// into a log message.
 						int iValue = int.Parse(m_Value);
-						var2.SetValueWithEEX(iValue);				
+						refVar.SetValueWithEEX(iValue);				
 					} 
 					catch 
 					{
 						Debug.LogError("Error: orEEX_SetVar.Execute(). can't  parse:" + m_Value + " to int , name: " + transform.parent.name + "/" + name);
 					}				
 				}				
-				else if (var2.m_VarType == orVar.Type.Float)
+				else if (refVar.m_VarType == orVar.Type.Float)
 				{
 					float fValue;
 					if (float.TryParse(m_Value, out fValue))
-						var2.SetValueWithEEX(fValue);
+						refVar.SetValueWithEEX(fValue);
 					else
 						Debug.LogError("Error: orEEX_SetRefVar.Execute(). can't  parse:" + m_Value + " to float , name: " + transform.parent.name + "/" + name);
 				}
 			}
 			else
 			{
-				var2.SetValue(m_Value);
+				refVar.SetValue(m_Value);
 			}	
 		}
 	}
