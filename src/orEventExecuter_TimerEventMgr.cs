@@ -48,19 +48,19 @@ namespace Origin
 				orEventExecuter_TimerEventItem[] notOrderArr = new orEventExecuter_TimerEventItem[m_Items.Length];
 				m_Items.CopyTo( notOrderArr, 0 );
 
-				List<float> m_DelayTimes = new List<float>();
+				List<float> delayTimes = new List<float>();
 				for( int i = 0; i < m_Items.Length; ++i )
 				{
-					m_DelayTimes.Add( m_Items[i].m_DelayTime );
+					delayTimes.Add( m_Items[i].m_DelayTime );
 				}
-				m_DelayTimes.Sort();
+				delayTimes.Sort();
 				
 				int orderIndex = 0;
-				for( int i = 0; i < m_DelayTimes.Count; ++i )
+				for( int i = 0; i < delayTimes.Count; ++i )
 				{
 					for( int j = 0; j < notOrderArr.Length; ++j )
 					{
-						if( notOrderArr[j] != null && m_DelayTimes[i] == notOrderArr[j].m_DelayTime )
+						if( notOrderArr[j] != null && delayTimes[i] == notOrderArr[j].m_DelayTime )
 						{
 							m_Items[orderIndex] = notOrderArr[j];
 							notOrderArr[j] = null;
