@@ -50,8 +50,8 @@ namespace Origin
 
 					// Collects every timer on the referenced object, not just the referenced
 					// component. Two entries on the same object add its timers twice.
-					orEEX_SimpleTimer [] temp = timer.GetComponents<orEEX_SimpleTimer>();
-					foreach( orEEX_SimpleTimer t in temp )
+					orEEX_SimpleTimer [] timersOnObj = timer.GetComponents<orEEX_SimpleTimer>();
+					foreach( orEEX_SimpleTimer t in timersOnObj )
 					{
 						mCustomItems.Add( t );
 					}
