@@ -108,7 +108,7 @@ namespace Origin
                 // One menu child is expected per achievement ID 0..24, each named after the
                 // Achievement enum value. Any missing child or component aborts Start before
                 // mIsInited is set, so Update never loads the record.
-                for (int i = 0; i < 25; ++i)
+                for (int i = 0; i < (int)SteamStatsAndAchievements.Achievement.ACH_NUM; ++i)
                 {
                     var achType = (SteamStatsAndAchievements.Achievement)i;
                     var achTypeName = achType.ToString();
