@@ -60,10 +60,9 @@ namespace Origin
             string fullPathName = orSaveLoad_GameData.GetSteamDataFileFullPathName();
             // On first run the SteamData file is created from the bundled "SteamData" config XML,
             // so the later Init/Load always has a file to read.
-            if (!System.IO.File.Exists(fullPathName) && !System.IO.File.Exists(fullPathName))
+            if (!System.IO.File.Exists(fullPathName))
             {
-                string name = "SteamData";
-                XmlDocument xmlDoc = orMainMenuFrame.ReadConfigXml(name);
+                XmlDocument xmlDoc = orMainMenuFrame.ReadConfigXml("SteamData");
                 if (xmlDoc == null)
                 {
                     Debug.LogError("Error: orSteamFrame.Awake().ReadXml(" + fullPathName + ") failed  , name:" + base.name);
