@@ -68,13 +68,13 @@ namespace Origin
         /// parse differently depending on the machine's locale. No range clamping is applied to the
         /// value.
         /// </summary>
-        public static void SetMusicVolume(string v) { float f = float.Parse(v); m_MusicVolume = f; }
+        public static void SetMusicVolume(string v) { m_MusicVolume = float.Parse(v); }
         public static void SetMusicVolume(float v) {  m_MusicVolume = v; }
         public static float GetMusicVolume() { return m_MusicVolume; }
 
       private static float m_SoundVolume = 1.0f;
 
-        public static void SetSoundVolume(string v) { float f = float.Parse(v); m_SoundVolume = f; }
+        public static void SetSoundVolume(string v) { m_SoundVolume = float.Parse(v); }
         public static void SetSoundVolume(float v) {  m_SoundVolume = v; }
         public static float GetSoundVolume() { return m_SoundVolume; }
 
