@@ -60,10 +60,9 @@ namespace Origin
             string fullPathName = orSaveLoad_GameData.GetSteamDataFileFullPathName();
             // On first run the SteamData file is created from the bundled "SteamData" config XML,
             // so the later Init/Load always has a file to read.
-            if (!System.IO.File.Exists(fullPathName) && !System.IO.File.Exists(fullPathName))
+            if (!System.IO.File.Exists(fullPathName))
             {
-                string name = "SteamData";
-                XmlDocument xmlDoc = orMainMenuFrame.ReadConfigXml(name);
+                XmlDocument xmlDoc = orMainMenuFrame.ReadConfigXml("SteamData");
                 if (xmlDoc == null)
                 {
                     Debug.LogError("Error: orSteamFrame.Awake().ReadXml(" + fullPathName + ") failed  , name:" + base.name);
@@ -108,7 +107,7 @@ namespace Origin
                 // One menu child is expected per achievement ID 0..24, each named after the
                 // Achievement enum value. Any missing child or component aborts Start before
                 // mIsInited is set, so Update never loads the record.
-                for (int i = 0; i < 25; ++i)
+                for (int i = 0; i < (int)SteamStatsAndAchievements.Achievement.ACH_NUM; ++i)
                 {
                     var achType = (SteamStatsAndAchievements.Achievement)i;
                     var achTypeName = achType.ToString();
