@@ -28,7 +28,7 @@ namespace Origin
                 return;
             }
 
-            GameObject obj = Instantiate(m_Object) as GameObject;
+            GameObject obj = Instantiate(m_Object);
             if(obj == null)
             {
                 Debug.LogError("Warring: orEEX_GameObj_Instantiate.Execute()." + "Failed to Instantiate obj: " + m_Object + "  , name: " + this.transform.parent.name + "/" + this.name);

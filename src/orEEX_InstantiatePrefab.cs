@@ -136,7 +136,7 @@ namespace Origin{
 				
 			}
 			
-			GameObject newObj = (GameObject)Instantiate(m_PrefabObj);
+			GameObject newObj = Instantiate(m_PrefabObj);
 			
 			if(newObj == null)
 			{
