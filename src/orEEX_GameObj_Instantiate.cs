@@ -28,8 +28,8 @@ namespace Origin
                 return;
             }
 
-            GameObject obj = Instantiate(m_Object);
-            if(obj == null)
+            GameObject newObj = Instantiate(m_Object);
+            if(newObj == null)
             {
                 Debug.LogError("Warring: orEEX_GameObj_Instantiate.Execute()." + "Failed to Instantiate obj: " + m_Object + "  , name: " + this.transform.parent.name + "/" + this.name);
                 return;
@@ -39,21 +39,21 @@ namespace Origin
             {
                 // Setting the parent keeps the world pose; the local values written below then
                 // overwrite it.
-                obj.transform.parent = m_Parent;
+                newObj.transform.parent = m_Parent;
             }
 
             if(m_RefT != null)
             {
-                obj.transform.localPosition = m_RefT.localPosition;
-                obj.transform.localRotation = m_RefT.localRotation;
-                obj.transform.localScale = m_RefT.localScale;
+                newObj.transform.localPosition = m_RefT.localPosition;
+                newObj.transform.localRotation = m_RefT.localRotation;
+                newObj.transform.localScale = m_RefT.localScale;
             }
             else
             {
                 // With no reference, the copy sits at the parent's origin at unit scale and keeps
                 // its own rotation.
-                obj.transform.localPosition = Vector3.zero;
-                obj.transform.localScale = Vector3.one;
+                newObj.transform.localPosition = Vector3.zero;
+                newObj.transform.localScale = Vector3.one;
             }
         }
     }

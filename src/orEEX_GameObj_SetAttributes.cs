@@ -200,21 +200,21 @@ namespace Origin
 				if( m_SetPosObjName_ ) {
 					// Looked up once per target, inside the loop; if nothing is found the position
 					// is left as it is.
-					GameObject obj = GameObject.Find( m_SetPosObjName.m_VarValue );
+					GameObject posObj = GameObject.Find( m_SetPosObjName.m_VarValue );
 					
-					if( obj != null ) {
+					if( posObj != null ) {
 						Vector3 p = m_Objects[ ii ].transform.position;
 						
 						if( m_SetPosObjName_X_ ) {
-							p.x	= obj.transform.position.x;
+							p.x	= posObj.transform.position.x;
 						}
 
 						if( m_SetPosObjName_Y_ ) {
-							p.y	= obj.transform.position.y;
+							p.y	= posObj.transform.position.y;
 						}
 						
 						if( m_SetPosObjName_Z_ ) {
-							p.z	= obj.transform.position.z;
+							p.z	= posObj.transform.position.z;
 						}
 						
 						m_Objects[ ii ].transform.position = p;
