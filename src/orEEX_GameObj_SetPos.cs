@@ -151,44 +151,44 @@ namespace Origin
 				{
 					// Each axis is read, changed and written back on its own, so the other two
 					// axes keep their current values.
-					Vector3 xPos = m_Objects[c].transform.position;
-					xPos.x = m_Pos.x;
-					m_Objects[c].transform.position = xPos;
+					Vector3 pos = m_Objects[c].transform.position;
+					pos.x = m_Pos.x;
+					m_Objects[c].transform.position = pos;
 				}
 				
 				if(m_Pos_Y_)
 				{
-					Vector3 xPos = m_Objects[c].transform.position;
-					xPos.y = m_Pos.y;
-					m_Objects[c].transform.position = xPos;
+					Vector3 pos = m_Objects[c].transform.position;
+					pos.y = m_Pos.y;
+					m_Objects[c].transform.position = pos;
 				}
 				
 				if(m_Pos_Z_)
 				{
-					Vector3 xPos = m_Objects[c].transform.position;
-					xPos.z = m_Pos.z;
-					m_Objects[c].transform.position = xPos;
+					Vector3 pos = m_Objects[c].transform.position;
+					pos.z = m_Pos.z;
+					m_Objects[c].transform.position = pos;
 				}
 
 				if(m_LocalPos_X_)
 				{
-					Vector3 xPos = m_Objects[c].transform.localPosition;
-					xPos.x = m_LocalPos.x;
-					m_Objects[c].transform.localPosition = xPos;
+					Vector3 pos = m_Objects[c].transform.localPosition;
+					pos.x = m_LocalPos.x;
+					m_Objects[c].transform.localPosition = pos;
 				}
 				
 				if(m_LocalPos_Y_)
 				{
-					Vector3 xPos = m_Objects[c].transform.localPosition;
-					xPos.y = m_LocalPos.y;
-					m_Objects[c].transform.localPosition = xPos;
+					Vector3 pos = m_Objects[c].transform.localPosition;
+					pos.y = m_LocalPos.y;
+					m_Objects[c].transform.localPosition = pos;
 				}
 				
 				if(m_LocalPos_Z_)
 				{
-					Vector3 xPos = m_Objects[c].transform.localPosition;
-					xPos.z = m_LocalPos.z;
-					m_Objects[c].transform.localPosition = xPos;
+					Vector3 pos = m_Objects[c].transform.localPosition;
+					pos.z = m_LocalPos.z;
+					m_Objects[c].transform.localPosition = pos;
 				}
 
 				// 1-1. ==Pos Transform
