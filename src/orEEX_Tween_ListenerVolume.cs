@@ -32,8 +32,7 @@ namespace Origin
         {
             if (mVolume_Tween.Update())
             {
-                float volume = mVolume_Tween.GetValue();
-                AudioListener.volume = volume;
+                AudioListener.volume = mVolume_Tween.GetValue();
             }
             else //stopped
             {
