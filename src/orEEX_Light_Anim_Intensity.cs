@@ -88,16 +88,16 @@ public class orEEX_Light_Anim_Intensity : orConditionEventExecuter
 
         m_TimeCount += Time.deltaTime;
         // Normalised progress. For example, 0.5 s into a 2 s fade gives 0.25.
-        float itemp = m_TimeCount / m_Duration;
+        float progress = m_TimeCount / m_Duration;
         // On the frame that passes the duration, progress is clamped to 1 so the light ends
         // exactly at m_End.
-        if( itemp > 1.0f )
+        if( progress > 1.0f )
         {
-            itemp = 1.0f;
+            progress = 1.0f;
             m_IsStart = false;
         }
 
-        m_Light.intensity = Mathf.Lerp( m_Start, m_End, itemp );
+        m_Light.intensity = Mathf.Lerp( m_Start, m_End, progress );
 
 		// Runs once per fade: m_IsStart is already false on later frames, so Update returns early.
 		if( m_IsStart == false )

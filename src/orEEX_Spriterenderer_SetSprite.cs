@@ -50,13 +50,13 @@ public class orEEX_Spriterenderer_SetSprite : orConditionEventExecuter
 		{
 		case Mode.SetSprite:
 			// Every entry must be non-null; nothing here checks the array or its elements.
-			foreach( var i in m_SpriteRenderers )
-				i.sprite = m_Sprite;
+			foreach( var spriteRenderer in m_SpriteRenderers )
+				spriteRenderer.sprite = m_Sprite;
 			break;
 		case Mode.ClearSprite:
 			// Assigning null leaves the renderers with no image without disabling them.
-			foreach( var i in m_SpriteRenderers )
-				i.sprite = null;
+			foreach( var spriteRenderer in m_SpriteRenderers )
+				spriteRenderer.sprite = null;
 			break;
 		}
     }
