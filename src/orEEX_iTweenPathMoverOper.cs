@@ -90,8 +90,8 @@ namespace Origin
                         {
                             // GetMoveDir is compared against 1; any other value restarts forward
                             // from 0.
-                            float r = mCurMover.GetMoveDir();
-                            if (r == 1)
+                            float moveDir = mCurMover.GetMoveDir();
+                            if (moveDir == 1)
                             {
                                 // Moving backward, the mover starts from percentage 1, the end of
                                 // the path.
@@ -164,10 +164,10 @@ namespace Origin
             {
                 case Oper.Play:
                     {
-                        oriTween_PathMover.State mState = mCurMover.GetState();
+                        oriTween_PathMover.State moverState = mCurMover.GetState();
                         // Play is ignored while the mover is moving or paused, so it cannot
                         // restart a run in progress.
-                        if (mState == oriTween_PathMover.State.NoStart || mState == oriTween_PathMover.State.Finished)
+                        if (moverState == oriTween_PathMover.State.NoStart || moverState == oriTween_PathMover.State.Finished)
                         {
                             //idle or finished
                             mCurMover.StartMove(m_IsForward, m_Percentage);

@@ -42,12 +42,12 @@ namespace Origin
 
         void Start () 
         {
-            oriTween_PathMover[] objs = GetComponents<oriTween_PathMover>();
+            oriTween_PathMover[] movers = GetComponents<oriTween_PathMover>();
 
-            foreach (oriTween_PathMover obj in objs)
+            foreach (oriTween_PathMover mover in movers)
             {
                 // On a clash Start returns early, so that mover never copies its path nodes.
-                if (obj.m_Path != m_Path && obj.m_ID == m_ID)
+                if (mover.m_Path != m_Path && mover.m_ID == m_ID)
                 {
 
                     Debug.LogError("Error: oriTween_PathMover.m_ID is same as other, name: " + transform.parent.name + "/" + name);
