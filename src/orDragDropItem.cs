@@ -38,7 +38,7 @@ namespace Origin
 
                 base.OnDragDropRelease(surface);
 
-                GameObject.DestroyObject((surface));
+                GameObject.DestroyObject(surface);
                 GameObject.DestroyObject(this.gameObject);
                 return;
 

@@ -16,7 +16,7 @@ namespace Origin
 			    m_Parent == null )
 				return;
 
-			GameObject inst_obj = (GameObject) GameObject.Instantiate( m_Object );
+			GameObject inst_obj = GameObject.Instantiate( m_Object );
 			if( inst_obj == null )
 			{
 				Debug.LogError( "Warring: orEEX_GameObj_Instantiate.Execute().Failed to Instantiate obj: " + m_Object + "  , name: " + transform.parent.name + "/" + name );

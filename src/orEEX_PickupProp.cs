@@ -66,7 +66,7 @@ namespace Origin
 
             // A new copy is made for every pickup, so repeated Execute calls fill further slots
             // until none is free.
-            GameObject prefab_obj = GameObject.Instantiate(m_PropPrefab) as GameObject;
+            GameObject prefab_obj = GameObject.Instantiate(m_PropPrefab);
             if (prefab_obj == null)
             {
                 Debug.LogError("Error: orEEX_PickupProp.Execute(). Instantiate(" + m_PropPrefab.name + ")  == null , name: "

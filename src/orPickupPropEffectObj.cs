@@ -44,7 +44,7 @@ namespace Origin
 			}
 			gameObject.SetActive(true);
 			
-			GameObject dragDropProp = GameObject.Instantiate(m_DragDropItemPrefab) as GameObject;
+			GameObject dragDropProp = GameObject.Instantiate(m_DragDropItemPrefab);
 			if(dragDropProp == null)
 			{
 				Destroy(dragDropProp);
