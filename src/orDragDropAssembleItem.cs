@@ -118,14 +118,14 @@ namespace Origin
             {
                 // enable one-side assemble, and assemble to that side
 
-                orDragDropAssembleContainer containerComp_1 = selfComp != null ? selfComp : ancestorComp;
+                orDragDropAssembleContainer containerComp = selfComp != null ? selfComp : ancestorComp;
                 // Whichever side is the plain part gets added into the side that is a container.
-                orDragDropAssembleItem otherPartialItem_1 = selfComp == null ? this : ddAssembleContainerAncestor;
+                orDragDropAssembleItem otherPartialItem = selfComp == null ? this : ddAssembleContainerAncestor;
 
-                if (containerComp_1.EnableAssemble(otherPartialItem_1))
+                if (containerComp.EnableAssemble(otherPartialItem))
                 {
-                    containerComp_1.transform.parent = container.reparentTarget;
-                    containerComp_1.transform.localPosition = Vector3.zero;
+                    containerComp.transform.parent = container.reparentTarget;
+                    containerComp.transform.localPosition = Vector3.zero;
                     
                     // re-enable own input
                     if (mButton != null)
@@ -140,10 +140,10 @@ namespace Origin
                     }
 
                     
-                    containerComp_1.Assemble(otherPartialItem_1);
+                    containerComp.Assemble(otherPartialItem);
                                   
                     orEEXBase.Util_ExecuteEEX(mContainerAssembleEEX);                           // custom react logic (toggle effect)
-                    otherPartialItem_1.SetIsObsoleted();
+                    otherPartialItem.SetIsObsoleted();
                     return;
                 }
             }

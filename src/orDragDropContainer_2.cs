@@ -63,10 +63,10 @@ namespace Origin
         /// </summary>
         public static void UpdateAllSerializeState()
         {
-            orDragDropContainer_2[] sveditEEXs = GameObject.FindObjectsOfType<orDragDropContainer_2>();
-            foreach (var see in sveditEEXs)
+            orDragDropContainer_2[] containers = GameObject.FindObjectsOfType<orDragDropContainer_2>();
+            foreach (var container in containers)
             {
-                see.UpdateToSerializeState();
+                container.UpdateToSerializeState();
             }
         }
 

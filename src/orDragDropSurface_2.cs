@@ -57,10 +57,10 @@ namespace Origin
 					{
 						// An item that is an assembly is only accepted once its assembly is
 						// complete, even if its name matches.
-						orDragDropAssembleContainer add = ddi.GetComponent<orDragDropAssembleContainer>();
-						if(add != null)
+						orDragDropAssembleContainer assembleContainer = ddi.GetComponent<orDragDropAssembleContainer>();
+						if(assembleContainer != null)
 						{
-							return add.IsAssembleCompleted();
+							return assembleContainer.IsAssembleCompleted();
 						}
 						else
 						{
