@@ -78,8 +78,7 @@ namespace Origin
                         mDestPos.Y = m_DestTransform.position.y;
 
                         // Keeps the current rotation so that moving the body does not turn it.
-                        float rot = mBody.Rotation;
-                        mBody.SetTransform(mDestPos, rot);
+                        mBody.SetTransform(mDestPos, mBody.Rotation);
                     }
 
                     if (m_Rotation_ == true)
