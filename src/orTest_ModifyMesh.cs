@@ -43,12 +43,12 @@ public class orTest_ModifyMesh : MonoBehaviour {
         m.uv = uvs;
 
         Color[] colors = new Color[4];
-        for (int i = 0; i < 4;i++ )
+        for (int i = 0; i < colors.Length;i++ )
         { 
             colors[i] = Color.white;
         }
         Color32[] colors32 = new Color32[4];
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < colors32.Length; i++)
         {
             colors32[i].r=255;
             colors32[i].g = 255;
