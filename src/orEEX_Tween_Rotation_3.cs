@@ -36,8 +36,7 @@ namespace Origin
                 Debug.LogError("Error: orEEX_Tween_Rotation_3.m_Transform == null, name:  " + (transform.parent != null ? transform.parent.name : "") + "/" + name);
                 return;
             }
-            // Unlike the plain rotation component, the initial state is set explicitly, so it
-            // stays idle unless auto run is on.
+            // The initial state is set explicitly, so it stays idle unless auto run is on.
             mOper = (m_IsAutoRun ? Oper.Start : Oper.Stop);
             mIsInited = true;
         }
